@@ -1,0 +1,20 @@
+namespace Assets.Scripts.Controllers.PlayerControls.InputCommands
+{
+    using Assets.Scripts.Controllers.Characters.PlayerControllers;
+
+    public class ChangeCarLightStateCommand : BaseCommand
+    {
+        private PlayerViewController _playerViewController;
+
+        public ChangeCarLightStateCommand(GameManager gameManager) : base(gameManager)
+        {
+            this._playerViewController = gameManager.LevelManager.Player;
+        }
+
+        public override void Run(System.Nullable<UnityEngine.Vector2> value)
+        {
+            this._playerViewController.WorldInteractionController.CarController.SwitchHeadlight();
+            this._playerViewController.PlayerUiController.GameScreenView.CarControlWidget.RefreshCarLightsButton();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Controllers.World
+{
+    public class DummyPlayerHeadObject : MonoBehaviour
+    {
+        public PlayerHeadObject PlayerRealHead;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Controllers.World.Technics
+{
+    public class CarPlacer : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,39 @@
+using Assets.Scripts.Tools.LockedData;
+using Assets.Scripts.Tools.WorkWithFiles;
+
+namespace Assets.Scripts.Models.Items
+{
+    public class ItemSparePart : ItemBase
+    {
+        public string Prefab;
+        public string TemplatePrefab;
+
+        public ItemSparePart() : base(null)
+        {
+            CraftCategory = CraftCategory.Common;
+        }
+
+        public static ItemSparePart GetModel(JSONObject jsonObj)
+        {
+            var itemResource = new ItemSparePart()
+            {
+                Names = jsonObj.GetListStringField("names"),
+                LocalizedName = jsonObj.GetStringField("localized_name", string.Empty),
+                Icon = jsonObj.GetStringField("icon", string.Empty),
+                ShopPrice = new LockedInt { Value = jsonObj.GetIntField("shop_price", 0) },
+            };
+            string localizedType = jsonObj.GetStringField("localized_type", string.Empty);
+            if (!string.IsNullOrEmpty(localizedType))
+                itemResource.LocalizedType = localizedType;
+
+            itemResource.CraftTime = jsonObj.GetFloatField("craft_time", 0F);
+            itemResource.CraftPointsToLearn = jsonObj.GetFloatField("craft_points_to_learn", 0F);
+            itemResource.MaxConditionPoints = jsonObj.GetFloatField("max_condition_points", 0);
+            itemResource.NeedWorkbench = jsonObj.GetBoolField("need_workbench", false);
+            itemResource.Recipe = jsonObj.GetDictStringInt("recipe");
+            itemResource.IsBreakable = true;
+
+            return itemResource;
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Assets.Scripts.Models.PlayerItems.HandsControllers {
+    public class NoHandsController : BaseHandsController {
+    }
+}

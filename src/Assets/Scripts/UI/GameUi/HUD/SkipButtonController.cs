@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SkipButtonController : MonoBehaviour
+{
+    public UISprite MoneyIcon;
+    public UILabel SkipPriceLabel;
+}
