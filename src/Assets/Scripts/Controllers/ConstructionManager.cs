@@ -4,16 +4,12 @@ namespace Assets.Scripts.Controllers
 
     using Assets.Scripts.Controllers.Characters.PlayerControllers;
     using Assets.Scripts.Controllers.World;
-    using Assets.Scripts.Controllers.World.ControllerModules;
     using Assets.Scripts.Models;
     using Assets.Scripts.Models.MapConstructions;
     using Assets.Scripts.Models.Items;
-    using Assets.Scripts.UI.Base;
-    using Assets.Scripts.UI.BasePageModels;
 
     using UnityEngine;
 
-    using Utils;
     using Assets.Scripts.Controllers.World.Base;
 
     /// <summary>

@@ -3,13 +3,11 @@ namespace Assets.Scripts.Controllers
     using System;
 
     using Assets.Scripts.Controllers.Characters.PlayerControllers;
-    using Assets.Scripts.Controllers.Characters.Sounds;
     using Assets.Scripts.Controllers.World.Base;
     using Assets.Scripts.UI.GameUi;
     using Assets.Scripts.UI.GameUi.GameInventory;
     using Assets.Scripts.Models;
     using Assets.Scripts.Models.Items;
-    using Assets.Scripts.UI.SocialPanels.Chat;
 
     using UnityEngine;
 

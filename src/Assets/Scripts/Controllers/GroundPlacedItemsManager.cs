@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.Scripts.Controllers.World.Base;
-using Assets.Scripts.Helpers;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Interactive.Interfaces;

@@ -1,7 +1,7 @@
 using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.MapConstructions;
-using Assets.Scripts.Models.MapConstructions.ConstructionParts;
+using Assets.Scripts.Controllers.World.CollisionControllers;
 using UnityEngine;
 
 namespace Assets.Scripts.Controllers

@@ -1,10 +1,8 @@
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Controllers.Characters.PlayerControllers.PlayerActions;
-using Assets.Scripts.Controllers.PlayerControllers.Input;
 using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Controllers.World.CollisionControllers;
-using Assets.Scripts.Controllers.World.Main;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.Items.SpecialItems;
 using UnityEngine;

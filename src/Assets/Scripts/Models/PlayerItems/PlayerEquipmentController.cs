@@ -4,7 +4,6 @@ namespace Assets.Scripts.Models.PlayerItems
     using Assets.Scripts.Controllers.Characters.PlayerControllers;
     using Assets.Scripts.Models.Items;
     using Assets.Scripts.Models.PlayerItems.ItemControllers;
-    using Assets.Scripts.Controllers.UI;
     using Assets.Scripts.Controllers.World.Base;
     using UnityEngine;
     using System;

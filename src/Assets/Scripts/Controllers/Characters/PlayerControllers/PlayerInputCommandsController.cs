@@ -1,4 +1,3 @@
-using Assets.Scripts.UI._2dTools;
 using UnityEngine;
 
 namespace Assets.Scripts.Controllers.Characters.PlayerControllers

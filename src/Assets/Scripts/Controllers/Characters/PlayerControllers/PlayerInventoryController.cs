@@ -1,5 +1,4 @@
 using Assets.Scripts.Controllers.InventoryData;
-using Assets.Scripts.UI.Tools;
 
 namespace Assets.Scripts.Controllers.Characters.PlayerControllers
 {

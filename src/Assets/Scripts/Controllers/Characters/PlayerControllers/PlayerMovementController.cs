@@ -1,6 +1,4 @@
-using Assets.Scripts.Models.Animals;
 using Assets.Scripts.Models.PlayerItems;
-using Assets.Scripts.Models.SupplyDrop.SupplyDropItems;
 using Assets.Scripts.UI.UiHelpScripts;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Assets.Scripts.Controllers.Characters.AnimalControllers;
 using Assets.Scripts.Models;
 using Assets.Scripts.UI.Tools;
 using Assets.Scripts.UI.UiHelpScripts;

@@ -2,7 +2,6 @@ using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.Characters.PlayerControllers.PlayerActions;
 using Assets.Scripts.Controllers.PlayerControls;
 using Assets.Scripts.Controllers.World.Base;
-using Assets.Scripts.Enums;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Interactive;

@@ -1,0 +1,37 @@
+namespace Assets.Scripts.Controllers.Characters.PlayerControllers.PlayerActions
+{
+    /// <summary> Timed action of the player: reaches its action moment, then is done after its duration. </summary>
+    public abstract class BasePlayerAction
+    {
+        private readonly float _actionTime;
+        private readonly float _duration;
+        private float _time;
+
+        public bool IsDone { get; private set; }
+
+        protected BasePlayerAction(float actionTime, float duration)
+        {
+            _actionTime = actionTime;
+            _duration = duration;
+        }
+
+        public void Init()
+        {
+            _time = 0f;
+            IsDone = false;
+        }
+
+        public void OnUpdate(float deltaTime)
+        {
+            var previousTime = _time;
+            _time += deltaTime;
+            if (previousTime < _actionTime && _time >= _actionTime)
+            {
+                OnActionTime();
+            }
+            IsDone = _time >= _duration;
+        }
+
+        protected abstract void OnActionTime();
+    }
+}

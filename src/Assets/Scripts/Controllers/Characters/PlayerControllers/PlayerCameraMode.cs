@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Controllers.Characters.PlayerControllers
+{
+    public enum PlayerCameraMode
+    {
+        Normal,
+        Underwater
+    }
+}

@@ -1,0 +1,7 @@
+namespace Assets.Scripts.Controllers.Characters.PlayerControllers
+{
+    public enum PlayerPart
+    {
+        carry
+    }
+}

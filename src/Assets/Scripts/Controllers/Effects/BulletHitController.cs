@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Controllers.Effects
+{
+    public class BulletHitController : MonoBehaviour
+    {
+    }
+}

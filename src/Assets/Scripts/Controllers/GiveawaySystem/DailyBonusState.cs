@@ -1,0 +1,10 @@
+namespace Assets.Scripts.Controllers.GiveawaySystem
+{
+    public enum DailyBonusState
+    {
+        Past,
+        Taked,
+        Now,
+        Future
+    }
+}

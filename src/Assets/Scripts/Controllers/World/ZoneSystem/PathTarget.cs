@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Controllers.World.ZoneSystem
+{
+    public enum PathTarget
+    {
+        Waypoint,
+        GoBack,
+        Player
+    }
+}

@@ -1,0 +1,7 @@
+namespace Assets.Scripts.Models.Items
+{
+    public enum ConstructionCustomType
+    {
+        Default
+    }
+}

@@ -1,0 +1,11 @@
+namespace Assets.Scripts.Models.Items
+{
+    public enum CraftCategory
+    {
+        Common,
+        Tools,
+        Weapons,
+        Resource,
+        Decor
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using Assets.Scripts.Tools.LockedData;
+using Assets.Scripts.Tools.WorkWithFiles;
+
+namespace Assets.Scripts.Models.Items
+{
+    public class ItemConstruction : ItemBase
+    {
+        public string TemplatePrefab;
+        public ConstructionObjectType ConstructionType;
+
+        public ItemConstruction() : base()
+        {
+            CraftCategory = CraftCategory.Common;
+        }
+
+        public static ItemConstruction GetModel(JSONObject jsonObj)
+        {
+            var itemConstruction = new ItemConstruction
+            {
+                Names = jsonObj.GetListStringField("names"),
+                LocalizedName = jsonObj.GetStringField("localized_name", string.Empty),
+                Icon = jsonObj.GetStringField("icon", string.Empty),
+                Prefab = jsonObj.GetStringField("prefab", string.Empty),
+                TemplatePrefab = jsonObj.GetStringField("template_prefab", string.Empty),
+                ShopPrice = new LockedInt { Value = jsonObj.GetIntField("shop_price", 0) },
+                CraftTime = jsonObj.GetFloatField("craft_time", 0F),
+                CraftPointsToLearn = jsonObj.GetFloatField("craft_points_to_learn", 0F),
+                MaxConditionPoints = jsonObj.GetFloatField("max_condition_points", 0),
+                NeedWorkbench = jsonObj.GetBoolField("need_workbench", false),
+                IsStackable = jsonObj.GetBoolField("is_stackable", false),
+                MaxInSlot = jsonObj.GetIntField("max_in_slot", 0),
+                Recipe = jsonObj.GetDictStringInt("recipe"),
+            };
+            string localizedType = jsonObj.GetStringField("localized_type", string.Empty);
+            if (!string.IsNullOrEmpty(localizedType))
+                itemConstruction.LocalizedType = localizedType;
+
+            ConstructionObjectType constructionType;
+            if (Enum.TryParse(jsonObj.GetStringField("construction_type", string.Empty), true, out constructionType))
+                itemConstruction.ConstructionType = constructionType;
+
+            return itemConstruction;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Models
+{
+    public enum LootType
+    {
+        Plane,
+        GasStation,
+        GasStationFuel
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Models.PlayerStats
+{
+    public enum PlayerStatState
+    {
+        Normal,
+        Low,
+        Zero
+    }
+}

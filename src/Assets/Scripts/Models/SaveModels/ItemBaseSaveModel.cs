@@ -1,0 +1,7 @@
+namespace Assets.Scripts.Models.SaveModels
+{
+    public class ItemBaseSaveModel
+    {
+        public string ItemName;
+    }
+}

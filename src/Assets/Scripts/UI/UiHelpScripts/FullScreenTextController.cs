@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Assets.Scripts.UI.UiHelpScripts
+{
+    public class FullScreenTextController : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,6 @@
+// Stand-in for NGUI's Localization (UI toolkit; written from the game's calls, not NGUI's code).
+public static class Localization
+{
+    // The game's data here holds no localization table, so a key reads as itself (as a missing key does).
+    public static string Get(string key) => key;
+}
