@@ -21,6 +21,12 @@ namespace GooglePlayGames
 
         public static PlayGamesPlatform Instance => _instance ?? (_instance = new PlayGamesPlatform());
 
+        // Makes Google Play Games the platform behind Social.
+        public static void Activate()
+        {
+            Social.Active = Instance;
+        }
+
         public ILocalUser localUser => _localUser;
 
         public ISavedGameClient SavedGame => _savedGame;
@@ -40,6 +46,11 @@ namespace GooglePlayGames
             public bool authenticated => false;
 
             public string userName => "";
+
+            public void Authenticate(System.Action<bool> callback)
+            {
+                callback?.Invoke(false);
+            }
         }
     }
 }

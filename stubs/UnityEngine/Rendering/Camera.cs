@@ -26,6 +26,8 @@ namespace UnityEngine
 
         public float fieldOfView { get; set; } = 60f;
 
+        public float farClipPlane { get; set; } = 1000f;
+
         // Half the view's height, at one unit of depth.
         private float HalfHeight => (float)Math.Tan(fieldOfView * Math.PI / 360.0);
 

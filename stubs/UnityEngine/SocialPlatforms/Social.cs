@@ -19,11 +19,26 @@ namespace UnityEngine
             callback?.Invoke(false);
         }
 
+        public static void ReportScore(long score, string board, Action<bool> callback)
+        {
+            callback?.Invoke(false);
+        }
+
+        public static void ShowLeaderboardUI()
+        {
+            Debug.LogWarning("Social: not signed in, no leaderboard to show");
+        }
+
         private sealed class LocalUser : ILocalUser
         {
             public bool authenticated => false;
 
             public string userName => "";
+
+            public void Authenticate(Action<bool> callback)
+            {
+                callback?.Invoke(false);
+            }
         }
     }
 }
@@ -35,6 +50,8 @@ namespace UnityEngine.SocialPlatforms
         bool authenticated { get; }
 
         string userName { get; }
+
+        void Authenticate(System.Action<bool> callback);
     }
 
     public interface ISocialPlatform

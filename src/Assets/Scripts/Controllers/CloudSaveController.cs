@@ -4,7 +4,6 @@ namespace Assets.Scripts.Controllers
     using global::System.Collections;
     using global::System.Collections.Generic;
 
-    using Assets.Scripts.Data;
 
     using Ionic.Zlib;
 

@@ -18,7 +18,7 @@ namespace Assets.Scripts.Utility
                 return 0;
             }
 
-            return duration * Mathf.Clamp01((end - current).magnitude / fullDistance);
+            return duration * System.Math.Min((end - current).magnitude / fullDistance, 1f);
         }
 
         // Runs the routine on runner as the only tween of target.

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Controllers.MainManagers;
 using Assets.Scripts.Controllers.World.Base;
-using Assets.Scripts.Controllers.World.Physics.Animatables;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.Items;
 using UnityEngine;

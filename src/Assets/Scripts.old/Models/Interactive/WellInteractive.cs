@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Characters.PlayerControllers;
-using Assets.Scripts.Controllers.GameMoney_;
 using Assets.Scripts.Controllers.InventoryData;
 using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Models.Interactive.Interfaces;

@@ -16,6 +16,7 @@ namespace Assets.Scripts.Controllers.Characters
     public abstract class BasicLifeForm : MonoBehaviour, IInitializable, IHitable
     {
         public AnimalType AnimalType;
+        public float AutoAimYOffset;
 
         private float _hp;
         private float _maxHp;

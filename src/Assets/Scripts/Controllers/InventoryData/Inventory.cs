@@ -217,6 +217,7 @@ namespace Assets.Scripts.Controllers.InventoryData
                     else
                     {
                         result.PlacedItem.Amount -= amount;
+                        amount = 0;
                     }
                 }
                 if (amount <= 0)

@@ -5,8 +5,6 @@ using Assets.Scripts.Controllers.InventoryData;
 using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Models.Interactive.Interfaces;
 using Assets.Scripts.Models.Items;
-using Assets.Scripts.Models.Items.Base;
-using Assets.Scripts.UI.Data.IItemConvertPanel;
 using Assets.Scripts.UI.GameUi.GameInventory;
 using UnityEngine;
 

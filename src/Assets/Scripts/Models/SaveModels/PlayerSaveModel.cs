@@ -45,6 +45,8 @@ namespace Assets.Scripts.Models.SaveModels
             CurrentCycleTime = MyJsonHelper.GetFloatField(jsonObj, "CurrentCycleTime", 450f);
             CurrentGameDay = MyJsonHelper.GetIntField(jsonObj, "CurrentGameDay", 122);
             LogoutTs = DateTime.Parse(MyJsonHelper.GetStringField(jsonObj, "LogoutTs", DateTime.Now.ToString()));
+            TotalSecondsPlayed = MyJsonHelper.GetIntField(jsonObj, "TotalSecondsPlayed", 0);
+            LastAirDropDay = MyJsonHelper.GetIntField(jsonObj, "LastAirDropDay", 0);
             Position = MyJsonHelper.GetVector3Field(jsonObj, "Position");
             Rotation = MyJsonHelper.GetVector3Field(jsonObj, "Rotation");
             Stats = MyJsonHelper.GetDictStringFloat(jsonObj, "Stats");

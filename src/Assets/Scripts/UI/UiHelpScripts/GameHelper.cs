@@ -5,9 +5,10 @@ namespace Assets.Scripts.UI.UiHelpScripts
 {
     public static class GameHelper
     {
-        // Fits the sprite into height x maxWidth, keeping its width to height ratio.
+        // Gives the sprite its own pixel size, then fits it into height x maxWidth keeping its width to height ratio.
         public static void SetSpriteSizeByHeight(UISprite sprite, int height, int maxWidth)
         {
+            sprite.MakePixelPerfect();
             float ratio = sprite.height > 0 ? (float)sprite.width / sprite.height : 1f;
             int width = Mathf.RoundToInt(height * ratio);
             if (width > maxWidth)

@@ -1,14 +1,12 @@
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Controllers.World.Technics;
-using Assets.Scripts.Helpers;
 using Assets.Scripts.Models.Interactive.Electricity.ControlUnit;
 using Assets.Scripts.Models.Interactive.Interfaces;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.SaveModels.NewSaveSystem;
 using Assets.Scripts.Models.SaveModels.NewSaveSystem.Electricity;
 using Assets.Scripts.UI.GameUi.Electricity;
-using Assets.Scripts.UI.ScreenViews.BaseScreenViews;
 using UnityEngine;
 
 namespace Assets.Scripts.Models.Interactive.Electricity

@@ -10,7 +10,6 @@ using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.SaveModels.NewSaveSystem;
 using Assets.Scripts.Models.SaveModels.NewSaveSystem.Electricity;
 using Assets.Scripts.UI.GameUi.Electricity;
-using Assets.Scripts.UI.ScreenViews.BaseScreenViews;
 using UnityEngine;
 
 namespace Assets.Scripts.Models.Interactive.Electricity

@@ -3,7 +3,6 @@ using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Controllers.InventoryData;
 using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Controllers.World.Technics;
-using Assets.Scripts.Models.Dialogs;
 using Assets.Scripts.Models.Interactive.Electricity.ControlUnit;
 using Assets.Scripts.Models.Interactive.Interfaces;
 using Assets.Scripts.Models.Items;
@@ -12,8 +11,6 @@ using Assets.Scripts.Models.SaveModels.NewSaveSystem;
 using Assets.Scripts.Models.SaveModels.NewSaveSystem.Electricity;
 using Assets.Scripts.UI.GameUi.Electricity;
 using System.Collections.Generic;
-using Assets.Scripts.UI.Panels;
-using Assets.Scripts.UI.ScreenViews.BaseScreenViews;
 using UnityEngine;
 
 namespace Assets.Scripts.Models.Interactive.Electricity
@@ -121,7 +118,7 @@ namespace Assets.Scripts.Models.Interactive.Electricity
             var amountResourceByName = this.SourceInventory.RemoveAmountResourceByName(_fuelCellItem.Names[0], neededFuelCells);
             if (amountResourceByName)
             {
-                this.SourceInventory.Add(new ItemHolder(FactoryManager.ItemBasePool.GetItem("empty_fuel_cell")));
+                this.SourceInventory.Add(new ItemHolder(FactoryManager.ItemBasePool.GetItem("empty_fuel_cell"), 1));
                 return true;
             }
             return false;

@@ -1,5 +1,4 @@
 using Assets.Scripts.Models;
-using Assets.Scripts.UI.Tools;
 using Assets.Scripts.UI.UiHelpScripts;
 using UnityEngine;
 

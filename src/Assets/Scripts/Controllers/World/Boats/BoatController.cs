@@ -1,6 +1,5 @@
 using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Models.Interactive.Interfaces;
-using Assets.Scripts.Models.Interactive.Using;
 using Assets.Scripts.UI.UiBaseControllers;
 using UnityEngine;
 

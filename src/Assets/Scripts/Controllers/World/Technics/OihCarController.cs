@@ -6,7 +6,6 @@ using Assets.Scripts.Models;
 using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Interactive.Interfaces;
 using Assets.Scripts.Models.Items;
-using Assets.Scripts.Models.Items.Items;
 using Assets.Scripts.Models.SaveModels;
 using UnityEngine;
 

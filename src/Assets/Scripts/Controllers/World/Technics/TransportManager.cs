@@ -75,7 +75,7 @@ namespace Assets.Scripts.Controllers.World.Technics
         {
             GameObject carGameObject = GameResourcesManager.InstantiateFromReference(
                 carPrefabName,
-                parent: null, instantiateInWorldSpace: false
+                parent: null, resetTransformData: false
             );
             return carGameObject.GetComponent<OihCarController>();
         }

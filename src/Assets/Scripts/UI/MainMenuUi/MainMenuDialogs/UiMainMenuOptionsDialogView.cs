@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Controllers.GameSettings;
 using Assets.Scripts.Models.GameSettings;
 using Assets.Scripts.UI.MainMenuUi.MainMenuOthers;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.Scripts.Models.Items;
-using Assets.Scripts.Tutorial;
 using Assets.Scripts.UI.UiBaseControllers;
 
 namespace Assets.Scripts.UI.GameUi.GameDialogs

@@ -3,7 +3,6 @@ namespace Assets.Scripts.UI.GameUi.Electricity
     using Controllers.World.Technics;
     using Models.Interactive.Electricity;
     using Models.Interactive.Electricity.ControlUnit;
-    using Models.InventoryModel;
     using GameInventory;
     using UiBaseControllers;
     using UnityEngine;

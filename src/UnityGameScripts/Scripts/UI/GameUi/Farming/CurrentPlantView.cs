@@ -1,7 +1,6 @@
 namespace Assets.Scripts.UI.GameUi.Farming
 {
     using System;
-    using Controllers.World.Environment;
     using Controllers.World.Farming;
     using Models.Items;
     using UiHelpScripts;

@@ -2,7 +2,6 @@ namespace Assets.Scripts.UI.GameUi.Farming
 {
     using Controllers.World.Farming;
     using GameInventory;
-    using Models.InventoryModel;
     using UnityEngine;
 
     public class GardenBedPanel : InventorySlotsPanel
