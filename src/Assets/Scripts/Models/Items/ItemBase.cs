@@ -20,7 +20,7 @@ namespace Assets.Scripts.Models.Items
         public float MaxConditionPoints;
         public bool NeedWorkbench;
         public bool IsStackable;
-        public int MaxInSlot;
+        public int MaxInSlot = 1;
         public int DamagePoints;
         public bool IsBreakable;
         public bool IsSelectable;
