@@ -5,15 +5,8 @@ public class UISprite : UIWidget
 {
     public string spriteName;
 
-    [SerializeField]
-    private float _fillAmount = 1f;
-
-    // The shown part of a filled sprite, 0 to 1.
-    public float fillAmount
-    {
-        get => _fillAmount;
-        set => _fillAmount = Mathf.Clamp01(value);
-    }
+    // The shown part of a filled sprite: nothing is drawn here.
+    public float fillAmount { set { } }
 
     // No atlas art here, so the sprite has no pixel size of its own: only the position snaps to whole pixels.
     public void MakePixelPerfect()

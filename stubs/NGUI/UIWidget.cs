@@ -9,7 +9,6 @@ public class UIWidget : MonoBehaviour
 
     public float alpha
     {
-        get => color.a;
         set => color.a = value;
     }
 }

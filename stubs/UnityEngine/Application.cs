@@ -14,10 +14,8 @@ namespace UnityEngine
         // The game is the Android build (Google Play).
         public static RuntimePlatform platform => RuntimePlatform.Android;
 
-        public static int targetFrameRate { get; set; } = -1;
-
-        // Set by Quit; the host stops running frames when it sees it (stand-in only).
-        public static bool QuitRequested { get; private set; }
+        // Frames run when the host runs them (EngineLoop.RunFrame).
+        public static int targetFrameRate { set { } }
 
         // The host may set the folder (stand-in only); by default a folder under the temp dir. It exists.
         public static string persistentDataPath
@@ -31,9 +29,9 @@ namespace UnityEngine
             set => _persistentDataPath = value;
         }
 
+        // Nothing to quit here: frames run only while the host runs them.
         public static void Quit()
         {
-            QuitRequested = true;
         }
 
         internal static void Raise(string condition, string stackTrace, LogType type)
@@ -44,7 +42,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             logMessageReceived = null;
-            QuitRequested = false;
         }
     }
 }

@@ -7,11 +7,7 @@ namespace UnityEngine
 
         public Transform transform => gameObject?.transform;
 
-        public override string name
-        {
-            get => gameObject?.name;
-            set => gameObject.name = value;
-        }
+        public override string name => gameObject?.name;
 
         internal void Attach(GameObject go)
         {

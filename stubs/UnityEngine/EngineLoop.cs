@@ -9,13 +9,12 @@ namespace UnityEngine
     public static class EngineLoop
     {
         internal const float FixedStep = 0.02f;
+        // Game seconds each RunFrame advances Time by.
+        internal const float Step = 1f / 30f;
 
         internal static readonly HashSet<Object> PendingDestroy = new HashSet<Object>();
         private static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         private static double _fixedTime;
-
-        // Game seconds each RunFrame advances Time by.
-        public static float Step { get; set; } = 1f / 30f;
 
         // Raised at the start of each frame, before any script runs (for the other engine modules).
         internal static event Action FrameStarting;

@@ -296,8 +296,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static implicit operator bool(Object obj) => !(obj is null) && !obj.Destroyed;
-
         public override bool Equals(object other) => ReferenceEquals(this, other) || (other is null && Destroyed);
 
         public override int GetHashCode() => base.GetHashCode();

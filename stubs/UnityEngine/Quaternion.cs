@@ -88,39 +88,11 @@ namespace UnityEngine
             return m < 1e-6f ? identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
         }
 
-        // The rotation turning the z axis to forward and the y axis as close to up as it can.
-        internal static Quaternion LookRotation(Vector3 forward, Vector3 up)
+        // The rotation turning the z axis to forward with the x axis level (the engine's with up = Vector3.up).
+        internal static Quaternion LookRotation(Vector3 forward)
         {
             Vector3 f = Vector3.Normalize(forward);
-            Vector3 r = Vector3.Normalize(Vector3.Cross(up, f));
-            if (f == Vector3.zero)
-            {
-                return identity;
-            }
-            if (r == Vector3.zero)
-            {
-                return FromToRotation(new Vector3(0f, 0f, 1f), f);
-            }
-            Vector3 u = Vector3.Cross(f, r);
-            // Columns r, u, f of the rotation matrix to a quaternion.
-            float trace = r.x + u.y + f.z;
-            if (trace > 0f)
-            {
-                float s = (float)Math.Sqrt(trace + 1f) * 2f;
-                return Normalize(new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, s / 4f));
-            }
-            if (r.x > u.y && r.x > f.z)
-            {
-                float s = (float)Math.Sqrt(1f + r.x - u.y - f.z) * 2f;
-                return Normalize(new Quaternion(s / 4f, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s));
-            }
-            if (u.y > f.z)
-            {
-                float s = (float)Math.Sqrt(1f + u.y - r.x - f.z) * 2f;
-                return Normalize(new Quaternion((u.x + r.y) / s, s / 4f, (f.y + u.z) / s, (f.x - r.z) / s));
-            }
-            float s2 = (float)Math.Sqrt(1f + f.z - r.x - u.y) * 2f;
-            return Normalize(new Quaternion((f.x + r.z) / s2, (f.y + u.z) / s2, s2 / 4f, (r.y - u.x) / s2));
+            return f == Vector3.zero ? identity : Euler((float)(-Math.Asin(Math.Clamp(f.y, -1f, 1f)) / Deg), (float)(Math.Atan2(f.x, f.z) / Deg), 0f);
         }
 
         // The shortest rotation turning direction from to direction to.

@@ -95,12 +95,11 @@ namespace UnityEngine
         public Vector3 forward
         {
             get => rotation * new Vector3(0f, 0f, 1f);
-            set => rotation = Quaternion.LookRotation(value, Vector3.up);
+            set => rotation = Quaternion.LookRotation(value);
         }
 
         public Vector3 up
         {
-            get => rotation * Vector3.up;
             set => rotation = Quaternion.FromToRotation(Vector3.up, value);
         }
 

@@ -1,15 +1,11 @@
-// Stand-in for Unity's UnityEngine.YieldInstruction, Coroutine, WaitForSeconds, WaitForEndOfFrame and
-// AsyncOperation (engine stand-in; not Unity's code). EngineLoop resumes coroutines that yield them.
+// Stand-in for Unity's UnityEngine.Coroutine, WaitForSeconds, WaitForEndOfFrame and AsyncOperation
+// (engine stand-in; not Unity's code). EngineLoop resumes coroutines that yield them.
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour Owner;
         // The running enumerator on top, the ones that yielded it below.
@@ -27,7 +23,7 @@ namespace UnityEngine
     }
 
     // Resumes in the first frame whose (scaled) time reaches the given seconds after the yield.
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float Seconds;
 
@@ -38,12 +34,12 @@ namespace UnityEngine
     }
 
     // Resumes at the end of the frame, after LateUpdate.
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
     }
 
     // A coroutine yielding it resumes once isDone is set (by whoever runs the operation).
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         public bool isDone { get; internal set; }
 

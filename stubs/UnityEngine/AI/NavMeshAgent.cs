@@ -39,7 +39,7 @@ namespace UnityEngine.AI
                     Vector3 flat = new Vector3(way.x, 0f, way.z);
                     if (agent.updateRotation && flat.sqrMagnitude > 1e-6f)
                     {
-                        agent.transform.rotation = Quaternion.LookRotation(flat, Vector3.up);
+                        agent.transform.rotation = Quaternion.LookRotation(flat);
                     }
                 }
             }

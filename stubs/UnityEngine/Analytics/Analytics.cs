@@ -6,7 +6,7 @@ namespace UnityEngine.Analytics
 {
     public static class Analytics
     {
-        public static bool enabled { get; set; } = true;
+        public static bool enabled => true;
 
         public static void CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {

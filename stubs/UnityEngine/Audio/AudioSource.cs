@@ -1,16 +1,14 @@
 // Stand-in for Unity's UnityEngine.AudioSource and AudioClip (engine stand-in; not Unity's code).
-// Nothing is heard: a source keeps its settings and whether it plays (from Play until Stop or Pause).
+// Nothing is heard: a source keeps its volume and whether it plays (from Play until Stop).
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
     {
-        public AudioClip clip { get; set; }
+        public AudioClip clip { set { } }
 
         public float volume { get; set; } = 1f;
 
-        public float pitch { get; set; } = 1f;
-
-        public bool loop { get; set; }
+        public bool loop { set { } }
 
         public bool isPlaying { get; private set; }
 
@@ -20,11 +18,6 @@ namespace UnityEngine
         }
 
         public void Stop()
-        {
-            isPlaying = false;
-        }
-
-        public void Pause()
         {
             isPlaying = false;
         }

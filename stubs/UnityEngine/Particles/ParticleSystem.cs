@@ -1,21 +1,17 @@
 // Stand-in for Unity's UnityEngine.ParticleSystem and the legacy ParticleRenderer and MeshParticleEmitter
-// (engine stand-in; not Unity's code). No particles are made; the state set is kept.
+// (engine stand-in; not Unity's code). No particles are made here.
 namespace UnityEngine
 {
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
-        public bool enableEmission { get; set; } = true;
+        public bool enableEmission { set { } }
 
         public void Play()
         {
-            isPlaying = true;
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
     }
 
@@ -25,8 +21,8 @@ namespace UnityEngine
 
     public class MeshParticleEmitter : Component
     {
-        public float minEmission { get; set; }
+        public float minEmission { set { } }
 
-        public float maxEmission { get; set; }
+        public float maxEmission { set { } }
     }
 }

@@ -1,4 +1,6 @@
 // Stand-in for Unity's UnityEngine.Bounds (engine stand-in; not Unity's code): an axis-aligned box.
+using System;
+
 namespace UnityEngine
 {
     public struct Bounds
@@ -9,18 +11,14 @@ namespace UnityEngine
             this.size = size;
         }
 
-        public Vector3 center { get; set; }
+        public Vector3 center { get; }
 
-        public Vector3 size { get; set; }
-
-        internal Vector3 min => center - size / 2f;
-
-        internal Vector3 max => center + size / 2f;
+        public Vector3 size { get; }
 
         public bool Contains(Vector3 point)
         {
-            Vector3 a = min, b = max;
-            return point.x >= a.x && point.x <= b.x && point.y >= a.y && point.y <= b.y && point.z >= a.z && point.z <= b.z;
+            Vector3 d = point - center;
+            return Math.Abs(d.x) <= size.x / 2f && Math.Abs(d.y) <= size.y / 2f && Math.Abs(d.z) <= size.z / 2f;
         }
     }
 }

@@ -9,12 +9,7 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
 
-        // Ray casts hit triggers; controllers pass through them.
-        public bool isTrigger { get; set; }
-
-        // The collider's box in its object's space.
-        internal virtual Vector3 LocalCenter => Vector3.zero;
-
+        // The size of the collider's box, centred on its object's origin, in its object's space.
         internal virtual Vector3 LocalSize => Vector3.zero;
 
         // The world box around the collider's box.
@@ -25,7 +20,7 @@ namespace UnityEngine
                 Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), max = -min;
                 for (int i = 0; i < 8; i++)
                 {
-                    Vector3 corner = LocalCenter + Vector3.Scale(LocalSize / 2f, new Vector3((i & 1) == 0 ? -1f : 1f, (i & 2) == 0 ? -1f : 1f, (i & 4) == 0 ? -1f : 1f));
+                    Vector3 corner = Vector3.Scale(LocalSize / 2f, new Vector3((i & 1) == 0 ? -1f : 1f, (i & 2) == 0 ? -1f : 1f, (i & 4) == 0 ? -1f : 1f));
                     Vector3 p = transform.ToWorld(corner);
                     min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
                     max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
@@ -40,7 +35,7 @@ namespace UnityEngine
         {
             hit = default(RaycastHit);
             Vector3 o = transform.ToLocal(ray.origin), d = transform.ToLocal(ray.origin + ray.direction) - o;
-            Vector3 min = LocalCenter - LocalSize / 2f, max = LocalCenter + LocalSize / 2f;
+            Vector3 max = LocalSize / 2f, min = -max;
             float near = 0f, far = maxDistance;
             for (int axis = 0; axis < 3; axis++)
             {
@@ -69,38 +64,25 @@ namespace UnityEngine
         }
     }
 
+    // The engine's default box: a unit cube at the object's origin (sized by the object's scale).
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
-
-        public Vector3 size { get; set; } = Vector3.one;
-
-        internal override Vector3 LocalCenter => center;
-
-        internal override Vector3 LocalSize => size;
+        internal override Vector3 LocalSize => Vector3.one;
     }
 
-    // The capsule is hit as the upright box around it.
+    // The engine's default capsule (height 2, radius 0.5, at the object's origin), hit as the upright box around it.
     public class CharacterController : Collider
     {
-        public Vector3 center { get; set; }
-
-        public float height { get; set; } = 2f;
-
-        public float radius { get; set; } = 0.5f;
-
         public bool isGrounded { get; private set; }
 
-        internal override Vector3 LocalCenter => center;
-
-        internal override Vector3 LocalSize => new Vector3(radius * 2f, height, radius * 2f);
+        internal override Vector3 LocalSize => new Vector3(1f, 2f, 1f);
 
         // Moves by the motion; a downward move stops on the first collider under the capsule's foot,
         // which makes it grounded. Sideways moves are not blocked.
         public void Move(Vector3 motion)
         {
             isGrounded = false;
-            Vector3 foot = transform.ToWorld(center - new Vector3(0f, height / 2f, 0f));
+            Vector3 foot = transform.ToWorld(new Vector3(0f, -1f, 0f));
             transform.position += new Vector3(motion.x, motion.y < 0f ? 0f : motion.y, motion.z);
             if (motion.y < 0f)
             {
@@ -119,7 +101,7 @@ namespace UnityEngine
         }
     }
 
-    // The terrain's ground: flat at the object's height, over the terrain's area when it has data.
+    // The terrain's ground: flat at the object's height, over the area of the object's Terrain if it has one.
     public class TerrainCollider : Collider
     {
         internal override bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)

@@ -4,11 +4,11 @@ namespace UnityEngine
 {
     public static class Physics
     {
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+        public static Vector3 gravity => new Vector3(0f, -9.81f, 0f);
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray, out hitInfo, maxDistance, null);
 
-        // The nearest hit within maxDistance; for a moving controller, not the mover itself nor triggers.
+        // The nearest hit within maxDistance; for a moving controller, not the mover itself.
         internal static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, Collider mover)
         {
             hitInfo = default(RaycastHit);
@@ -21,7 +21,7 @@ namespace UnityEngine
                 }
                 foreach (Component c in go.Components)
                 {
-                    if (c is Collider collider && collider.enabled && !c.Destroyed && (mover == null || (collider != mover && !collider.isTrigger))
+                    if (c is Collider collider && collider.enabled && !c.Destroyed && collider != mover
                         && collider.Raycast(ray, out RaycastHit hit, found ? hitInfo.distance : maxDistance))
                     {
                         hitInfo = hit;

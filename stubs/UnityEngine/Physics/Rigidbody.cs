@@ -1,14 +1,14 @@
 // Stand-in for Unity's UnityEngine.Rigidbody, ForceMode and Collision (engine stand-in; not Unity's code).
-// Bodies are not simulated here: the settings are kept, forces are dropped and no collision is reported.
+// Bodies are not simulated here: settings and forces are dropped and no collision is reported.
 namespace UnityEngine
 {
     public class Rigidbody : Component
     {
-        public bool isKinematic { get; set; }
+        public bool isKinematic { set { } }
 
-        public bool useGravity { get; set; } = true;
+        public bool useGravity { set { } }
 
-        public float mass { get; set; } = 1f;
+        public float mass { set { } }
 
         public void AddForce(Vector3 force, ForceMode mode)
         {

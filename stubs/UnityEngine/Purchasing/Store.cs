@@ -41,9 +41,7 @@ namespace UnityEngine.Purchasing
     // The products a store offers: none here.
     public class ProductCollection
     {
-        private readonly Product[] _all = new Product[0];
-
-        public Product WithID(string id) => Array.Find(_all, p => p.definition.id == id);
+        public Product WithID(string id) => null;
     }
 
     public class Product
@@ -91,7 +89,6 @@ namespace UnityEngine.Purchasing
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable = 0
     }
 
     public enum InitializationFailureReason

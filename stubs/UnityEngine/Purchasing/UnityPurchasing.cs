@@ -3,7 +3,6 @@
 // code). There is no store here and nothing can be bought: initialising always fails with
 // PurchasingUnavailable, so no store controller exists and no purchase is ever reported as paid.
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
@@ -36,22 +35,17 @@ namespace UnityEngine.Purchasing
         public static StandardPurchasingModule Instance() => new StandardPurchasingModule();
     }
 
-    // A product's id in each store, by store name.
-    public class IDs : IEnumerable<KeyValuePair<string, string>>
+    // A product's id in each store, by store name (no store to tell them to here).
+    public class IDs : IEnumerable
     {
-        private readonly Dictionary<string, string> _ids = new Dictionary<string, string>();
-
         public void Add(string id, params string[] stores)
         {
-            foreach (string store in stores)
-            {
-                _ids[store] = id;
-            }
         }
 
-        public IEnumerator<KeyValuePair<string, string>> GetEnumerator() => _ids.GetEnumerator();
-
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            yield break;
+        }
     }
 
     public static class GooglePlay

@@ -7,29 +7,16 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         private const float NearClipPlane = 0.3f;
+        private const float FieldOfView = 60f;
 
         // The first enabled camera tagged "MainCamera" on an active object.
-        public static Camera main
-        {
-            get
-            {
-                foreach (Camera camera in FindObjectsOfType<Camera>())
-                {
-                    if (camera.enabled && camera.gameObject.tag == "MainCamera")
-                    {
-                        return camera;
-                    }
-                }
-                return null;
-            }
-        }
+        public static Camera main => Array.Find(FindObjectsOfType<Camera>(), c => c.enabled && c.gameObject.tag == "MainCamera");
 
-        public float fieldOfView { get; set; } = 60f;
-
-        public float farClipPlane { get; set; } = 1000f;
+        // Nothing is drawn here.
+        public float farClipPlane { set { } }
 
         // Half the view's height, at one unit of depth.
-        private float HalfHeight => (float)Math.Tan(fieldOfView * Math.PI / 360.0);
+        private float HalfHeight => (float)Math.Tan(FieldOfView * Math.PI / 360.0);
 
         private float Aspect => (float)Screen.width / Screen.height;
 

@@ -1,7 +1,5 @@
 // Stand-in for Unity's UnityEngine.Renderer, MeshRenderer, LineRenderer, MeshFilter and Mesh
 // (engine stand-in; not Unity's code). Nothing is drawn; the values set are kept.
-using System;
-
 namespace UnityEngine
 {
     public class Renderer : Component
@@ -60,35 +58,19 @@ namespace UnityEngine
 
     public class MeshFilter : Component
     {
-        // One mesh here: the object's own copy and the shared asset are the same.
-        public Mesh sharedMesh { get; set; }
+        // Placeholder art: a blank mesh; the object's own copy and the shared asset are the same.
+        public Mesh sharedMesh { get; } = new Mesh();
 
         public Mesh mesh => sharedMesh;
     }
 
+    // A blank mesh: no vertices, so empty bounds.
     public class Mesh : Object
     {
-        public Vector3[] vertices { get; set; } = new Vector3[0];
+        public Vector3[] vertices { get; } = new Vector3[0];
 
-        public int[] triangles { get; set; } = new int[0];
+        public int[] triangles { get; } = new int[0];
 
-        // The box around the vertices.
-        public Bounds bounds
-        {
-            get
-            {
-                if (vertices.Length == 0)
-                {
-                    return default(Bounds);
-                }
-                Vector3 min = vertices[0], max = vertices[0];
-                foreach (Vector3 v in vertices)
-                {
-                    min = new Vector3(Math.Min(min.x, v.x), Math.Min(min.y, v.y), Math.Min(min.z, v.z));
-                    max = new Vector3(Math.Max(max.x, v.x), Math.Max(max.y, v.y), Math.Max(max.z, v.z));
-                }
-                return new Bounds((min + max) / 2f, max - min);
-            }
-        }
+        public Bounds bounds => default(Bounds);
     }
 }

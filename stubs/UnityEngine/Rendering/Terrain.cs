@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.Terrain, TerrainData and TreeInstance (engine stand-in; not Unity's
-// code): a flat terrain at its object's height, with the trees and size its data holds.
+// code): a flat terrain at its object's height, of the engine's default size, with no trees.
 namespace UnityEngine
 {
     public class Terrain : Behaviour
@@ -7,9 +7,10 @@ namespace UnityEngine
         // The first terrain of the loaded scenes.
         public static Terrain activeTerrain => FindObjectOfType<Terrain>();
 
-        public TerrainData terrainData { get; set; } = new TerrainData();
+        public TerrainData terrainData { get; } = new TerrainData();
 
-        public float detailObjectDensity { get; set; } = 1f;
+        // No details are drawn here.
+        public float detailObjectDensity { set { } }
 
         // The ground's height above the terrain's object: flat here.
         public float SampleHeight(Vector3 worldPosition) => 0f;
@@ -17,9 +18,9 @@ namespace UnityEngine
 
     public class TerrainData : Object
     {
-        public Vector3 size { get; set; } = new Vector3(1000f, 600f, 1000f);
+        public Vector3 size => new Vector3(1000f, 600f, 1000f);
 
-        public TreeInstance[] treeInstances { get; set; } = new TreeInstance[0];
+        public TreeInstance[] treeInstances { get; } = new TreeInstance[0];
 
         public int treeInstanceCount => treeInstances.Length;
     }

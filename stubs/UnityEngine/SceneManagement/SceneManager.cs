@@ -20,9 +20,9 @@ namespace UnityEngine.SceneManagement
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
-        // Stand-in only: the scenes of the build, in build order (a scene's buildIndex is its place here;
-        // a name not in it is added at the end when loaded). The first one is active at start.
-        public static readonly List<string> BuildScenes = new List<string> { "", "MainMenuSceneNew", "GameIntroScene", "FarmIsland", "HarborIsland", "LootIsland" };
+        // The scenes of the build, in build order (a scene's buildIndex is its place here; a name not in it
+        // is added at the end when loaded). The first one, the loader, is active at start.
+        private static readonly List<string> _buildScenes = new List<string> { "", "MainMenuSceneNew", "GameIntroScene", "FarmIsland", "HarborIsland", "LootIsland" };
 
         public static Scene GetActiveScene() => _active.name == null ? SceneAt(0) : _active;
 
@@ -38,7 +38,7 @@ namespace UnityEngine.SceneManagement
             return operation;
         }
 
-        private static Scene SceneAt(int index) => new Scene(BuildScenes[index], index);
+        private static Scene SceneAt(int index) => new Scene(_buildScenes[index], index);
 
         private static void NextFrame()
         {
@@ -53,11 +53,11 @@ namespace UnityEngine.SceneManagement
                     continue;
                 }
                 _pending.Remove(load);
-                if (!BuildScenes.Contains(load.Name))
+                if (!_buildScenes.Contains(load.Name))
                 {
-                    BuildScenes.Add(load.Name);
+                    _buildScenes.Add(load.Name);
                 }
-                Scene scene = SceneAt(BuildScenes.IndexOf(load.Name));
+                Scene scene = SceneAt(_buildScenes.IndexOf(load.Name));
                 foreach (GameObject go in GameObject.Live.ToArray())
                 {
                     if (go.transform.parent == null && !go.DontDestroy)

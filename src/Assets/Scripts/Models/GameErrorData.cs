@@ -7,13 +7,11 @@ namespace Assets.Scripts.Models
     /// </summary>
     public class GameErrorData
     {
-        public LogType Type { get; private set; }
         public string Condition { get; private set; }
         public string StackTrace { get; private set; }
 
         public GameErrorData(LogType type, string condition, string stackTrace)
         {
-            Type = type;
             Condition = condition;
             StackTrace = stackTrace;
         }

@@ -8,11 +8,10 @@ namespace Assets.Scripts.Controllers.WeaponControllers
     public class ArrowPoolController : MonoBehaviour
     {
         private readonly List<ArrowController> _arrows = new List<ArrowController>();
-        private GameManager _gameManager;
 
+        // Nothing to set up: the pool starts empty and makes arrows from the Paths reference.
         public void Initialize(GameManager gameManager)
         {
-            _gameManager = gameManager;
         }
 
         public ArrowController CreateArrow(ItemArrow arrowItem)

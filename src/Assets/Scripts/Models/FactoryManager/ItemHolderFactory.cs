@@ -8,15 +8,10 @@ namespace Assets.Scripts.Models.FactoryManager
     public static class ItemHolderFactory
     {
         // An unknown item name gives no holder.
-        public static ItemHolder GetItem(string itemName, int amount)
+        public static ItemHolder GetItem(string itemName, int amount = 1)
         {
             var item = ItemBasePool.GetItem(itemName);
             return item != null ? CreateItemHolder(item, amount) : null;
-        }
-
-        public static ItemHolder GetItem(string itemName)
-        {
-            return GetItem(itemName, 1);
         }
 
         public static ItemHolder GetItem(ItemHolderSaveModel saveModel)

@@ -1,5 +1,6 @@
 using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Models.Interactive.Interfaces;
+using Assets.Scripts.Models.Items;
 using Assets.Scripts.UI.GameUi.HUD;
 
 namespace Assets.Scripts.UI.GameUi.GameInventory
@@ -29,15 +30,21 @@ namespace Assets.Scripts.UI.GameUi.GameInventory
             {
                 return;
             }
-            ItemProcessStatus status = _startable.GetWorkStatus();
-            ItemIcon.enabled = status.ItemProcessing != null;
-            if (status.ItemProcessing == null)
+            ItemBase item;
+            float progress;
+            GetStatus(_startable.GetWorkStatus(), out item, out progress);
+            ItemIcon.enabled = item != null;
+            ProgressSprite.fillAmount = item != null ? progress : 0f;
+            if (item != null)
             {
-                ProgressSprite.fillAmount = 0f;
-                return;
+                ItemIcon.spriteName = item.Icon;
             }
-            ItemIcon.spriteName = status.ItemProcessing.Icon;
-            ProgressSprite.fillAmount = status.FullResourceConversionTime > 0
+        }
+
+        protected virtual void GetStatus(ItemProcessStatus status, out ItemBase item, out float progress)
+        {
+            item = status.ItemProcessing;
+            progress = status.FullResourceConversionTime > 0
                 ? status.CurrentResourceConversionTime / status.FullResourceConversionTime
                 : 0f;
         }

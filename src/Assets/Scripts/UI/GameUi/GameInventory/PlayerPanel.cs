@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.InventoryData;
 using Assets.Scripts.Controllers.World.Farming;
 using Assets.Scripts.Models.Interactive.Electricity;
@@ -17,7 +16,6 @@ namespace Assets.Scripts.UI.GameUi.GameInventory
         public InventorySlotsPanel BagInventorySlotsPanel;
         public EquipmentPanel EquipmentPanel;
         public SelectedItemInfoWidget SelectedItemInfoWidget;
-        public GameObject SidePanelRoot;
         public GameObject CloseButton;
 
         private UiBasePanelView _sidePanel;
@@ -69,9 +67,7 @@ namespace Assets.Scripts.UI.GameUi.GameInventory
 
         private UiBasePanelView OpenSidePanel(string prefabName, Dictionary<string, object> showParams)
         {
-            var panelObject = GameResourcesManager.AddChildFromReference(SidePanelRoot, prefabName);
-            _sidePanel = panelObject.GetComponent<UiBasePanelView>();
-            _sidePanel.Init(GameManager, showParams);
+            _sidePanel = GameManager.DisplayManager.ShowPanelView(prefabName, showParams);
             return _sidePanel;
         }
 

@@ -1,6 +1,8 @@
+using System;
+
 namespace Assets.Scripts.Controllers.Characters.PlayerControllers.PlayerActions
 {
-    /// <summary> Timed action of the player: reaches its action moment, then is done after its duration. </summary>
+    /// <summary> Timed action of the player: reaches its action moment (OnAttackTime), then is done after its duration. </summary>
     public abstract class BasePlayerAction
     {
         private readonly float _actionTime;
@@ -8,6 +10,8 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers.PlayerActions
         private float _time;
 
         public bool IsDone { get; private set; }
+
+        public event Action OnAttackTime;
 
         protected BasePlayerAction(float actionTime, float duration)
         {
@@ -25,13 +29,11 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers.PlayerActions
         {
             var previousTime = _time;
             _time += deltaTime;
-            if (previousTime < _actionTime && _time >= _actionTime)
+            if (previousTime < _actionTime && _time >= _actionTime && OnAttackTime != null)
             {
-                OnActionTime();
+                OnAttackTime();
             }
             IsDone = _time >= _duration;
         }
-
-        protected abstract void OnActionTime();
     }
 }

@@ -1,20 +1,8 @@
-using System;
-
 namespace Assets.Scripts.Controllers.Characters.PlayerControllers.PlayerActions
 {
     /// <summary> Bow shot: the arrow is released at OnAttackTime. </summary>
     public class BowAttack : BasePlayerAction
     {
-        public event Action OnAttackTime;
-
         public BowAttack() : base(0.5f, 1f) { }
-
-        protected override void OnActionTime()
-        {
-            if (OnAttackTime != null)
-            {
-                OnAttackTime();
-            }
-        }
     }
 }
