@@ -39,6 +39,7 @@ namespace Game.Tests
             Assert.NotNull(ModelsData.GameWorldData);
             Assert.NotNull(ItemBasePool.GetItem("starter_pack"));
             Assert.Null(ItemBasePool.GetItem("no_such_item"));
+            Assert.All(ModelsData.AllItems.Values, item => Assert.True(item.MaxInSlot > 0, item.Names[0] + " has no room in a slot"));
         }
 
         [Fact]
