@@ -29,9 +29,12 @@ namespace UnityEngine
             set => _persistentDataPath = value;
         }
 
-        // Nothing to quit here: frames run only while the host runs them.
+        // Raised by Quit: the host ends the program.
+        public static event System.Action quitting;
+
         public static void Quit()
         {
+            quitting?.Invoke();
         }
 
         internal static void Raise(string condition, string stackTrace, LogType type)
@@ -42,6 +45,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             logMessageReceived = null;
+            quitting = null;
         }
     }
 }

@@ -15,6 +15,8 @@ namespace UnityEngine
         // Set by DontDestroyOnLoad: a scene change keeps the root objects carrying it.
         internal bool DontDestroy;
         internal bool ActiveSelf = true;
+        // A blank child that a prefab placeholder made for a GameObject field (see Prefabs).
+        internal bool Blank;
         // activeInHierarchy as the components were last told (Awake/OnEnable/OnDisable).
         private bool _notifiedActive;
 
@@ -122,6 +124,7 @@ namespace UnityEngine
 
         internal Component GetComponent(Type type) => Components.Find(type.IsInstanceOfType);
 
+        // A blank child asked for a script it doesn't carry gets one.
         public T GetComponent<T>()
         {
             foreach (Component c in Components)
@@ -130,6 +133,11 @@ namespace UnityEngine
                 {
                     return t;
                 }
+            }
+            Type type = typeof(T);
+            if (Blank && !Destroyed && typeof(MonoBehaviour).IsAssignableFrom(type) && !type.IsAbstract && !(type.Namespace ?? "").StartsWith("UnityEngine"))
+            {
+                return (T)(object)Prefabs.Carry(this, type);
             }
             return default(T);
         }

@@ -192,6 +192,7 @@ namespace UnityEngine
             GameObject copy = new GameObject(source.name, false);
             copy.ActiveSelf = source.ActiveSelf;
             copy.tag = source.tag;
+            copy.Blank = source.Blank;
             map[source] = copy;
             map[source.transform] = copy.transform;
             copy.transform.localPosition = source.transform.localPosition;

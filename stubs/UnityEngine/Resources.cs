@@ -1,7 +1,7 @@
 // Stand-in for Unity's UnityEngine.Resources (engine stand-in; not Unity's code).
 // Text assets are read from Assets/Resources/<path>.json (or .txt) beside the build output; a prefab path
-// gives a placeholder prefab named after the path's last segment, outside the scene: empty, or carrying
-// the game's scripts that segment names (see Prefabs); a sound path gives a blank clip of that name.
+// gives a placeholder prefab outside the scene, written as data or named after the path's last segment
+// and carrying the components that segment names (see Prefabs); a sound path gives a blank clip of that name.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,7 +26,7 @@ namespace UnityEngine
                 }
                 else if (typeof(T) == typeof(GameObject))
                 {
-                    asset = Prefabs.Build(name);
+                    asset = Prefabs.Build(path);
                 }
                 else if (typeof(T) == typeof(AudioClip))
                 {

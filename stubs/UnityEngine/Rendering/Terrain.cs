@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.Terrain, TerrainData and TreeInstance (engine stand-in; not Unity's
-// code): a flat terrain at its object's height, of the engine's default size, with no trees.
+// code): a flat terrain at its object's height, of the engine's default size, with the trees it is given.
 namespace UnityEngine
 {
     public class Terrain : Behaviour
@@ -20,7 +20,7 @@ namespace UnityEngine
     {
         public Vector3 size => new Vector3(1000f, 600f, 1000f);
 
-        public TreeInstance[] treeInstances { get; } = new TreeInstance[0];
+        public TreeInstance[] treeInstances { get; set; } = new TreeInstance[0];
 
         public int treeInstanceCount => treeInstances.Length;
     }

@@ -1,7 +1,7 @@
 // Stand-in for Unity's UnityEngine.SceneManagement.SceneManager, Scene and LoadSceneMode (engine
 // stand-in; not Unity's code). Scenes have no content here: loading one drops the objects of the old
 // scene (roots kept by DontDestroyOnLoad stay, with their children), makes it
-// active and raises sceneLoaded, where the host adds the scene's objects. As in the engine, LoadScene
+// active and raises sceneLoaded, where the host adds the scene's objects, then sends OnLevelWasLoaded. As in the engine, LoadScene
 // happens at the start of the next frame; LoadSceneAsync reports progress then completes one frame later.
 using System;
 using System.Collections.Generic;
@@ -71,7 +71,28 @@ namespace UnityEngine.SceneManagement
                     load.Operation.progress = 1f;
                     load.Operation.isDone = true;
                 }
-                sceneLoaded?.Invoke(scene, load.Mode);
+                // A handler's exception is logged and the others still run; then every script hears of the load.
+                foreach (Action<Scene, LoadSceneMode> handler in sceneLoaded?.GetInvocationList() ?? new Delegate[0])
+                {
+                    try
+                    {
+                        handler(scene, load.Mode);
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.Exception(e);
+                    }
+                }
+                foreach (GameObject go in GameObject.Live.ToArray())
+                {
+                    foreach (Component c in go.Components.ToArray())
+                    {
+                        if (c is MonoBehaviour mb && go.activeInHierarchy && mb.enabled)
+                        {
+                            mb.Call("OnLevelWasLoaded", scene.buildIndex);
+                        }
+                    }
+                }
             }
         }
 

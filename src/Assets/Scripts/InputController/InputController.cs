@@ -37,6 +37,7 @@ namespace Assets.Scripts.Controllers.PlayerControls
 
         public void ManualUpdate(float deltaTime)
         {
+            this._keyboardInputController.ProcessInput(this.InputPlayerBinder);
             this._joystickInputController.ProcessInput(this.InputPlayerBinder);
             this.ProcessTouches();
         }

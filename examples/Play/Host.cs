@@ -1,0 +1,512 @@
+// The start: does the engine's part of starting the game and no more. It builds the first scene's
+// objects, adds each loaded scene's objects (the scenes themselves are not written), runs the frames and
+// works the controls by typed commands, printing what they show.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.MainManagers;
+using Assets.Scripts.Controllers.World.Technics;
+using Assets.Scripts.Network;
+using Assets.Scripts.UI.UiBaseControllers;
+using Assets.Scripts.UI.UiHelpScripts;
+using ParseServer;
+using RestSharp;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Play
+{
+    public class Host
+    {
+        private const string ApplicationId = "island-survival";
+        private const string RestApiKey = "island-survival-rest";
+        private static readonly string[] Islands = { "FarmIsland", "HarborIsland", "LootIsland" };
+        // Where the island's scene holds its objects: the player starts at the respawn position facing +z,
+        // the world objects stand ahead of him.
+        private static readonly Vector3 RespawnPosition = new Vector3(500f, 1f, 500f);
+
+        private readonly string _dataFolder;
+        private readonly TextWriter _output;
+        private readonly HttpWatch _http = new HttpWatch();
+        private LocalParseServer _server;
+
+        public Host(string dataFolder, TextWriter output)
+        {
+            _dataFolder = Path.GetFullPath(dataFolder);
+            _output = output;
+        }
+
+        // Set by Application.Quit.
+        public bool Quit { get; private set; }
+
+        // The errors and exceptions the game logged.
+        public List<string> Errors { get; } = new List<string>();
+
+        public LocalParseServer Server => _server;
+
+        public void Start()
+        {
+            EngineLoop.Reset();
+            Directory.CreateDirectory(_dataFolder);
+            Application.persistentDataPath = _dataFolder;
+            Application.logMessageReceived += OnLog;
+            Application.quitting += () => Quit = true;
+            _server = new LocalParseServer(_dataFolder, ApplicationId, RestApiKey);
+            _server.Start();
+            ServerTimeManager.Client = new RestClient(_server.RootUrl) { Timeout = 5000 };
+            SceneManager.sceneLoaded += OnSceneLoaded;
+            BuildFirstScene();
+        }
+
+        public void Stop()
+        {
+            EngineLoop.Reset();
+            _server?.Stop();
+        }
+
+        private void OnLog(string condition, string stackTrace, LogType type)
+        {
+            if (type == LogType.Error || type == LogType.Exception)
+            {
+                lock (Errors)
+                {
+                    Errors.Add(condition);
+                }
+            }
+        }
+
+        private void BuildFirstScene()
+        {
+            GameObject gameManager = new GameObject("GameManager");
+            ParseRestGameServerApi serverApi = gameManager.AddComponent<ParseRestGameServerApi>();
+            serverApi.ServerUrl = _server.Url;
+            serverApi.ApplicationId = ApplicationId;
+            serverApi.RestApiKey = RestApiKey;
+            gameManager.AddComponent<RewardedVideoPlayer>();
+            gameManager.AddComponent<DontDestroyObject>();
+            new GameObject("SocialManager").AddComponent<SocialManager>().transform.parent = gameManager.transform;
+            gameManager.AddComponent<GameManager>();
+
+            GameObject uiRoot = new GameObject("UIRoot");
+            uiRoot.AddComponent<UIRoot>();
+            uiRoot.AddComponent<DontDestroyObject>();
+            AddChild(uiRoot, "Prefabs/UI/LoaderScreen");
+            new GameObject("UICamera").AddComponent<UICamera>().transform.parent = uiRoot.transform;
+            AddChild(uiRoot, "Prefabs/UI/FullScreenTextController");
+        }
+
+        private static GameObject AddChild(GameObject parent, string prefab)
+        {
+            GameObject child = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(prefab), parent.transform);
+            child.name = child.name.Replace("(Clone)", "");
+            return child;
+        }
+
+        private static GameObject Place(string prefab, Vector3 position)
+        {
+            GameObject go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(prefab), position, Quaternion.identity);
+            go.name = go.name.Replace("(Clone)", "");
+            return go;
+        }
+
+        // The objects that the loaded scene holds and the code looks up.
+        private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+        {
+            if (scene.name == "MainMenuSceneNew")
+            {
+                GameObject camera = new GameObject("BackgroundCamera") { tag = "MainCamera" };
+                camera.AddComponent<Camera>();
+                new GameObject("BackgroundCameraSelector").AddComponent<BackgroundCameraSelector>().Cameras = new[] { camera };
+            }
+            else if (Islands.Contains(scene.name))
+            {
+                new GameObject("RespawnPosition").transform.position = RespawnPosition;
+                GameObject ground = new GameObject("Terrain");
+                Terrain terrain = ground.AddComponent<Terrain>();
+                ground.AddComponent<TerrainCollider>();
+                terrain.terrainData.treeInstances = new[] { new TreeInstance { position = new Vector3(0.5f, 0f, 0.512f), heightScale = 1f } };
+                new GameObject("Sky").AddComponent<TOD_Sky>();
+                new GameObject("CarPlacer").AddComponent<CarPlacer>().transform.position = RespawnPosition + new Vector3(8f, -1f, 4f);
+            }
+        }
+
+        // Runs frames for the game seconds given. A frame waits while the game has a request out to a
+        // server: in the engine frames follow real time, so an answer comes within the game's time-outs.
+        public void Wait(float seconds)
+        {
+            int frames = Math.Max(1, (int)Math.Round(seconds / EngineLoop.Step));
+            for (int i = 0; i < frames && !Quit; i++)
+            {
+                _http.WaitForAnswers();
+                EngineLoop.RunFrame();
+            }
+        }
+
+        // One command as typed; false once the program should end.
+        public bool Execute(string line)
+        {
+            string[] words = Split(line);
+            if (words.Length == 0)
+            {
+                return !Quit;
+            }
+            string command = words[0].ToLowerInvariant();
+            try
+            {
+                switch (command)
+                {
+                    case "wait":
+                        Wait(Number(words, 1));
+                        break;
+                    case "click":
+                        UICamera.Click(Find(words, 1));
+                        Wait(0f);
+                        break;
+                    case "press":
+                    case "release":
+                        UICamera.Press(Find(words, 1), command == "press");
+                        Wait(0f);
+                        break;
+                    case "drag":
+                        UICamera.DragAndDrop(Find(words, 1), new Vector2(10f, 10f), Find(words, 2));
+                        Wait(0f);
+                        break;
+                    case "pick":
+                        Pick(Find(words, 1), words.Length > 2 ? words[2] : null);
+                        Wait(0f);
+                        break;
+                    case "key":
+                        Key(words.Length > 1 ? words[1] : "", Number(words, 2));
+                        break;
+                    case "look":
+                        Look(Number(words, 1), Number(words, 2));
+                        break;
+                    case "screen":
+                        _output.Write(Screen());
+                        break;
+                    case "see":
+                        _output.Write(See());
+                        break;
+                    case "quit":
+                        Quit = true;
+                        break;
+                    default:
+                        _output.WriteLine("unknown command: " + command);
+                        break;
+                }
+            }
+            catch (HostException e)
+            {
+                _output.WriteLine(e.Message);
+            }
+            return !Quit;
+        }
+
+        private static string[] Split(string line)
+        {
+            List<string> words = new List<string>();
+            StringBuilder word = null;
+            bool inBrackets = false;
+            foreach (char c in line.Trim())
+            {
+                if (char.IsWhiteSpace(c) && !inBrackets)
+                {
+                    if (word != null)
+                    {
+                        words.Add(word.ToString());
+                        word = null;
+                    }
+                    continue;
+                }
+                inBrackets = c == '[' ? true : c == ']' ? false : inBrackets;
+                (word = word ?? new StringBuilder()).Append(c);
+            }
+            if (word != null)
+            {
+                words.Add(word.ToString());
+            }
+            return words.ToArray();
+        }
+
+        private static float Number(string[] words, int index)
+        {
+            if (words.Length <= index || !float.TryParse(words[index], NumberStyles.Float, CultureInfo.InvariantCulture, out float value))
+            {
+                throw new HostException("a number is missing: " + string.Join(" ", words));
+            }
+            return value;
+        }
+
+        private void Key(string name, float seconds)
+        {
+            if (!Enum.TryParse(name, out KeyCode key))
+            {
+                throw new HostException("unknown key: " + name);
+            }
+            Input.PressKey(key);
+            Wait(seconds);
+            Input.ReleaseKey(key);
+            Wait(0f);
+        }
+
+        // A swipe on the right half of the screen, over a few frames.
+        private void Look(float dx, float dy)
+        {
+            const int steps = 5;
+            Vector2 start = new Vector2(UnityEngine.Screen.width * 0.75f, UnityEngine.Screen.height * 0.5f);
+            Input.SetTouches(new Touch { fingerId = 7, position = start, phase = TouchPhase.Began });
+            Wait(0f);
+            for (int i = 1; i <= steps; i++)
+            {
+                Input.SetTouches(new Touch { fingerId = 7, position = start + new Vector2(dx, dy) * i / steps, phase = TouchPhase.Moved });
+                Wait(0f);
+            }
+            Input.SetTouches(new Touch { fingerId = 7, position = start + new Vector2(dx, dy), phase = TouchPhase.Ended });
+            Wait(0f);
+        }
+
+        private static void Pick(GameObject go, string value)
+        {
+            UIPopupList list = go.GetComponent<UIPopupList>() ?? go.GetComponentInChildren<UIPopupList>();
+            if (list == null)
+            {
+                throw new HostException("no popup list: " + go.name);
+            }
+            if (!list.items.Contains(value))
+            {
+                throw new HostException("no such value in " + go.name + ": " + value + " (" + string.Join(", ", list.items) + ")");
+            }
+            list.value = value;
+        }
+
+        // The first visible object whose path under the UI root (or, outside the UI, whose name) ends with
+        // the given path; [text] picks the clickable object that shows that label text.
+        private static GameObject Find(string[] words, int index)
+        {
+            if (words.Length <= index)
+            {
+                throw new HostException("an object is missing: " + string.Join(" ", words));
+            }
+            string path = words[index];
+            if (path.StartsWith("[") && path.EndsWith("]"))
+            {
+                string text = path.Substring(1, path.Length - 2);
+                foreach (GameObject go in UiObjects().Where(IsClickable))
+                {
+                    if (go.GetComponentsInChildren<UILabel>().Any(label => label.text == text))
+                    {
+                        return go;
+                    }
+                }
+                throw new HostException("no object shows: " + text);
+            }
+            foreach (GameObject go in UiObjects())
+            {
+                string full = PathOf(go);
+                if (full == path || full.EndsWith("/" + path))
+                {
+                    return go;
+                }
+            }
+            GameObject world = GameObject.Live.Find(go => go.activeInHierarchy && (go.name == path || PathOf(go).EndsWith("/" + path)));
+            return world ?? throw new HostException("no such object: " + path);
+        }
+
+        private static GameObject UiRoot => UIRoot.list.Count > 0 ? UIRoot.list[0].gameObject : null;
+
+        // The visible objects under the UI root, depth first.
+        private static IEnumerable<GameObject> UiObjects()
+        {
+            GameObject root = UiRoot;
+            return root == null ? Enumerable.Empty<GameObject>() : Tree(root).Where(go => go.activeInHierarchy);
+        }
+
+        private static IEnumerable<GameObject> Tree(GameObject go)
+        {
+            yield return go;
+            foreach (Transform child in go.transform.Children.ToArray())
+            {
+                foreach (GameObject g in Tree(child.gameObject))
+                {
+                    yield return g;
+                }
+            }
+        }
+
+        private static string PathOf(GameObject go)
+        {
+            string path = go.name;
+            for (Transform t = go.transform.parent; t != null && t.gameObject != UiRoot; t = t.parent)
+            {
+                path = t.gameObject.name + "/" + path;
+            }
+            return path;
+        }
+
+        // Scripts that take taps, presses or drops.
+        private static bool IsClickable(GameObject go)
+        {
+            foreach (Component c in go.Components)
+            {
+                if (c is MonoBehaviour && !c.Destroyed && ((c as UIEventListener) != null
+                    ? ((UIEventListener)c).onClick != null || ((UIEventListener)c).onPress != null
+                    : new[] { "OnClick", "OnPress", "OnDrop", "OnDragStart" }.Any(m => HasMessage(c.GetType(), m))))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private static bool HasMessage(Type type, string name)
+        {
+            for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                if (t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) != null)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        // The open screen view and its mode, its dialogs and panels, the visible clickable objects, labels
+        // and sprites.
+        private static string Screen()
+        {
+            StringBuilder text = new StringBuilder();
+            UiBaseScreenView view = UnityEngine.Object.FindObjectOfType<GameManager>()?.DisplayManager?.GetCurrentScreenView();
+            text.AppendLine("screen: " + (view == null ? "none" : view.GetType().Name + (string.IsNullOrEmpty(view.ScreenMode) ? "" : " (" + view.ScreenMode + ")")));
+            if (view != null)
+            {
+                foreach (UiBaseView dialog in view.OpenedDialogViews)
+                {
+                    text.AppendLine("dialog: " + dialog.GetType().Name);
+                }
+                foreach (UiBasePanelView panel in UnityEngine.Object.FindObjectsOfType<UiBasePanelView>())
+                {
+                    if (panel.Root == null || panel.Root.activeInHierarchy)
+                    {
+                        text.AppendLine("panel: " + panel.GetType().Name);
+                    }
+                }
+            }
+            foreach (GameObject go in UiObjects())
+            {
+                if (IsClickable(go))
+                {
+                    text.AppendLine("button: " + PathOf(go));
+                }
+                foreach (UILabel label in go.Components.OfType<UILabel>())
+                {
+                    if (!string.IsNullOrEmpty(label.text))
+                    {
+                        text.AppendLine("label: " + PathOf(go) + " = " + label.text);
+                    }
+                }
+                foreach (UISprite sprite in go.Components.OfType<UISprite>())
+                {
+                    if (!string.IsNullOrEmpty(sprite.spriteName))
+                    {
+                        text.AppendLine("sprite: " + PathOf(go) + " = " + sprite.spriteName);
+                    }
+                }
+            }
+            return text.ToString();
+        }
+
+        // The world objects within 15 m of the view, and what the centre of the view hits.
+        private static string See()
+        {
+            StringBuilder text = new StringBuilder();
+            Camera camera = Camera.main;
+            if (camera == null)
+            {
+                return "no camera\n";
+            }
+            Vector3 eye = camera.transform.position;
+            text.AppendLine("at " + eye + " looking " + camera.transform.forward);
+            foreach (GameObject go in GameObject.Live.ToArray())
+            {
+                if (go.activeInHierarchy && go.transform.parent == null && go != UiRoot && go.name != "Terrain")
+                {
+                    float distance = (go.transform.position - eye).magnitude;
+                    if (distance <= 15f)
+                    {
+                        text.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0}: {1:0.0} m", go.name, distance));
+                    }
+                }
+            }
+            Ray ray = camera.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0f));
+            text.AppendLine(Physics.Raycast(ray, out RaycastHit hit, 100f)
+                ? string.Format(CultureInfo.InvariantCulture, "view hits: {0} at {1:0.0} m", PathOf(hit.collider.gameObject), hit.distance)
+                : "view hits: nothing");
+            return text.ToString();
+        }
+
+        private sealed class HostException : Exception
+        {
+            public HostException(string message) : base(message)
+            {
+            }
+        }
+
+        // Counts the HTTP requests in flight (the runtime's own diagnostics of its HTTP client).
+        private sealed class HttpWatch : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+        {
+            private int _inFlight;
+            private long _lastAnswer;
+
+            public HttpWatch()
+            {
+                DiagnosticListener.AllListeners.Subscribe(this);
+            }
+
+            // Until no request is out and the last answer had time to reach its callback (5 s at most).
+            public void WaitForAnswers()
+            {
+                Stopwatch clock = Stopwatch.StartNew();
+                while (clock.ElapsedMilliseconds < 5000 && (Volatile.Read(ref _inFlight) > 0 || Environment.TickCount64 - Interlocked.Read(ref _lastAnswer) < 30))
+                {
+                    Thread.Sleep(1);
+                }
+            }
+
+            public void OnNext(DiagnosticListener listener)
+            {
+                if (listener.Name == "HttpHandlerDiagnosticListener")
+                {
+                    listener.Subscribe(this);
+                }
+            }
+
+            public void OnNext(KeyValuePair<string, object> value)
+            {
+                if (value.Key == "System.Net.Http.HttpRequestOut.Start")
+                {
+                    Interlocked.Increment(ref _inFlight);
+                }
+                else if (value.Key == "System.Net.Http.HttpRequestOut.Stop")
+                {
+                    Interlocked.Exchange(ref _lastAnswer, Environment.TickCount64);
+                    Interlocked.Decrement(ref _inFlight);
+                }
+            }
+
+            public void OnCompleted()
+            {
+            }
+
+            public void OnError(Exception error)
+            {
+            }
+        }
+    }
+}
