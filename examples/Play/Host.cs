@@ -432,7 +432,7 @@ namespace Play
                 return "no camera\n";
             }
             Vector3 eye = camera.transform.position;
-            text.AppendLine("at " + eye + " looking " + camera.transform.forward);
+            text.AppendLine("at " + Format(eye) + " looking " + Format(camera.transform.forward));
             foreach (GameObject go in GameObject.Live.ToArray())
             {
                 if (go.activeInHierarchy && go.transform.parent == null && go != UiRoot && go.name != "Terrain")
@@ -450,6 +450,8 @@ namespace Play
                 : "view hits: nothing");
             return text.ToString();
         }
+
+        private static string Format(Vector3 v) => string.Format(CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0}, {2:0.0})", v.x, v.y, v.z);
 
         private sealed class HostException : Exception
         {
