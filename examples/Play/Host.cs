@@ -137,8 +137,9 @@ namespace Play
             }
         }
 
-        // Runs frames for the game seconds given. A frame waits while the game has a request out to a
-        // server: in the engine frames follow real time, so an answer comes within the game's time-outs.
+        // Runs frames for the game seconds given. In the engine frames follow real time, so a server's answer
+        // comes within the game's time-outs: here a frame lasts a millisecond at least (game time runs at most
+        // 33 times as fast), and waits while the game has a request out.
         public void Wait(float seconds)
         {
             int frames = Math.Max(1, (int)Math.Round(seconds / EngineLoop.Step));
@@ -175,7 +176,7 @@ namespace Play
                         Wait(0f);
                         break;
                     case "drag":
-                        UICamera.DragAndDrop(Find(words, 1), new Vector2(10f, 10f), Find(words, 2));
+                        Drag(Find(words, 1), words.Length > 2 ? words[2] : "");
                         Wait(0f);
                         break;
                     case "pick":
@@ -272,6 +273,19 @@ namespace Play
             Wait(0f);
         }
 
+        // Onto an object, or by an offset in pixels ("DX,DY") where nothing is dropped on.
+        private static void Drag(GameObject go, string target)
+        {
+            string[] offset = target.Split(',');
+            if (offset.Length == 2 && float.TryParse(offset[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float dx)
+                && float.TryParse(offset[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float dy))
+            {
+                UICamera.DragAndDrop(go, new Vector2(dx, dy), null);
+                return;
+            }
+            UICamera.DragAndDrop(go, new Vector2(10f, 10f), Find(new[] { "drag", target }, 1));
+        }
+
         private static void Pick(GameObject go, string value)
         {
             UIPopupList list = go.GetComponent<UIPopupList>() ?? go.GetComponentInChildren<UIPopupList>();
@@ -297,12 +311,17 @@ namespace Play
             string path = words[index];
             if (path.StartsWith("[") && path.EndsWith("]"))
             {
+                // The label's nearest object (itself or a parent) holding something clickable.
                 string text = path.Substring(1, path.Length - 2);
-                foreach (GameObject go in UiObjects().Where(IsClickable))
+                foreach (UILabel label in UiObjects().SelectMany(go => go.Components.OfType<UILabel>()).Where(label => label.text == text))
                 {
-                    if (go.GetComponentsInChildren<UILabel>().Any(label => label.text == text))
+                    for (Transform t = label.transform; t != null && t.gameObject != UiRoot; t = t.parent)
                     {
-                        return go;
+                        GameObject clickable = Tree(t.gameObject).FirstOrDefault(go => go.activeInHierarchy && IsClickable(go));
+                        if (clickable != null)
+                        {
+                            return clickable;
+                        }
                     }
                 }
                 throw new HostException("no object shows: " + text);
@@ -357,7 +376,7 @@ namespace Play
             {
                 if (c is MonoBehaviour && !c.Destroyed && ((c as UIEventListener) != null
                     ? ((UIEventListener)c).onClick != null || ((UIEventListener)c).onPress != null
-                    : new[] { "OnClick", "OnPress", "OnDrop", "OnDragStart" }.Any(m => HasMessage(c.GetType(), m))))
+                    : new[] { "OnClick", "OnPress", "OnDrop", "OnDragStart", "OnDrag" }.Any(m => HasMessage(c.GetType(), m))))
                 {
                     return true;
                 }
@@ -475,6 +494,7 @@ namespace Play
             public void WaitForAnswers()
             {
                 Stopwatch clock = Stopwatch.StartNew();
+                Thread.Sleep(1);
                 while (clock.ElapsedMilliseconds < 5000 && (Volatile.Read(ref _inFlight) > 0 || Environment.TickCount64 - Interlocked.Read(ref _lastAnswer) < 30))
                 {
                     Thread.Sleep(1);

@@ -4,6 +4,9 @@ using UnityEngine;
 
 public class UIScrollBar : MonoBehaviour
 {
+    // The bar's length on the screen, in pixels: a drag along it moves the value.
+    private const float Length = 500f;
+
     // More than 1: the value snaps to that many evenly spaced steps between 0 and 1.
     public int numberOfSteps;
     public List<EventDelegate> onChange = new List<EventDelegate>();
@@ -24,5 +27,10 @@ public class UIScrollBar : MonoBehaviour
                 EventDelegate.Execute(onChange);
             }
         }
+    }
+
+    private void OnDrag(Vector2 delta)
+    {
+        value += delta.x / Length;
     }
 }

@@ -21,7 +21,7 @@ namespace Assets.Scripts.Controllers.MainManagers
         
         public static void SetFirstLaunchTime()
         {
-            if (!PlayerPrefs.HasKey("FirstLaunchTime"))
+            if (!PlayerPrefs.HasKey("FirstLaunchTime") && CurrentServerTime != null)
             {
                 Debug.Log("SET FIRST LAUNCH TIME - " + CurrentServerTime);
                 PlayerPrefs.SetString("FirstLaunchTime", CurrentServerTime.ToString());
@@ -54,6 +54,7 @@ namespace Assets.Scripts.Controllers.MainManagers
             {
                 var responseDate = new DateTime();
                 var responseHeader = response.Headers.FirstOrDefault(x => x.Name == "Date");
+                if (responseHeader == null) return;
                 DateTime.TryParse(responseHeader.Value.ToString().Replace("\"", string.Empty), out responseDate);
                 CurrentServerTime = responseDate;
                 Debug.Log("GOT Google TIME");

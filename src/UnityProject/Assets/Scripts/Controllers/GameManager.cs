@@ -160,7 +160,7 @@ namespace Assets.Scripts.Controllers
 			}
 
 
-			if (loadedScene.name == "FarmIsland")
+			if (loadedScene.name == "FarmIsland" || loadedScene.name == "HarborIsland" || loadedScene.name == "LootIsland")
 			{
 				Controllers.SoundManager.Instance.StopMusic("main_theme_music", 0f);
 				LevelManager.InitLevelAfterLevelSceneLoaded();
