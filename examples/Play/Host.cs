@@ -61,6 +61,11 @@ namespace Play
             _server = new LocalParseServer(_dataFolder, ApplicationId, RestApiKey);
             _server.Start();
             ServerTimeManager.Client = new RestClient(_server.RootUrl) { Timeout = 5000 };
+            // The first requests of a process are slow to start (the HTTP client is compiled on first use):
+            // a request of each kind before the first frame, as the engine's own start would take that time.
+            RestClient warmUp = new RestClient(_server.RootUrl);
+            warmUp.Execute(new RestRequest(Method.GET));
+            warmUp.Execute(new RestRequest(Method.POST).AddParameter("application/json", "{}", ParameterType.RequestBody));
             SceneManager.sceneLoaded += OnSceneLoaded;
             BuildFirstScene();
         }
@@ -150,6 +155,13 @@ namespace Play
             }
         }
 
+        // A tap is handled within a frame: what it destroyed is gone at that frame's end, then a frame runs.
+        private void EndOfFrame()
+        {
+            EngineLoop.DestroyPending();
+            Wait(0f);
+        }
+
         // One command as typed; false once the program should end.
         public bool Execute(string line)
         {
@@ -168,20 +180,20 @@ namespace Play
                         break;
                     case "click":
                         UICamera.Click(Find(words, 1));
-                        Wait(0f);
+                        EndOfFrame();
                         break;
                     case "press":
                     case "release":
                         UICamera.Press(Find(words, 1), command == "press");
-                        Wait(0f);
+                        EndOfFrame();
                         break;
                     case "drag":
                         Drag(Find(words, 1), words.Length > 2 ? words[2] : "");
-                        Wait(0f);
+                        EndOfFrame();
                         break;
                     case "pick":
                         Pick(Find(words, 1), words.Length > 2 ? words[2] : null);
-                        Wait(0f);
+                        EndOfFrame();
                         break;
                     case "key":
                         Key(words.Length > 1 ? words[1] : "", Number(words, 2));
@@ -425,14 +437,14 @@ namespace Play
                 }
                 foreach (UILabel label in go.Components.OfType<UILabel>())
                 {
-                    if (!string.IsNullOrEmpty(label.text))
+                    if (label.enabled && !string.IsNullOrEmpty(label.text))
                     {
                         text.AppendLine("label: " + PathOf(go) + " = " + label.text);
                     }
                 }
                 foreach (UISprite sprite in go.Components.OfType<UISprite>())
                 {
-                    if (!string.IsNullOrEmpty(sprite.spriteName))
+                    if (sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName))
                     {
                         text.AppendLine("sprite: " + PathOf(go) + " = " + sprite.spriteName);
                     }
@@ -495,7 +507,8 @@ namespace Play
             {
                 Stopwatch clock = Stopwatch.StartNew();
                 Thread.Sleep(1);
-                while (clock.ElapsedMilliseconds < 5000 && (Volatile.Read(ref _inFlight) > 0 || Environment.TickCount64 - Interlocked.Read(ref _lastAnswer) < 30))
+                while (clock.ElapsedMilliseconds < 5000 && (Volatile.Read(ref _inFlight) > 0 || Environment.TickCount64 - Interlocked.Read(ref _lastAnswer) < 30
+                    || (ThreadPool.PendingWorkItemCount > 0 && clock.ElapsedMilliseconds < 20)))
                 {
                     Thread.Sleep(1);
                 }

@@ -91,7 +91,8 @@ namespace UnityEngine
             }
         }
 
-        private static void DestroyPending()
+        // Also called by the host after a tap, which the engine would deliver within a frame.
+        internal static void DestroyPending()
         {
             while (PendingDestroy.Count > 0)
             {

@@ -37,7 +37,7 @@ namespace Game.Tests
             {
                 _host.Execute(command);
             }
-            Assert.Empty(_host.Errors);
+            Assert.True(_host.Errors.Count == 0, string.Join("\n", _host.Errors));
         }
 
         private void Restart()
@@ -137,7 +137,7 @@ namespace Game.Tests
         [Fact]
         public void SavedGameContinuesWhereItWasSaved()
         {
-            Run("click NewGameButton", "click YesButton", "wait 5", "key W 1", "click InventoryButton", "drag Slot_1 Slot_9", "click CloseButton",
+            Run("click NewGameButton", "click YesButton", "wait 5", "key W 1", "click InventoryButton", "drag BagInventorySlotsPanel/Root/SlotsGrid/Slot_1 BagInventorySlotsPanel/Root/SlotsGrid/Slot_9", "click CloseButton",
                 "click GamePlayScreenView(Clone)/Root/OptionsButton", "click SaveButton", "click YesButton", "wait 1");
             var player = Game.LevelManager.Player;
             var position = player.transform.position;

@@ -79,7 +79,7 @@ namespace Assets.Scripts.UI.GameUi
             SetWidgetEnabled(ConstructionButtons, screenModeName == "HUD_Construction" || screenModeName == "HUD_Groundplaced");
             SetWidgetEnabled(CarControlWidget, car);
             OptionsButton.SetActive(walking || car);
-            if (walking)
+            if (walking || inventory)
             {
                 QuickSlotsPanel.Show();
             }

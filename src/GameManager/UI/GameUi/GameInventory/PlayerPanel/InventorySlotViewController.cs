@@ -151,10 +151,10 @@ namespace Assets.Scripts.UI.GameUi.GameInventory
 
         private void OnDragEnd()
         {
+            Destroy(DragObject);
+
             if (ItemHolder == null)
                 return;
-
-            Destroy(DragObject);
 
             UpdateView();
         }
@@ -248,8 +248,9 @@ namespace Assets.Scripts.UI.GameUi.GameInventory
                 else
                 {
                     var temp = ItemHolder;
-                    ItemHolder = slotViewContr.ItemHolder;
+                    var dragged = slotViewContr.ItemHolder;
                     slotViewContr.ItemHolder = temp;
+                    if (slotViewContr.ItemHolder == temp) ItemHolder = dragged;
 
                     slotViewContr.UpdateView();
                     UpdateView();
