@@ -49,8 +49,6 @@ namespace Play
         // The errors and exceptions the game logged.
         public List<string> Errors { get; } = new List<string>();
 
-        public LocalParseServer Server => _server;
-
         public void Start()
         {
             EngineLoop.Reset();
@@ -112,13 +110,6 @@ namespace Play
             GameObject child = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(prefab), parent.transform);
             child.name = child.name.Replace("(Clone)", "");
             return child;
-        }
-
-        private static GameObject Place(string prefab, Vector3 position)
-        {
-            GameObject go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(prefab), position, Quaternion.identity);
-            go.name = go.name.Replace("(Clone)", "");
-            return go;
         }
 
         // The objects that the loaded scene holds and the code looks up.

@@ -184,17 +184,12 @@ namespace ParseServer
                 return (200, answer);
             }
 
-            if (parts.Length == 2 && parts[0] == "users" && (method == "GET" || method == "PUT"))
+            if (parts.Length == 2 && parts[0] == "users" && method == "PUT")
             {
                 var user = users[parts[1]]?.AsObject();
                 if (user == null)
                 {
                     return Error(404, 101, "Object not found.");
-                }
-
-                if (method == "GET")
-                {
-                    return (200, WithoutPassword(user));
                 }
 
                 var token = request.Headers["X-Parse-Session-Token"];
