@@ -34,7 +34,7 @@ namespace Assets.Scripts.UI.GameUi.GameInventory
             var source = _fromSlot.ItemHolder;
             var target = _toSlot.ItemHolder;
             bool fits = target == null || (source.Item.IsStackable && target.Item.Names.Contains(source.Item.Names[0]));
-            _maxAmount = fits ? source.Amount : 0;
+            _maxAmount = fits ? System.Math.Min(source.Amount, source.Item.MaxInSlot - (target == null ? 0 : target.Amount)) : 0;
             _amount = _maxAmount;
             ItemIcon.spriteName = source.Item.Icon;
             UpdateAmountLabel();

@@ -22,6 +22,13 @@ namespace Assets.Scripts.UI.GameUi.GameInventory
             return ActiveSlotView != null && ActiveSlotView.ItemHolder != null;
         }
 
+        // The hand lets go of an item moved out of the active slot.
+        public override void OnUpdate(float deltaTime)
+        {
+            base.OnUpdate(deltaTime);
+            Player.PlayerEquipmentController.UpdateItem();
+        }
+
         private void OnSlotClicked(GameObject go)
         {
             var slotView = go.GetComponent<InventorySlotViewController>();

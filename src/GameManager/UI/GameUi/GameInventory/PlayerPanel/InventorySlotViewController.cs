@@ -266,7 +266,7 @@ namespace Assets.Scripts.UI.GameUi.GameInventory
 
         private bool IsSameStackType(ItemHolder itemHolder1, ItemHolder itemHolder2)
         {
-            return itemHolder1.Item.Names.Contains(itemHolder2.Item.Names[0]) & itemHolder1.Item.IsStackable;
+            return itemHolder1.Item.Names.Contains(itemHolder2.Item.Names[0]) & itemHolder1.Item.IsStackable & itemHolder1.Amount + itemHolder2.Amount <= itemHolder1.Item.MaxInSlot;
         }
 
         private void ClearItemInfoData()

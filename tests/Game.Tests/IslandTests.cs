@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Linq;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.InventoryData;
+using Assets.Scripts.Models.FactoryManager;
+using Play;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The player's jobs on the island, played through the host from a new game.
+    public class IslandTests : IDisposable
+    {
+        private const string Bag = "BagInventorySlotsPanel/Root/SlotsGrid/Slot_";
+        private const string Quick = "QuickSlotsPanel/Root/SlotsGrid/Slot_";
+        private readonly string _data = Path.Combine(Path.GetTempPath(), "play-test-" + Guid.NewGuid().ToString("N"));
+        private readonly StringWriter _screen = new StringWriter();
+        private readonly Host _host;
+
+        public IslandTests()
+        {
+            _host = new Host(_data, _screen);
+            _host.Start();
+            Run("wait 3", "click NewGameButton", "click YesButton", "wait 3");
+        }
+
+        public void Dispose()
+        {
+            _host.Stop();
+            Directory.Delete(_data, true);
+        }
+
+        private void Run(params string[] commands)
+        {
+            foreach (var command in commands)
+            {
+                _screen.GetStringBuilder().Clear();
+                _host.Execute(command);
+                Assert.DoesNotContain("no such object", _screen.ToString());
+            }
+            Assert.True(_host.Errors.Count == 0, string.Join("\n", _host.Errors));
+        }
+
+        private static GameManager Game => UnityEngine.Object.FindObjectOfType<GameManager>();
+
+        private static PlayerInventory Inventory => Game.LevelManager.Player.InventoryController.PlayerInventory;
+
+        private static string InHand => Game.LevelManager.Player.PlayerEquipmentController.GetCurrentItemController().SelectedItem?.Item.Names[0];
+
+        private static string At(Inventory inventory, int slot) => inventory.Slots[slot].PlacedItem?.Item.Names[0];
+
+        [Fact]
+        public void ItemsMoveBetweenBagQuickSlotsHandsAndGround()
+        {
+            Run("click ModeButtons/Root/InventoryButton", "drag " + Bag + "0 " + Quick + "0", "drag " + Bag + "2 " + Quick + "1");
+            Assert.Equal("knife", At(Inventory.QuickSlots, 0));
+            Assert.Null(At(Inventory.BagInventory, 0));
+            Run("click MoveButton");
+            Assert.Equal(5, Inventory.QuickSlots.Slots[1].PlacedItem.Amount);
+
+            Run("drag " + Bag + "4 DropPlace", "click PlayerPanel/Root/CloseButton", "wait 2");
+            Assert.Equal(0, Inventory.BagInventory.GetAmountResourceByName("keycard_green"));
+            Run("key F 0.2");
+            Assert.Equal(1, Inventory.BagInventory.GetAmountResourceByName("keycard_green"));
+
+            Run("click " + Quick + "0", "wait 0.5");
+            Assert.Equal("knife", InHand);
+            Run("click " + Quick + "0", "wait 0.5");
+            Assert.Null(InHand);
+            Run("click " + Quick + "1", "wait 0.5");
+            Assert.Equal(4, Inventory.QuickSlots.Slots[1].PlacedItem.Amount);
+            Assert.Null(InHand);
+
+            // The hand lets go of the knife once it leaves its quick slot.
+            Run("click " + Quick + "0", "key I 0.2", "drag " + Quick + "0 " + Bag + "9", "wait 0.5");
+            Assert.Equal("knife", At(Inventory.BagInventory, 9));
+            Assert.Null(InHand);
+        }
+
+        [Fact]
+        public void PilesStayWithinASlotAndClothingOnlyOnItsWearPoint()
+        {
+            Inventory.BagInventory.Slots[10].PlacedItem = ItemHolderFactory.GetItem("canned_food_fish", 8);
+            Inventory.BagInventory.Slots[11].PlacedItem = ItemHolderFactory.GetItem("jacket", 1);
+            Run("click ModeButtons/Root/InventoryButton", "drag " + Bag + "3 " + Bag + "10");
+            Assert.Equal(new[] { 8, 4 }, new[] { 3, 10 }.Select(i => Inventory.BagInventory.Slots[i].PlacedItem.Amount));
+
+            Run("drag " + Bag + "3 " + Quick + "0", "click MoveButton", "drag " + Bag + "10 " + Quick + "0");
+            Assert.Contains("AmountLabel = 2/2", Screen());
+            Run("click MoveButton");
+            Assert.Equal(10, Inventory.QuickSlots.Slots[0].PlacedItem.Amount);
+            Assert.Equal(2, Inventory.BagInventory.Slots[10].PlacedItem.Amount);
+
+            Run("drag " + Bag + "0 VestSlotView", "drag " + Bag + "11 HatSlotView");
+            Assert.Null(At(Inventory.EquipmentInventory, 0));
+            Assert.Null(At(Inventory.EquipmentInventory, 1));
+            Run("drag " + Bag + "11 VestSlotView");
+            Assert.Equal("jacket", At(Inventory.EquipmentInventory, 1));
+            Run("drag VestSlotView " + Bag + "0");
+            Assert.Equal("jacket", At(Inventory.EquipmentInventory, 1));
+            Assert.Equal("knife", At(Inventory.BagInventory, 0));
+            Run("drag VestSlotView " + Bag + "11");
+            Assert.Equal("jacket", At(Inventory.BagInventory, 11));
+            Assert.Null(At(Inventory.EquipmentInventory, 1));
+        }
+
+        private string Screen()
+        {
+            _screen.GetStringBuilder().Clear();
+            _host.Execute("screen");
+            return _screen.ToString();
+        }
+    }
+}
