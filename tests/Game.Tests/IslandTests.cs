@@ -105,6 +105,35 @@ namespace Game.Tests
             Assert.Null(At(Inventory.EquipmentInventory, 1));
         }
 
+        [Fact]
+        public void CraftingPaysTheRecipeAndDeliversTheItemInTime()
+        {
+            Run("click ModeButtons/Root/CraftButton", "click CommonButton", "click [item-bandage]");
+            Assert.Contains("Ingredient_0/ItemNameLabel = item-cloth", Screen());
+            Run("click StartCraftButton");
+            Assert.Contains("InfoLog/TextLabel = ui-not_enough_resources_to_craft", Screen());
+            Assert.Null(Game.LevelManager.Player.CraftController.CurrentCraft);
+
+            Inventory.BagInventory.AddItemsPack(ItemBasePool.GetItem("cloth"), 4);
+            Run("click StartCraftButton", "wait 1");
+            Assert.Equal(2, Inventory.GetAmountResourceByName("cloth"));
+            Assert.Contains("StartCraftLabel = ui-cancel_craft", Screen());
+            Assert.Contains("RemainingTimeLabel = ", Screen());
+            Run("click StartCraftButton");
+            Assert.Equal(4, Inventory.GetAmountResourceByName("cloth"));
+            Assert.Null(Game.LevelManager.Player.CraftController.CurrentCraft);
+
+            Run("click StartCraftButton", "click SkipButton");
+            Assert.NotNull(Game.LevelManager.Player.CraftController.CurrentCraft);
+            Run("wait 6");
+            Assert.Equal(1, Inventory.GetAmountResourceByName("bandage"));
+
+            Game.GameMoney.WriteMoney(100, 100);
+            Run("click StartCraftButton", "click SkipButton", "wait 0.5");
+            Assert.Equal(2, Inventory.GetAmountResourceByName("bandage"));
+            Assert.True(Game.GameMoney.GetMoneyAmount() < 100);
+        }
+
         private string Screen()
         {
             _screen.GetStringBuilder().Clear();
