@@ -134,6 +134,55 @@ namespace Game.Tests
             Assert.True(Game.GameMoney.GetMoneyAmount() < 100);
         }
 
+        [Fact]
+        public void StatsDrainConsumablesRaiseThemDeathAndSleepOpenTheirDialogs()
+        {
+            var stats = Game.LevelManager.Player.PlayerStatsController;
+            Run("wait 60");
+            Assert.InRange(stats.Hunger.CurrentValue, 1f, 99.5f);
+            Assert.InRange(stats.Thirst.CurrentValue, 1f, 99.5f);
+            Assert.DoesNotContain("HungerView/CurrentLevelLabel = 100\n", Screen());
+            Assert.DoesNotContain("ThirstView/CurrentLevelLabel = 100\n", Screen());
+
+            var thirst = stats.Thirst.CurrentValue;
+            var hunger = stats.Hunger.CurrentValue;
+            Run("click ModeButtons/Root/InventoryButton", "drag " + Bag + "2 " + Quick + "1", "click MoveButton", "drag " + Bag + "3 " + Quick + "2", "click MoveButton",
+                "click PlayerPanel/Root/CloseButton", "click " + Quick + "1", "click " + Quick + "2");
+            Assert.True(stats.Thirst.CurrentValue > thirst && stats.Hunger.CurrentValue > hunger);
+            Assert.Equal(4, Inventory.GetAmountResourceByName("water_bottle"));
+
+            Game.LevelManager.Player.MakeDamage(150);
+            Run("wait 1");
+            Assert.Contains("dialog: UiDeadView", Screen());
+            stats.Thirst.UpdateStat(-100);
+            Run("click RespawnNowButton");
+            Assert.Contains("InfoLog/TextLabel = ui-not_enough_coins", Screen());
+            Assert.True(stats.IsDead);
+            Game.GameMoney.WriteMoney(200, 200);
+            Run("click RespawnNowButton", "wait 2");
+            Assert.False(stats.IsDead);
+            Assert.Equal(50f, stats.Health.CurrentValue, 0);
+            Assert.True(stats.Thirst.CurrentValue >= 49f);
+            Assert.DoesNotContain("dialog:", Screen());
+
+            stats.Infection.UpdateStat(100);
+            Run("wait 1");
+            Assert.Contains("dialog: UiSleepView", Screen());
+        }
+
+        [Fact]
+        public void LoadLastSaveAfterDeathStartsANewGameWhenNothingIsSaved()
+        {
+            Run("key W 2");
+            Game.LevelManager.Player.MakeDamage(150);
+            Run("wait 1", "click LoadLastSaveButton", "wait 5");
+            var screen = Screen();
+            Assert.Contains("screen: GamePlayScreenView (HUD_Simple)", screen);
+            Assert.DoesNotContain("dialog:", screen);
+            Assert.False(Game.LevelManager.Player.PlayerStatsController.IsDead);
+            Assert.Equal(500f, Game.LevelManager.Player.transform.position.z, 1);
+        }
+
         private string Screen()
         {
             _screen.GetStringBuilder().Clear();

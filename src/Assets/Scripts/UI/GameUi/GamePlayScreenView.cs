@@ -71,7 +71,7 @@ namespace Assets.Scripts.UI.GameUi
             SetWidgetEnabled(PlayerLifeStats, hud);
             SetWidgetEnabled(MoneyAmountView, hud);
             SetWidgetEnabled(GameTimeWidget, hud && !inventory);
-            SetWidgetEnabled(ScreenCenter, walking || inventory);
+            SetWidgetEnabled(ScreenCenter, screenModeName != "HUD_Empty" && screenModeName != "HUD_Sleep");
             SetWidgetEnabled(ActionButtons, walking);
             SetWidgetEnabled(ModeButtons, walking);
             SetWidgetEnabled(CraftViewHud, walking);

@@ -45,6 +45,10 @@ namespace Assets.Scripts.UI.GameUi.GameDialogs
             {
                 statsController.Hunger.UpdateStat(50 - statsController.Hunger.CurrentValue);
             }
+            if (statsController.Thirst.CurrentValue < 50)
+            {
+                statsController.Thirst.UpdateStat(50 - statsController.Thirst.CurrentValue);
+            }
             if (statsController.O2Level.CurrentValue < 50)
             {
                 statsController.O2Level.UpdateStat(50 - statsController.O2Level.CurrentValue);
