@@ -12,6 +12,7 @@ using System.Text;
 using System.Threading;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.MainManagers;
+using Assets.Scripts.Controllers.MainManagers.InApps;
 using Assets.Scripts.Controllers.World.Technics;
 using Assets.Scripts.Network;
 using Assets.Scripts.UI.UiBaseControllers;
@@ -19,6 +20,7 @@ using Assets.Scripts.UI.UiHelpScripts;
 using ParseServer;
 using RestSharp;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 
 namespace Play
@@ -64,6 +66,13 @@ namespace Play
             RestClient warmUp = new RestClient(_server.RootUrl);
             warmUp.Execute(new RestRequest(Method.GET));
             warmUp.Execute(new RestRequest(Method.POST).AddParameter("application/json", "{}", ParameterType.RequestBody));
+            // A new start of the program (tests start several in one process): no store connection yet.
+            OihInAppController.m_StoreController = null;
+            // The store's console: the game's products at their default prices.
+            foreach (JSONObject slot in new JSONObject(Resources.Load<TextAsset>("References/MoneyShop").text)["slots"].list)
+            {
+                UnityPurchasing.Prices[slot["inner_name"].str] = (decimal)slot["default_price_tag"].n;
+            }
             SceneManager.sceneLoaded += OnSceneLoaded;
             BuildFirstScene();
         }
@@ -312,15 +321,17 @@ namespace Play
                 throw new HostException("an object is missing: " + string.Join(" ", words));
             }
             string path = words[index];
-            if (path.StartsWith("[") && path.EndsWith("]"))
+            if (path.StartsWith("[") && path.Contains("]"))
             {
-                // The label's nearest object (itself or a parent) holding something clickable.
-                string text = path.Substring(1, path.Length - 2);
+                // The label's nearest object (itself or a parent) holding something clickable, or the object
+                // at the path after "]/" ([text]/BuyButton).
+                string text = path.Substring(1, path.IndexOf(']') - 1);
+                string rest = path.Substring(path.IndexOf(']') + 1).TrimStart('/');
                 foreach (UILabel label in UiObjects().SelectMany(go => go.Components.OfType<UILabel>()).Where(label => label.text == text))
                 {
                     for (Transform t = label.transform; t != null && t.gameObject != UiRoot; t = t.parent)
                     {
-                        GameObject clickable = Tree(t.gameObject).FirstOrDefault(go => go.activeInHierarchy && IsClickable(go));
+                        GameObject clickable = Tree(t.gameObject).FirstOrDefault(go => go.activeInHierarchy && (rest == "" ? IsClickable(go) : PathOf(go).EndsWith("/" + rest)));
                         if (clickable != null)
                         {
                             return clickable;

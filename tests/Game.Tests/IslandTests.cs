@@ -4,7 +4,9 @@ using System.Linq;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.InventoryData;
 using Assets.Scripts.Models.FactoryManager;
+using Assets.Scripts.Controllers.MainManagers.InApps;
 using Play;
+using UnityEngine.Purchasing;
 using Xunit;
 
 namespace Game.Tests
@@ -181,6 +183,38 @@ namespace Game.Tests
             Assert.DoesNotContain("dialog:", screen);
             Assert.False(Game.LevelManager.Player.PlayerStatsController.IsDead);
             Assert.Equal(500f, Game.LevelManager.Player.transform.position.z, 1);
+        }
+
+        [Fact]
+        public void ShopSellsForGameMoneyAndTheStoreNeverPays()
+        {
+            Run("click ActionButtons/Root/ShopButton");
+            var screen = Screen();
+            Assert.Contains("dialog: UiNewShopView", screen);
+            Assert.Contains("slot_0/BuyButton/Label = 0.99 USD", screen);
+            Run("click slot_0/BuyButton", "click WatchAdButton", "wait 6");
+            Assert.Equal(0, Game.GameMoney.GetMoneyAmount());
+            Assert.Contains("dialog: UiWarningDialogView", Screen());
+            Run("click UiWarningDialogView(Clone)/Root/BackButton");
+
+            Run("click MainCategoryButton", "click [item-water_bottle]/BuyButton");
+            Assert.Contains("dialog: UiConfirmDialogView", Screen());
+            Run("click BackButton");
+            Assert.Equal(5, Inventory.GetAmountResourceByName("water_bottle"));
+
+            Game.GameMoney.WriteMoney(100, 100);
+            Game.LevelManager.Player.PlayerStatsController.Hunger.UpdateStat(-50);
+            Run("click [item-water_bottle]/BuyButton", "click [item-canned_food_fish]/BuyAndUseButton");
+            Assert.Equal(70, Game.GameMoney.GetMoneyAmount());
+            Assert.Equal(6, Inventory.GetAmountResourceByName("water_bottle"));
+            Assert.Equal(4, Inventory.GetAmountResourceByName("canned_food_fish"));
+            Assert.True(Game.LevelManager.Player.PlayerStatsController.Hunger.CurrentValue > 80f);
+            Assert.Contains("water_bottle", Game.GameServerApi.User.LocalInAppHistory);
+
+            ((StandInStoreController)OihInAppController.m_StoreController).Pay("coins_small");
+            Assert.Equal(570, Game.GameMoney.GetMoneyAmount());
+            Run("click CloseWindowButton");
+            Assert.DoesNotContain("dialog:", Screen());
         }
 
         private string Screen()

@@ -1,5 +1,5 @@
 // Stand-in for Unity Ads' UnityEngine.Advertisements Advertisement, ShowOptions and ShowResult (ads
-// stand-in; not Unity's code). There is no ad service here: ads are never initialised nor ready, and
+// stand-in; not Unity's code). There is no ad service here: ads initialise but are never ready, and
 // showing one ends as Failed, so no reward is ever given for an ad.
 using System;
 
@@ -7,7 +7,14 @@ namespace UnityEngine.Advertisements
 {
     public static class Advertisement
     {
-        public static bool isInitialized => false;
+        public static bool isSupported => true;
+
+        public static bool isInitialized { get; private set; }
+
+        public static void Initialize(string gameId, bool testMode)
+        {
+            isInitialized = true;
+        }
 
         public static bool IsReady() => false;
 
