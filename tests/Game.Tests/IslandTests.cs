@@ -55,7 +55,9 @@ namespace Game.Tests
         [Fact]
         public void ItemsMoveBetweenBagQuickSlotsHandsAndGround()
         {
-            Run("click ModeButtons/Root/InventoryButton", "drag " + Bag + "0 " + Quick + "0", "drag " + Bag + "2 " + Quick + "1");
+            Run("click ModeButtons/Root/InventoryButton", "click " + Bag + "0");
+            Assert.Contains("SelectedItemInfoWidget/Root/TypeLabel = item_type-tool", Screen());
+            Run("drag " + Bag + "0 " + Quick + "0", "drag " + Bag + "2 " + Quick + "1");
             Assert.Equal("knife", At(Inventory.QuickSlots, 0));
             Assert.Null(At(Inventory.BagInventory, 0));
             Run("click MoveButton");
