@@ -219,6 +219,32 @@ namespace Game.Tests
             Assert.DoesNotContain("dialog:", Screen());
         }
 
+        [Fact]
+        public void WorkbenchRecipesAreMadeNextToAPlacedWorkbench()
+        {
+            foreach (var (name, amount) in new[] { ("wood", 10), ("stone", 25), ("metal_fragment", 2), ("blueprint_furnace", 1) })
+            {
+                Inventory.BagInventory.AddItemsPack(ItemBasePool.GetItem(name), amount);
+            }
+            Run("key I 0.2", "drag " + Bag + BagSlot("blueprint_furnace") + " " + Quick + "0", "click PlayerPanel/Root/CloseButton", "click " + Quick + "0");
+            Run("click ModeButtons/Root/CraftButton", "click " + CategoryOf("furnace") + "Button", "click [item-furnace]", "click StartCraftButton");
+            Assert.Contains("InfoLog/TextLabel = ui-need_workbench_to_craft", Screen());
+
+            Run("click " + CategoryOf("workbench") + "Button", "click [item-workbench]", "click StartCraftButton", "wait 21", "click CraftPanel/Root/CloseButton");
+            Assert.Equal(1, Inventory.GetAmountResourceByName("workbench"));
+            Run("key I 0.2", "drag " + Bag + BagSlot("workbench") + " " + Quick + "1", "click PlayerPanel/Root/CloseButton", "click " + Quick + "1", "look 0 -300", "wait 0.5",
+                "click ActionButtons/Root/AttackButton", "wait 3");
+            Assert.Equal(0, Inventory.GetAmountResourceByName("workbench"));
+            Assert.NotNull(Game.LevelManager.Player.CraftController.CurrentWorkbench);
+
+            Run("click ModeButtons/Root/CraftButton", "click " + CategoryOf("furnace") + "Button", "click [item-furnace]", "click StartCraftButton");
+            Assert.Equal("furnace", Game.LevelManager.Player.CraftController.CurrentCraft.Item.Names[0]);
+        }
+
+        private static int BagSlot(string name) => Inventory.BagInventory.Slots.FindIndex(slot => slot.PlacedItem?.Item.Names[0] == name);
+
+        private static string CategoryOf(string name) => ItemBasePool.GetItem(name).CraftCategory.ToString();
+
         private string Screen()
         {
             _screen.GetStringBuilder().Clear();
