@@ -13,7 +13,12 @@ using System.Threading;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.MainManagers;
 using Assets.Scripts.Controllers.MainManagers.InApps;
+using Assets.Scripts.Controllers.World;
+using Assets.Scripts.Controllers.World.Base;
+using Assets.Scripts.Controllers.World.Spawn;
 using Assets.Scripts.Controllers.World.Technics;
+using Assets.Scripts.Controllers.World.ZoneSystem.ZoneApi;
+using Assets.Scripts.Models;
 using Assets.Scripts.Network;
 using Assets.Scripts.UI.UiBaseControllers;
 using Assets.Scripts.UI.UiHelpScripts;
@@ -139,7 +144,50 @@ namespace Play
                 terrain.terrainData.treeInstances = new[] { new TreeInstance { position = new Vector3(0.5f, 0f, 0.512f), heightScale = 1f } };
                 new GameObject("Sky").AddComponent<TOD_Sky>();
                 new GameObject("CarPlacer").AddComponent<CarPlacer>().transform.position = RespawnPosition + new Vector3(8f, -1f, 4f);
+                // The sea beyond the trees, and the fish spawner (a manager at the scene's origin).
+                GameObject sea = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene/WaterVolumeController+BoxCollider"), RespawnPosition + new Vector3(0f, -1.3f, 29f), Quaternion.identity);
+                sea.transform.localScale = new Vector3(30f, 1f, 22f);
+                sea.GetComponent<WaterVolumeController>().WaterMeshHiQuality.gameObject.AddComponent<RenderQueueWaterEditor>();
+                new GameObject("FishSpawnController").AddComponent<FishSpawnController>().FishPrefab = Resources.Load<GameObject>("Scene/FishController+Animation+BoxCollider");
+                // The resource zones: wood logs, and stones and wood lying on the ground.
+                GameObject zones = new GameObject("ResourceSpawnZones");
+                zones.AddComponent<ResourceSpawnZonesAgregator>();
+                AddZone<ResourceProducersSpawnZone>(zones, RespawnPosition + new Vector3(3f, -1f, 10.35f)).SpawnList = new List<SerializedResourceProducerSpawnType>
+                {
+                    new SerializedResourceProducerSpawnType { ResourceProducerPlacerType = ResourceProducerType.WoodLogs, Amount = 1, Chance = 100f }
+                };
+                AddItemsZone(zones, RespawnPosition + new Vector3(1f, -1f, 2f), "stone", 3, "wood", 2);
+                // Guns to the left; the bow and tools ahead of them.
+                AddItemsZone(zones, RespawnPosition + new Vector3(-6f, -1f, 0f), "pistol", 1, "ammo_pistol", 10, "rifle", 1, "ammo_colt", 2);
+                AddItemsZone(zones, RespawnPosition + new Vector3(-6f, -1f, 7f), "bow", 1, "arrow", 3, "fishing_rod", 1, "torch", 1, "hammer", 1);
             }
+        }
+
+        // A spawn zone whose area is a small triangle at the given place.
+        private static T AddZone<T>(GameObject parent, Vector3 place) where T : Component
+        {
+            GameObject zone = new GameObject(typeof(T).Name);
+            zone.transform.parent = parent.transform;
+            zone.AddComponent<MeshRenderer>();
+            zone.AddComponent<MeshFilter>().sharedMesh.vertices = new[] { place, place + new Vector3(0.1f, 0f, 0f), place + new Vector3(0f, 0f, 0.1f) };
+            zone.GetComponent<MeshFilter>().sharedMesh.triangles = new[] { 0, 1, 2 };
+            zone.AddComponent<TriangulateZoneApi>();
+            return zone.AddComponent<T>();
+        }
+
+        // A zone of items on the ground: pairs of the item's name and how many lie there.
+        private static void AddItemsZone(GameObject parent, Vector3 place, params object[] items)
+        {
+            List<SerializedWorldItemSpawnType> spawnList = new List<SerializedWorldItemSpawnType>();
+            for (int i = 0; i < items.Length; i += 2)
+            {
+                GameObject template = new GameObject((string)items[i]);
+                template.SetActive(false);
+                WorldItem item = template.AddComponent<WorldItem>();
+                item.ItemType = (string)items[i];
+                spawnList.Add(new SerializedWorldItemSpawnType { WorldItemToSpawn = item, Amount = (int)items[i + 1], Chance = 100f });
+            }
+            AddZone<WorldItemsSpawnZone>(parent, place).SpawnList = spawnList;
         }
 
         // Runs frames for the game seconds given. In the engine frames follow real time, so a server's answer
@@ -455,7 +503,7 @@ namespace Play
             return text.ToString();
         }
 
-        // The world objects within 15 m of the view, and what the centre of the view hits.
+        // The world objects within 15 m of the view (pooled ones too), and what the centre of the view hits.
         private static string See()
         {
             StringBuilder text = new StringBuilder();
@@ -468,7 +516,7 @@ namespace Play
             text.AppendLine("at " + Format(eye) + " looking " + Format(camera.transform.forward));
             foreach (GameObject go in GameObject.Live.ToArray())
             {
-                if (go.activeInHierarchy && go.transform.parent == null && go != UiRoot && go.name != "Terrain")
+                if (go.activeInHierarchy && MadeByGame(go) && go != UiRoot && go.name != "Terrain")
                 {
                     float distance = (go.transform.position - eye).magnitude;
                     if (distance <= 15f)
@@ -482,6 +530,23 @@ namespace Play
                 ? string.Format(CultureInfo.InvariantCulture, "view hits: {0} at {1:0.0} m", PathOf(hit.collider.gameObject), hit.distance)
                 : "view hits: nothing");
             return text.ToString();
+        }
+
+        // A root object, or one the game made and keeps under its managers or pools (not a part of another).
+        private static bool MadeByGame(GameObject go)
+        {
+            if (go.transform.parent != null && !go.name.EndsWith("(Clone)"))
+            {
+                return false;
+            }
+            for (Transform t = go.transform.parent; t != null; t = t.parent)
+            {
+                if (t.gameObject.name.EndsWith("(Clone)"))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         private static string Format(Vector3 v) => string.Format(CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0}, {2:0.0})", v.x, v.y, v.z);

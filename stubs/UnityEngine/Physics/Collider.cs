@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Collider, BoxCollider, CharacterController and TerrainCollider
+// Stand-in for Unity's UnityEngine.Collider, BoxCollider, CapsuleCollider, CharacterController and TerrainCollider
 // (engine stand-in; not Unity's code). Ray casts hit a collider's box (its local box through its
 // transform) or, for the terrain, its flat ground; no other physics is simulated.
 using System;
@@ -71,6 +71,12 @@ namespace UnityEngine
     }
 
     // The engine's default capsule (height 2, radius 0.5, at the object's origin), hit as the upright box around it.
+    public class CapsuleCollider : Collider
+    {
+        internal override Vector3 LocalSize => new Vector3(1f, 2f, 1f);
+    }
+
+    // The character's capsule, as the default capsule.
     public class CharacterController : Collider
     {
         public bool isGrounded { get; private set; }

@@ -64,12 +64,12 @@ namespace UnityEngine
         public Mesh mesh => sharedMesh;
     }
 
-    // A blank mesh: no vertices, so empty bounds.
+    // A blank mesh: no vertices, so empty bounds, unless the scene gives it some (a zone's area).
     public class Mesh : Object
     {
-        public Vector3[] vertices { get; } = new Vector3[0];
+        public Vector3[] vertices { get; set; } = new Vector3[0];
 
-        public int[] triangles { get; } = new int[0];
+        public int[] triangles { get; set; } = new int[0];
 
         public Bounds bounds => default(Bounds);
     }
