@@ -9,8 +9,10 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
 
-        // The size of the collider's box, centred on its object's origin, in its object's space.
+        // The size of the collider's box and its centre, in its object's space.
         internal virtual Vector3 LocalSize => Vector3.zero;
+
+        internal virtual Vector3 LocalCenter => Vector3.zero;
 
         // The world box around the collider's box.
         public Bounds bounds
@@ -20,7 +22,7 @@ namespace UnityEngine
                 Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), max = -min;
                 for (int i = 0; i < 8; i++)
                 {
-                    Vector3 corner = Vector3.Scale(LocalSize / 2f, new Vector3((i & 1) == 0 ? -1f : 1f, (i & 2) == 0 ? -1f : 1f, (i & 4) == 0 ? -1f : 1f));
+                    Vector3 corner = LocalCenter + Vector3.Scale(LocalSize / 2f, new Vector3((i & 1) == 0 ? -1f : 1f, (i & 2) == 0 ? -1f : 1f, (i & 4) == 0 ? -1f : 1f));
                     Vector3 p = transform.ToWorld(corner);
                     min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
                     max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
@@ -35,7 +37,7 @@ namespace UnityEngine
         {
             hit = default(RaycastHit);
             Vector3 o = transform.ToLocal(ray.origin), d = transform.ToLocal(ray.origin + ray.direction) - o;
-            Vector3 max = LocalSize / 2f, min = -max;
+            Vector3 max = LocalCenter + LocalSize / 2f, min = LocalCenter - LocalSize / 2f;
             float near = 0f, far = maxDistance;
             for (int axis = 0; axis < 3; axis++)
             {
@@ -64,10 +66,16 @@ namespace UnityEngine
         }
     }
 
-    // The engine's default box: a unit cube at the object's origin (sized by the object's scale).
+    // A box: by default a unit cube at the object's origin (sized by the object's scale).
     public class BoxCollider : Collider
     {
-        internal override Vector3 LocalSize => Vector3.one;
+        public Vector3 center = Vector3.zero;
+
+        public Vector3 size = Vector3.one;
+
+        internal override Vector3 LocalSize => size;
+
+        internal override Vector3 LocalCenter => center;
     }
 
     // The engine's default capsule (height 2, radius 0.5, at the object's origin), hit as the upright box around it.

@@ -81,6 +81,7 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
             if (_currentBuilding != null)
             {
                 _currentBuilding.SwitchToConstructionState();
+                GameManager.LevelManager.BaseBuildingsManager.AddBuilding(_currentBuilding);
                 _currentBuilding = null;
                 HandsController.InstantiatedWeapon = null;
                 ReduceItemAmount(1);

@@ -19,6 +19,8 @@ namespace Assets.Scripts.Models.SaveModels
 
         public List<BaseSceneSaveModel> BaseSaveModels;
 
+        public JSONObject BaseBuildings;
+
         public SceneSaveModel(JSONObject sceneSaveJsonObject, string sceneName)
         {
             SceneName = sceneName;
@@ -60,6 +62,8 @@ namespace Assets.Scripts.Models.SaveModels
                     Cars.Add(new CarSaveModel(car));
                 }
             }
+
+            BaseBuildings = sceneSaveJsonObject.HasField("BaseBuildings") ? sceneSaveJsonObject["BaseBuildings"] : null;
 
             if (sceneSaveJsonObject.HasField("baseSaveModels"))
             {
@@ -149,6 +153,8 @@ namespace Assets.Scripts.Models.SaveModels
             }
 
             saveObjJson.AddField("baseSaveModels", baseSaveModelArray);
+            if (BaseBuildings != null)
+                saveObjJson.AddField("BaseBuildings", BaseBuildings);
             return saveObjJson;
         }
     }

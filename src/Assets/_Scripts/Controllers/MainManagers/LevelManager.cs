@@ -246,6 +246,7 @@ namespace Assets.Scripts.Controllers.MainManagers
             saveModel.GroundItems = GroundPlacedItemsManager.GetItemsToSerialize();
             saveModel.ConstructionObjects = ConstructionManager.GetSerializedConstructionObjects();
             saveModel.BaseSaveModels = ElectricityManager.GetItemsToSerialize();
+            saveModel.BaseBuildings = BaseBuildingsManager.GetSerializedData();
             return saveModel;
         }
 
@@ -293,6 +294,11 @@ namespace Assets.Scripts.Controllers.MainManagers
                 if (levelSaveModel.BaseSaveModels != null)
                 {
                     ElectricityManager.RestoreFromModel(levelSaveModel.BaseSaveModels);
+                }
+
+                if (levelSaveModel.BaseBuildings != null)
+                {
+                    BaseBuildingsManager.RestoreFromSerializedData(levelSaveModel.BaseBuildings);
                 }
             }
 

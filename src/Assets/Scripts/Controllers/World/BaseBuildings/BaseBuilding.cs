@@ -3,6 +3,7 @@ using Assets.Scripts.Controllers.Characters.PlayerControllers;
 using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Models.BaseBuildingModels;
 using Assets.Scripts.Models.Items;
+using Assets.Scripts.Tools.WorkWithFiles;
 using UnityEngine;
 
 namespace Assets.Scripts.Controllers.World.BaseBuildings
@@ -67,6 +68,31 @@ namespace Assets.Scripts.Controllers.World.BaseBuildings
 			TemplateRoot.SetActive(false);
             BuildingRoot.SetActive(true);
             ConstructionRoot.SetActive(false);
+        }
+
+        public JSONObject GetSerializedData()
+        {
+            var json = new JSONObject();
+            json.AddField("BuildingName", _model.BuildingName);
+            MyJsonHelper.AddVector3(json, CachedTransform.position, "Position");
+            MyJsonHelper.AddVector3(json, CachedTransform.eulerAngles, "Rotation");
+            var remains = new JSONObject();
+            foreach (var res in _resourcesRemains)
+                remains.AddField(res.Key, res.Value);
+            json.AddField("ResourcesRemains", remains);
+            json.AddField("Built", BuildingRoot.activeSelf);
+            return json;
+        }
+
+        public void RestoreFromSerializedData(JSONObject json)
+        {
+            CachedTransform.position = MyJsonHelper.GetVector3Field(json, "Position");
+            CachedTransform.eulerAngles = MyJsonHelper.GetVector3Field(json, "Rotation");
+            _resourcesRemains = MyJsonHelper.ConvertToDictStringInt(json["ResourcesRemains"]);
+            if (json["Built"].b)
+                SwitchToBuildingPlacedState();
+            else
+                SwitchToConstructionState();
         }
 
         public float GetConstructionProgress()

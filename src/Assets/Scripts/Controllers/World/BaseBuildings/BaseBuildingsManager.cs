@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Assets.Scripts.Controllers.MainManagers.ModelsManager;
 using UnityEngine;
 
 namespace Assets.Scripts.Controllers.World.BaseBuildings
@@ -32,11 +33,24 @@ namespace Assets.Scripts.Controllers.World.BaseBuildings
 
         public JSONObject GetSerializedData()
         {
-            return null;
+            var buildingsJson = new JSONObject(JSONObject.Type.ARRAY);
+            foreach (var building in _buildings)
+            {
+                buildingsJson.Add(building.GetSerializedData());
+            }
+            return buildingsJson;
         }
 
         public void RestoreFromSerializedData(JSONObject jsonConstructionData)
         {
+            foreach (var buildingJson in jsonConstructionData.list)
+            {
+                var model = ModelsManager.ModelsData.BaseBuildingModels[buildingJson["BuildingName"].str];
+                var building = GameResourcesManager.InstantiateFromReference(model.BuildingPrefab, _gameManager.LevelManager.ConstructionManager.GetConstructionsRoot()).GetComponent<BaseBuilding>();
+                building.Initialize(_gameManager, model);
+                building.RestoreFromSerializedData(buildingJson);
+                AddBuilding(building);
+            }
         }
     }
 }
