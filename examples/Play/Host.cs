@@ -156,7 +156,7 @@ namespace Play
                 {
                     new SerializedResourceProducerSpawnType { ResourceProducerPlacerType = ResourceProducerType.WoodLogs, Amount = 1, Chance = 100f }
                 };
-                AddItemsZone(zones, RespawnPosition + new Vector3(1f, -1f, 2f), "stone", 3, "wood", 2);
+                AddItemsZone(zones, RespawnPosition + new Vector3(5f, -1f, 1f), "stone", 3, "wood", 2);
                 // Guns to the left; the bow and tools ahead of them.
                 AddItemsZone(zones, RespawnPosition + new Vector3(-6f, -1f, 0f), "pistol", 1, "ammo_pistol", 10, "rifle", 1, "ammo_colt", 2);
                 AddItemsZone(zones, RespawnPosition + new Vector3(-6f, -1f, 7f), "bow", 1, "arrow", 3, "fishing_rod", 1, "torch", 1, "hammer", 1);

@@ -3,6 +3,12 @@ using System.IO;
 using System.Linq;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.InventoryData;
+using Assets.Scripts.Controllers.WeaponControllers;
+using Assets.Scripts.Controllers.World;
+using Assets.Scripts.Controllers.World.BaseBuildings;
+using Assets.Scripts.Controllers.World.Farming;
+using Assets.Scripts.Models;
+using Assets.Scripts.Models.MapConstructions;
 using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Controllers.MainManagers.InApps;
 using Play;
@@ -239,6 +245,150 @@ namespace Game.Tests
 
             Run("click ModeButtons/Root/CraftButton", "click " + CategoryOf("furnace") + "Button", "click [item-furnace]", "click StartCraftButton");
             Assert.Equal("furnace", Game.LevelManager.Player.CraftController.CurrentCraft.Item.Names[0]);
+        }
+
+        [Fact]
+        public void OnlyAMiningToolTakesWoodFromATreeAndLogsAreTheirOwnProducer()
+        {
+            Run("click ModeButtons/Root/InventoryButton", "drag " + Bag + "0 " + Quick + "0", "click PlayerPanel/Root/CloseButton",
+                "click " + Quick + "0", "key W 4.3", "click ActionButtons/Root/AttackButton", "wait 1");
+            Assert.Contains("InfoLog/TextLabel = wrong_mining_instrument", Screen());
+            Assert.Equal(0, Inventory.GetAmountResourceByName("wood"));
+
+            Give("stone_hatchet", 1);
+            Hold("stone_hatchet", 1);
+            Run("click ActionButtons/Root/AttackButton", "wait 1");
+            Assert.True(Inventory.GetAmountResourceByName("wood") > 0);
+            Assert.Contains("ResourceIncomeWidget/Root/ResourceNameLabel = item-wood", Screen());
+            var producers = UnityEngine.Object.FindObjectsOfType<ResourceProducer>();
+            Assert.Contains(producers, p => p.ProducerType == ResourceProducerType.WoodLogs && p.SelfDestroyWhenEmpty);
+            Assert.Contains(producers, p => p.ProducerType == ResourceProducerType.Tree && !p.SelfDestroyWhenEmpty);
+        }
+
+        [Fact]
+        public void AGunReloadsFromTheBagAndFiresOneRound()
+        {
+            Give("pistol", 1);
+            Give("ammo_pistol", 10);
+            Hold("pistol", 0);
+            Assert.Contains("AmmoWidget/Root/AmmoLabel = 0/10", Screen());
+            Run("click WeaponViewHud/Root/ReloadButton", "wait 0.5");
+            Assert.Contains("AmmoLabel = 0/10", Screen());
+            Run("wait 1.5");
+            Assert.Contains("AmmoLabel = 8/2", Screen());
+            Assert.Equal(2, Inventory.GetAmountResourceByName("ammo_pistol"));
+            Run("click ActionButtons/Root/AttackButton", "wait 0.5");
+            Assert.Contains("AmmoLabel = 7/2", Screen());
+        }
+
+        [Fact]
+        public void TheBowNeedsArrowsAndShootsOneFromThePool()
+        {
+            Give("bow", 1);
+            Hold("bow", 0);
+            Run("click ActionButtons/Root/AttackButton", "wait 1.2");
+            Assert.Contains("InfoLog/TextLabel = no_arrows", Screen());
+
+            Give("arrow", 3);
+            Run("key W 3.2", "click ActionButtons/Root/AttackButton", "wait 1.5");
+            Assert.Equal(2, Inventory.GetAmountResourceByName("arrow"));
+            var arrow = UnityEngine.Object.FindObjectOfType<ArrowController>();
+            var tree = UnityEngine.Object.FindObjectsOfType<ResourceProducer>().First(p => p.ProducerType == ResourceProducerType.Tree);
+            Assert.True((arrow.transform.position - tree.transform.position).magnitude < 5f);
+        }
+
+        [Fact]
+        public void TheRodCatchesASeaBreamOverTheWater()
+        {
+            Give("fishing_rod", 1);
+            Hold("fishing_rod", 0);
+            Run("key A 2.8", "key W 7.8", "wait 6");
+            for (int i = 0; i < 60 && Inventory.GetAmountResourceByName("raw_sea_bream") == 0; i++)
+            {
+                Run("click ActionButtons/Root/AttackButton", "wait 0.3");
+            }
+            Run("wait 1.5");
+            Assert.Equal(1, Inventory.GetAmountResourceByName("raw_sea_bream"));
+        }
+
+        [Fact]
+        public void TheTorchIsHeldAndDoesNotAttack()
+        {
+            Give("torch", 1);
+            Hold("torch", 0);
+            Run("click ActionButtons/Root/AttackButton", "wait 1");
+            Assert.Equal("torch", InHand);
+            Assert.Contains("screen: GamePlayScreenView (HUD_Simple)", Screen());
+        }
+
+        [Fact]
+        public void ConstructionsPlaceFromThePileAttachAndComeBackFromTheSave()
+        {
+            Give("wood_foundation", 2);
+            Hold("wood_foundation", 0);
+            Assert.Contains("HUD_Construction", Screen());
+            Run("look 0 -200", "click ConstructionButtons/Root/MinusButton", "click ActionButtons/Root/AttackButton");
+            Assert.Equal(1, Inventory.GetAmountResourceByName("wood_foundation"));
+            Run("key D 1.4", "click ActionButtons/Root/AttackButton");
+            Assert.Equal(0, Inventory.GetAmountResourceByName("wood_foundation"));
+            var placed = UnityEngine.Object.FindObjectsOfType<ConstructionObject>();
+            Assert.Equal(2, placed.Length);
+            Assert.Contains(placed, c => c.Parent != null);
+
+            Give("plan_shelter", 1);
+            Give("hammer", 1);
+            Give("wood_plank", 20);
+            Give("wood", 10);
+            Give("stone", 10);
+            Run("key A 1.4", "key A 3");
+            Hold("plan_shelter", 1);
+            Run("click ActionButtons/Root/AttackButton");
+            Hold("hammer", 2);
+            for (int i = 0; i < 8; i++)
+            {
+                Run("click ActionButtons/Root/AttackButton", "wait 1");
+            }
+            Assert.Equal(6, Inventory.GetAmountResourceByName("wood_plank"));
+            Assert.True(UnityEngine.Object.FindObjectOfType<BaseBuilding>().BuildingRoot.activeSelf);
+
+            Run("click GamePlayScreenView(Clone)/Root/OptionsButton", "click SaveButton", "click YesButton", "wait 1",
+                "click GamePlayScreenView(Clone)/Root/OptionsButton", "click ExitButton", "wait 3", "click ContinueGameButton", "wait 5");
+            Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<ConstructionObject>().Length);
+            Assert.True(UnityEngine.Object.FindObjectOfType<BaseBuilding>().BuildingRoot.activeSelf);
+        }
+
+        [Fact]
+        public void AGardenBedGrowsItsSeedIntoTheHarvestWhenTheTimeIsUp()
+        {
+            Give("garden_bed", 1);
+            Give("seed_carrot", 1);
+            Hold("garden_bed", 0);
+            Run("look 0 -200", "wait 0.5", "click ActionButtons/Root/AttackButton", "wait 0.5",
+                "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton");
+            Assert.Contains("panel: GardenBedPanel", Screen());
+            Run("drag " + Bag + BagSlot("seed_carrot") + " GardenBedPanel(Clone)/Root/SlotsGrid/Slot_0", "click GardenBedPanel(Clone)/Root/PlantButton", "wait 2.5");
+            Assert.Contains("PlantView/PlantTitle = item-carrot", Screen());
+            Assert.Contains("TimeProgressLabel = 23ui-hours_short 59ui-minutes_short", Screen());
+
+            var bed = UnityEngine.Object.FindObjectOfType<GardenBedController>();
+            bed.PlantTime = DateTime.Now.AddHours(-24);
+            Run("wait 2.5");
+            Assert.Equal("carrot", At(bed.MainInventory, 0));
+            Assert.Equal(3, bed.MainInventory.Slots[0].PlacedItem.Amount);
+            Assert.Equal(1, Game.LevelManager.Player.PlayerStatsController.Ratings.PlayerFarmed);
+        }
+
+        private static void Give(string name, int amount) => Inventory.BagInventory.AddItemsPack(ItemBasePool.GetItem(name), amount);
+
+        // Puts the bag's item in a quick slot and takes it in hand.
+        private void Hold(string name, int quickSlot)
+        {
+            Run("click ModeButtons/Root/InventoryButton", "drag " + Bag + BagSlot(name) + " " + Quick + quickSlot);
+            if (ItemBasePool.GetItem(name).IsStackable)
+            {
+                Run("click MoveButton");
+            }
+            Run("click PlayerPanel/Root/CloseButton", "click " + Quick + quickSlot, "wait 0.5");
         }
 
         private static int BagSlot(string name) => Inventory.BagInventory.Slots.FindIndex(slot => slot.PlacedItem?.Item.Names[0] == name);

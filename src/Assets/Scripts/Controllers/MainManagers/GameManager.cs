@@ -94,6 +94,22 @@ namespace Assets.Scripts.Controllers.MainManagers.ModelsManager
                 resources[reference.Key] = (ItemBase) ItemResource.GetModel(reference.Value);
             }
             Items["resources"] = resources;
+
+            //Seeds
+            var seeds = new Dictionary<string, ItemBase>();
+            foreach (var reference in itemsData["seeds"].ConvertToDictStringObject())
+            {
+                seeds[reference.Key] = ItemSeed.GetModel(reference.Value);
+            }
+            Items["seeds"] = seeds;
+
+            //Farming
+            var farming = new Dictionary<string, ItemBase>();
+            foreach (var reference in itemsData["farming"].ConvertToDictStringObject())
+            {
+                farming[reference.Key] = ItemFarming.GetModel(reference.Value);
+            }
+            Items["farming"] = farming;
             
             //Food
             var foodReferences = itemsData["food"].ConvertToDictStringObject();
