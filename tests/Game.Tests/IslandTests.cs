@@ -266,10 +266,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AGunReloadsFromTheBagAndFiresOneRound()
+        public void AGunReloadsFromTheBagAndFiresOneRoundThatHits()
         {
+            Give("garden_bed", 1);
             Give("pistol", 1);
             Give("ammo_pistol", 10);
+            Hold("garden_bed", 1);
+            Run("look 0 -200", "wait 0.5", "click ActionButtons/Root/AttackButton");
             Hold("pistol", 0);
             Assert.Contains("AmmoWidget/Root/AmmoLabel = 0/10", Screen());
             Run("click WeaponViewHud/Root/ReloadButton", "wait 0.5");
@@ -279,6 +282,7 @@ namespace Game.Tests
             Assert.Equal(2, Inventory.GetAmountResourceByName("ammo_pistol"));
             Run("click ActionButtons/Root/AttackButton", "wait 0.5");
             Assert.Contains("AmmoLabel = 7/2", Screen());
+            Assert.Equal(75f, UnityEngine.Object.FindObjectOfType<GardenBedController>().GetHp());
         }
 
         [Fact]
