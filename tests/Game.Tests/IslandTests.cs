@@ -8,6 +8,7 @@ using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.World.BaseBuildings;
 using Assets.Scripts.Controllers.World.Farming;
 using Assets.Scripts.Models;
+using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Models.MapConstructions;
 using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Controllers.MainManagers.InApps;
@@ -380,6 +381,32 @@ namespace Game.Tests
             Assert.Equal("carrot", At(bed.MainInventory, 0));
             Assert.Equal(3, bed.MainInventory.Slots[0].PlacedItem.Amount);
             Assert.Equal(1, Game.LevelManager.Player.PlayerStatsController.Ratings.PlayerFarmed);
+        }
+
+        [Fact]
+        public void ACampfireBurnsItsFuelToCookInTimeAndCanBeCarriedElsewhere()
+        {
+            Give("campfire", 1);
+            Give("wood", 10);
+            Give("raw_meat", 1);
+            Hold("campfire", 0);
+            Run("look 0 -200", "click ActionButtons/Root/AttackButton", "wait 1",
+                "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton");
+            Assert.Contains("panel: CampfirePanel", Screen());
+            Run("drag " + Bag + BagSlot("wood") + " FuelInventoryPanel/Root/SlotsGrid/Slot_0", "click MoveButton",
+                "drag " + Bag + BagSlot("raw_meat") + " SourceInventoryPanel/Root/SlotsGrid/Slot_0", "click StartConvertButton", "wait 110");
+            var campfire = UnityEngine.Object.FindObjectOfType<CampFireInteractive>();
+            Assert.Null(At(campfire.DestinationInventory, 0));
+            Run("wait 15");
+            Assert.Equal("cooked_meat", At(campfire.DestinationInventory, 0));
+            Assert.Equal(3, campfire.FuelInventory.Slots[0].PlacedItem.Amount);
+            Run("click StopConvertButton", "wait 25");
+            Assert.Equal(3, campfire.FuelInventory.Slots[0].PlacedItem.Amount);
+
+            var place = campfire.transform.position;
+            Run("click PlayerPanel/Root/CloseButton", "press ActionButtons/Root/UseButton", "wait 1.3", "release ActionButtons/Root/UseButton",
+                "key A 1", "click ActionButtons/Root/AttackButton", "wait 1");
+            Assert.True((campfire.transform.position - place).magnitude > 1.5f);
         }
 
         private static void Give(string name, int amount) => Inventory.BagInventory.AddItemsPack(ItemBasePool.GetItem(name), amount);
