@@ -5,6 +5,7 @@ namespace Assets.Scripts.Controllers.PlayerControls
     public class JoystickInputController
     {
         private bool _hasChanged;
+        private bool _rotateChanged;
         private Vector2 _moveVector = new Vector2(0, 0);
 
         private Vector2 _rotateVector = new Vector2(0, 0);
@@ -79,7 +80,11 @@ namespace Assets.Scripts.Controllers.PlayerControls
 
             this._moveVector.x = 0f;
             this._moveVector.y = 0f;
-            inputPlayerBinder.JoystickRightStickChanged(this._rotateVector * 0.05f);
+            if (this._rotateVector.sqrMagnitude > 0f || this._rotateChanged)
+            {
+                this._rotateChanged = this._rotateVector.sqrMagnitude > 0f;
+                inputPlayerBinder.JoystickRightStickChanged(this._rotateVector * 0.05f);
+            }
             this._rotateVector.x = 0f;
             this._rotateVector.y = 0f;
         }
