@@ -7,6 +7,7 @@ using Assets.Scripts.Controllers.WeaponControllers;
 using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.World.BaseBuildings;
 using Assets.Scripts.Controllers.World.Farming;
+using Assets.Scripts.Controllers.World.Technics;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Models.MapConstructions;
@@ -407,6 +408,28 @@ namespace Game.Tests
             Run("click PlayerPanel/Root/CloseButton", "press ActionButtons/Root/UseButton", "wait 1.3", "release ActionButtons/Root/UseButton",
                 "key A 1", "click ActionButtons/Root/AttackButton", "wait 1");
             Assert.True((campfire.transform.position - place).magnitude > 1.5f);
+        }
+
+        [Fact]
+        public void TheCarDrivesAndTurnsOnItsFuelAndStandsWithoutIt()
+        {
+            Run("key W 1.8", "key D 2.6", "look 520 0", "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton", "wait 0.5");
+            Assert.Contains("GasAmountLabel = 30/60", Screen());
+            var car = UnityEngine.Object.FindObjectOfType<OihCarController>();
+            var start = car.transform.position;
+            Run("press CarControlWidget/Root/AccelButton", "press CarControlWidget/Root/RightTurnButton", "wait 3",
+                "release CarControlWidget/Root/RightTurnButton", "release CarControlWidget/Root/AccelButton");
+            Assert.True((car.transform.position - start).magnitude > 10f);
+            Assert.True(car.transform.forward.x > 0.3f);
+            Assert.True(car.GasLevel < 30f);
+
+            // Without fuel the throttle does nothing: the car only slows down.
+            car.GasLevel = 0f;
+            var speed = Math.Abs(car.GetComponent<EVP.VehicleController>().speed);
+            Run("press CarControlWidget/Root/AccelButton", "wait 2", "release CarControlWidget/Root/AccelButton");
+            Assert.True(Math.Abs(car.GetComponent<EVP.VehicleController>().speed) < speed);
+            Run("click CarControlWidget/Root/LeaveCarButton", "wait 0.5");
+            Assert.Contains("HUD_Simple", Screen());
         }
 
         private static void Give(string name, int amount) => Inventory.BagInventory.AddItemsPack(ItemBasePool.GetItem(name), amount);
