@@ -432,6 +432,27 @@ namespace Game.Tests
             Assert.Contains("HUD_Simple", Screen());
         }
 
+        [Fact]
+        public void TheHoodShowsEachPartAGasCanRefuelsAndASparePartReplacesAWornOne()
+        {
+            var car = UnityEngine.Object.FindObjectOfType<OihCarController>();
+            car.CarPartsConditions[CarPartType.Belts] = 20f;
+            Inventory.AddItem(ItemHolderFactory.GetItem("car_belts"));
+            Give("gas_can_medium", 1);
+            Inventory.GetItemHolderByItemName("gas_can_medium").FluidAmount = 20f;
+            Run("key W 2.8", "key D 2.5", "look 640 0", "look 0 -70", "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton");
+            var screen = Screen();
+            Assert.Contains("dialog: CarConditionDialogView", screen);
+            Assert.Contains("GasolineWidget/CarPartConditionLabel = ui-condition 50%", screen);
+            Assert.Contains("BeltsWidget/CarPartConditionLabel = ui-condition 20%", screen);
+
+            Run("click GasolineWidget/RepairButton", "click BeltsWidget/RepairButton");
+            Assert.Equal(50f, car.GasLevel);
+            Assert.Equal(0f, Inventory.GetItemHolderByItemName("gas_can_medium").FluidAmount);
+            Assert.Equal(100f, car.CarPartsConditions[CarPartType.Belts]);
+            Assert.Equal(20f, Inventory.GetItemHolderByItemName("car_belts").Condition);
+        }
+
         private static void Give(string name, int amount) => Inventory.BagInventory.AddItemsPack(ItemBasePool.GetItem(name), amount);
 
         // Puts the bag's item in a quick slot and takes it in hand.

@@ -95,6 +95,22 @@ namespace Assets.Scripts.Controllers.MainManagers.ModelsManager
             }
             Items["resources"] = resources;
 
+            //Fluid cans
+            var fluidCans = new Dictionary<string, ItemBase>();
+            foreach (var reference in itemsData["fluid_cans"].ConvertToDictStringObject())
+            {
+                fluidCans[reference.Key] = ItemFluidCan.GetModel(reference.Value);
+            }
+            Items["fluid_cans"] = fluidCans;
+
+            //Spare parts
+            var spareParts = new Dictionary<string, ItemBase>();
+            foreach (var reference in itemsData["spare_parts"].ConvertToDictStringObject())
+            {
+                spareParts[reference.Key] = ItemSparePart.GetModel(reference.Value);
+            }
+            Items["spare_parts"] = spareParts;
+
             //Seeds
             var seeds = new Dictionary<string, ItemBase>();
             foreach (var reference in itemsData["seeds"].ConvertToDictStringObject())
