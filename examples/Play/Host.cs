@@ -142,13 +142,19 @@ namespace Play
                 Terrain terrain = ground.AddComponent<Terrain>();
                 ground.AddComponent<TerrainCollider>();
                 terrain.terrainData.treeInstances = new[] { new TreeInstance { position = new Vector3(0.5f, 0f, 0.512f), heightScale = 1f } };
-                new GameObject("Sky").AddComponent<TOD_Sky>();
+                GameObject sky = new GameObject("Sky");
+                sky.AddComponent<TOD_Sky>();
+                new GameObject("SkyCamera").AddComponent<Camera>().transform.parent = sky.transform;
                 new GameObject("CarPlacer").AddComponent<CarPlacer>().transform.position = RespawnPosition + new Vector3(8f, -1f, 4f);
                 // The sea beyond the trees, and the fish spawner (a manager at the scene's origin).
                 GameObject sea = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene/WaterVolumeController+BoxCollider"), RespawnPosition + new Vector3(0f, -1.3f, 29f), Quaternion.identity);
                 sea.transform.localScale = new Vector3(30f, 1f, 22f);
                 sea.GetComponent<WaterVolumeController>().WaterMeshHiQuality.gameObject.AddComponent<RenderQueueWaterEditor>();
                 new GameObject("FishSpawnController").AddComponent<FishSpawnController>().FishPrefab = Resources.Load<GameObject>("Scene/FishController+Animation+BoxCollider");
+                // The boat at the shore, left of the tree.
+                GameObject boat = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene/BoatController+BoxCollider"), RespawnPosition + new Vector3(-3f, -1f, 16f), Quaternion.identity);
+                boat.GetComponent<BoxCollider>().center = new Vector3(0f, 0.75f, 0f);
+                boat.GetComponent<BoxCollider>().size = new Vector3(2f, 1.5f, 4f);
                 // The resource zones: wood logs, and stones and wood lying on the ground.
                 GameObject zones = new GameObject("ResourceSpawnZones");
                 zones.AddComponent<ResourceSpawnZonesAgregator>();

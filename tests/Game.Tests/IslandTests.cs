@@ -453,6 +453,25 @@ namespace Game.Tests
             Assert.Equal(20f, Inventory.GetItemHolderByItemName("car_belts").Condition);
         }
 
+        [Fact]
+        public void TheBoatTravelsToAnotherIslandAndBackToTheSavedOne()
+        {
+            Give("wood_foundation", 2);
+            Hold("wood_foundation", 0);
+            Run("look 0 -200", "click ActionButtons/Root/AttackButton", "click " + Quick + "0", "look 0 120",
+                "key A 1.3", "key W 5.5", "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton");
+            Assert.Contains("dialog: WorldMapDialogView", Screen());
+            Run("click WorldMapDialogView(Clone)/Root/HarborIsland", "wait 6");
+            Assert.Equal("HarborIsland", Game.LevelManager.SelectedScene);
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<ConstructionObject>());
+            Assert.Contains("screen: GamePlayScreenView (HUD_Simple)", Screen());
+
+            Run("key W 3", "key A 1.3", "key W 2.5", "look 0 -80", "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton",
+                "click WorldMapDialogView(Clone)/Root/MainIsland", "wait 6");
+            Assert.Equal("FarmIsland", Game.LevelManager.SelectedScene);
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<ConstructionObject>());
+        }
+
         private static void Give(string name, int amount) => Inventory.BagInventory.AddItemsPack(ItemBasePool.GetItem(name), amount);
 
         // Puts the bag's item in a quick slot and takes it in hand.

@@ -44,7 +44,7 @@ namespace Assets.Scripts.UI.GameUi.GameDialogs
         {
             switch (GameManager.LevelManager.SelectedScene)
             {
-                case "MainIsland":
+                case "FarmIsland":
                     PlayerPositionMarker.transform.localPosition = MainIsland.transform.localPosition;
                     break;
 
