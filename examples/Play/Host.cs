@@ -246,7 +246,7 @@ namespace Play
                         EndOfFrame();
                         break;
                     case "pick":
-                        Pick(Find(words, 1), words.Length > 2 ? words[2] : null);
+                        Pick(Find(words, 1), words.Length > 2 ? string.Join(" ", words.Skip(2)) : null);
                         EndOfFrame();
                         break;
                     case "key":
@@ -352,6 +352,7 @@ namespace Play
             UICamera.DragAndDrop(go, new Vector2(10f, 10f), Find(new[] { "drag", target }, 1));
         }
 
+        // The value picked from a popup list (its first item when none is given).
         private static void Pick(GameObject go, string value)
         {
             UIPopupList list = go.GetComponent<UIPopupList>() ?? go.GetComponentInChildren<UIPopupList>();
@@ -359,11 +360,12 @@ namespace Play
             {
                 throw new HostException("no popup list: " + go.name);
             }
+            value = value ?? list.items.FirstOrDefault();
             if (!list.items.Contains(value))
             {
                 throw new HostException("no such value in " + go.name + ": " + value + " (" + string.Join(", ", list.items) + ")");
             }
-            list.value = value;
+            list.Select(value);
         }
 
         // The first visible object whose path under the UI root (or, outside the UI, whose name) ends with

@@ -25,4 +25,20 @@ public class UIPopupList : MonoBehaviour
             }
         }
     }
+
+    // A tap on an item of the open list: it is selected and onChange is raised, the same item again too.
+    internal void Select(string item)
+    {
+        _value = item;
+        EventDelegate.Execute(onChange);
+    }
+
+    // As the toolkit's list does when it starts: with nothing selected yet, its first item is.
+    private void Start()
+    {
+        if (string.IsNullOrEmpty(_value) && items.Count > 0)
+        {
+            value = items[0];
+        }
+    }
 }

@@ -118,7 +118,7 @@ namespace Assets.Scripts.Models.Interactive.Electricity
             var amountResourceByName = this.SourceInventory.RemoveAmountResourceByName(_fuelCellItem.Names[0], neededFuelCells);
             if (amountResourceByName)
             {
-                this.SourceInventory.Add(new ItemHolder(FactoryManager.ItemBasePool.GetItem("empty_fuel_cell"), 1));
+                this.DestinationInventory.Add(new ItemHolder(FactoryManager.ItemBasePool.GetItem("empty_fuel_cell"), 1));
                 return true;
             }
             return false;

@@ -190,6 +190,15 @@ namespace Assets.Scripts.Controllers.World.Technics
                         break;
                 }
             }
+
+            // A unit that was working starts its generators again, now that they are linked back.
+            foreach (var ecu in ControlUnits)
+            {
+                if (ecu.State == EcuState.Working)
+                {
+                    ecu.PowerEcuManager.OptimizeProducePower(ecu.CurrentPowerConsumption);
+                }
+            }
         }
     }
 }
