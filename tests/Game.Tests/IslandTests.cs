@@ -10,6 +10,8 @@ using Assets.Scripts.Controllers.World.Farming;
 using Assets.Scripts.Controllers.World.Technics;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.Interactive;
+using Assets.Scripts.Models.Interactive.Electricity;
+using Assets.Scripts.Models.Interactive.Electricity.ControlUnit;
 using Assets.Scripts.Models.MapConstructions;
 using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Controllers.MainManagers.InApps;
@@ -472,13 +474,73 @@ namespace Game.Tests
             Assert.Single(UnityEngine.Object.FindObjectsOfType<ConstructionObject>());
         }
 
+        [Fact]
+        public void ASwitchLightsTheLampOnTheUnitsGeneratorWhichBurnsTheTanksCellsAndTheLinksComeBackFromTheSave()
+        {
+            Give("wood_foundation", 2);
+            Give("fuel_cell", 3);
+            Hold("wood_foundation", 0);
+            Run("look 0 -200");
+            for (int i = 0; i < 5; i++)
+            {
+                Run("click ConstructionButtons/Root/MinusButton");
+            }
+            Run("click ActionButtons/Root/AttackButton", "look 0 30");
+            // Unit, generator, tank, switch and lamp on the foundation's custom placers 2, 1, 0, 3, 4.
+            foreach (var (part, look) in new[] { ("control_unit", "0"), ("gas_generator", "-80"), ("fuel_tank", "-80"), ("electric_switch", "240"), ("electric_lamp", "80") })
+            {
+                Give(part, 1);
+                Hold(part, 1);
+                Run("look " + look + " 0", "click ActionButtons/Root/AttackButton");
+            }
+            Assert.Single(Game.LevelManager.ElectricityManager.Consumers);
+
+            Run("press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton", "pick ElectricConsumerDialogView(Clone)/Root/PopupList",
+                "click ElectricConsumerDialogView(Clone)/Root/CloseButton", "look -80 0", "press ActionButtons/Root/UseButton", "wait 1.3", "release ActionButtons/Root/UseButton",
+                "pick ElectricSwitchDialogView(Clone)/Root/PopupList", "click ElectricSwitchDialogView(Clone)/Root/CloseButton", "look -240 0",
+                "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton", "pick FuelTankPanel(Clone)/Root/PopupList",
+                "drag " + Bag + BagSlot("fuel_cell") + " FuelTankPanel(Clone)/Root/SourceInventoryPanel/Root/SlotsGrid/Slot_0", "click MoveButton",
+                "click PlayerPanel/Root/CloseButton", "look 80 0", "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton",
+                "pick GeneratorDialogView(Clone)/Root/PopupList", "click GeneratorDialogView(Clone)/Root/CloseButton");
+            var ecu = UnityEngine.Object.FindObjectOfType<ElectricalControlUnitInteractive>();
+            var lamp = UnityEngine.Object.FindObjectOfType<LampController>();
+            var tank = UnityEngine.Object.FindObjectOfType<FuelTankInteractive>();
+            Assert.Equal(EcuState.None, ecu.State);
+
+            Run("look 160 0", "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton", "wait 3");
+            Assert.Equal(EcuState.Working, ecu.State);
+            Assert.True(lamp.IsOn);
+            Assert.Equal(100f, ecu.PowerEcuManager.CurrentProducePower);
+            Assert.Equal(2, tank.SourceInventory.Slots[0].PlacedItem.Amount);
+            Assert.Equal("empty_fuel_cell", At(tank.DestinationInventory, 0));
+
+            Run("press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton", "wait 0.5");
+            Assert.False(lamp.IsOn);
+            Assert.Equal(0f, ecu.PowerEcuManager.CurrentProducePower);
+
+            Run("press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton",
+                "click GamePlayScreenView(Clone)/Root/OptionsButton", "click SaveButton", "click YesButton", "wait 1",
+                "click GamePlayScreenView(Clone)/Root/OptionsButton", "click ExitButton", "wait 3", "click ContinueGameButton", "wait 5");
+            var manager = Game.LevelManager.ElectricityManager;
+            Assert.Single(manager.ControlUnits);
+            Assert.Single(manager.Generators);
+            Assert.Single(manager.Consumers);
+            ecu = manager.ControlUnits[0];
+            Assert.Equal(EcuState.Working, ecu.State);
+            Assert.Same(ecu, manager.Generators[0].ParentEcu);
+            Assert.Same(ecu, manager.FuelTanks[0].ParentEcu);
+            Assert.Same(manager.Switches[0], manager.Consumers[0].ParentSwitch);
+            Assert.Equal(100f, ecu.PowerEcuManager.CurrentProducePower);
+        }
+
         private static void Give(string name, int amount) => Inventory.BagInventory.AddItemsPack(ItemBasePool.GetItem(name), amount);
 
         // Puts the bag's item in a quick slot and takes it in hand.
         private void Hold(string name, int quickSlot)
         {
+            var many = Inventory.GetAmountResourceByName(name) > 1;
             Run("click ModeButtons/Root/InventoryButton", "drag " + Bag + BagSlot(name) + " " + Quick + quickSlot);
-            if (ItemBasePool.GetItem(name).IsStackable)
+            if (ItemBasePool.GetItem(name).IsStackable && many)
             {
                 Run("click MoveButton");
             }
