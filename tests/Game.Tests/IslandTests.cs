@@ -531,6 +531,13 @@ namespace Game.Tests
             Assert.Same(ecu, manager.FuelTanks[0].ParentEcu);
             Assert.Same(manager.Switches[0], manager.Consumers[0].ParentSwitch);
             Assert.Equal(100f, ecu.PowerEcuManager.CurrentProducePower);
+
+            // A line that needs more than the generators give leaves the unit short of power.
+            Run("look 0 -200", "look 0 30", "look 80 0", "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton");
+            Assert.Equal(EcuState.None, ecu.State);
+            manager.Switches[0].Consumption = 150f;
+            Run("press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton");
+            Assert.Equal(EcuState.NotEnoughPower, ecu.State);
         }
 
         private static void Give(string name, int amount) => Inventory.BagInventory.AddItemsPack(ItemBasePool.GetItem(name), amount);
