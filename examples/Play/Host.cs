@@ -146,9 +146,9 @@ namespace Play
                 sky.AddComponent<TOD_Sky>();
                 new GameObject("SkyCamera").AddComponent<Camera>().transform.parent = sky.transform;
                 new GameObject("CarPlacer").AddComponent<CarPlacer>().transform.position = RespawnPosition + new Vector3(8f, -1f, 4f);
-                // The sea beyond the trees, and the fish spawner (a manager at the scene's origin).
-                GameObject sea = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene/WaterVolumeController+BoxCollider"), RespawnPosition + new Vector3(0f, -1.3f, 29f), Quaternion.identity);
-                sea.transform.localScale = new Vector3(30f, 1f, 22f);
+                // The sea 41 m ahead, and the fish spawner (a manager at the scene's origin).
+                GameObject sea = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene/WaterVolumeController+BoxCollider"), RespawnPosition + new Vector3(0f, -1.3f, 71f), Quaternion.identity);
+                sea.transform.localScale = new Vector3(120f, 1f, 60f);
                 sea.GetComponent<WaterVolumeController>().WaterMeshHiQuality.gameObject.AddComponent<RenderQueueWaterEditor>();
                 new GameObject("FishSpawnController").AddComponent<FishSpawnController>().FishPrefab = Resources.Load<GameObject>("Scene/FishController+Animation+BoxCollider");
                 // The boat at the shore, left of the tree.
@@ -511,7 +511,8 @@ namespace Play
             return text.ToString();
         }
 
-        // The world objects within 15 m of the view (pooled ones too), and what the centre of the view hits.
+        // The world objects within 15 m of the view (pooled ones too), the looping sounds heard, and what the centre
+        // of the view hits.
         private static string See()
         {
             StringBuilder text = new StringBuilder();
@@ -533,6 +534,9 @@ namespace Play
                     }
                 }
             }
+            string[] heard = GameObject.Live.Where(go => go.activeInHierarchy && go.Components.OfType<AudioSource>().Any(a => a.isPlaying && a.loop && a.volume > 0f))
+                .Select(go => go.name).ToArray();
+            text.AppendLine("hears: " + (heard.Length == 0 ? "nothing" : string.Join(", ", heard)));
             Ray ray = camera.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0f));
             text.AppendLine(Physics.Raycast(ray, out RaycastHit hit, 100f)
                 ? string.Format(CultureInfo.InvariantCulture, "view hits: {0} at {1:0.0} m", PathOf(hit.collider.gameObject), hit.distance)

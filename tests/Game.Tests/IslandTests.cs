@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using Assets.Scripts.Controllers.World.Wheather;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.InventoryData;
 using Assets.Scripts.Controllers.WeaponControllers;
@@ -15,6 +17,8 @@ using Assets.Scripts.Models.Interactive.Electricity.ControlUnit;
 using Assets.Scripts.Models.MapConstructions;
 using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Controllers.MainManagers.InApps;
+using Assets.Scripts.Controllers.MainManagers.ModelsManager;
+using Assets.Scripts.Models.GameWorldData;
 using Play;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -310,7 +314,7 @@ namespace Game.Tests
         {
             Give("fishing_rod", 1);
             Hold("fishing_rod", 0);
-            Run("key A 2.8", "key W 7.8", "wait 6");
+            Run("key A 2.8", "key W 18.3", "wait 6");
             for (int i = 0; i < 60 && Inventory.GetAmountResourceByName("raw_sea_bream") == 0; i++)
             {
                 Run("click ActionButtons/Root/AttackButton", "wait 0.3");
@@ -540,6 +544,51 @@ namespace Game.Tests
             Assert.Equal(EcuState.NotEnoughPower, ecu.State);
         }
 
+        [Fact]
+        public void TheClockRunsTheSkyAndTheSoundsAndRollsOverToTheNextDay()
+        {
+            var time = Game.LevelManager.WorldController.GameTimeController;
+            Assert.Contains("TimeLabel = 9 : 0", Screen());
+            Run("wait 60");
+            Assert.Equal(10, time.Hours);
+            Assert.Contains("TimeLabel = 10 : ", Screen());
+            Assert.Equal(time.GetDayNightCycleSmoothPercent() * 24f, UnityEngine.Object.FindObjectOfType<TOD_Sky>().Cycle.Hour, 1);
+            Assert.Contains("hears: birds_sounds", See());
+
+            var day = time.GetCurrentGameDay();
+            time.SetCurrentCycleTime(time.GetFullCycleTime() - 0.5f);
+            Run("wait 6");
+            Assert.Equal(day + 1, time.GetCurrentGameDay());
+            Assert.Equal(0, time.Hours);
+            Assert.Contains("night_nature_sounds", See());
+            Run("key W 1.5", "wait 6");
+            Assert.Contains("sea_shore_sounds", See());
+        }
+
+        [Fact]
+        public void RainComesWithTheMonthsChanceShowsAndStops()
+        {
+            var time = Game.LevelManager.WorldController.GameTimeController;
+            var weather = Game.LevelManager.WorldController.WeatherManager;
+            foreach (var month in ModelsData.GameWorldData.MonthsData)
+            {
+                typeof(MonthData).GetProperty("RainChance").SetValue(month, 100f);
+            }
+            time.SetCurrentCycleTime(time.GetFullCycleTime() - 0.5f);
+            Run("wait 1");
+            Assert.False(weather.RainObject.activeSelf);
+            // The day's rain starts and ends at the times its event drew.
+            var rain = typeof(WeatherManager).GetField("_currentEvent", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(weather);
+            float DayTime(string field) => (float)typeof(BaseWeatherEvent).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(rain);
+            time.SetCurrentCycleTime(time.GetFullCycleTime() * (DayTime("StartDayTime") + DayTime("StartTime")) + 1f);
+            Run("wait 1");
+            Assert.True(weather.RainObject.activeSelf);
+            Assert.Contains("rain_looped", See());
+            time.SetCurrentCycleTime(time.GetFullCycleTime() * DayTime("EndDayTime") + 1f);
+            Run("wait 1");
+            Assert.False(weather.RainObject.activeSelf);
+        }
+
         private static void Give(string name, int amount) => Inventory.BagInventory.AddItemsPack(ItemBasePool.GetItem(name), amount);
 
         // Puts the bag's item in a quick slot and takes it in hand.
@@ -557,6 +606,13 @@ namespace Game.Tests
         private static int BagSlot(string name) => Inventory.BagInventory.Slots.FindIndex(slot => slot.PlacedItem?.Item.Names[0] == name);
 
         private static string CategoryOf(string name) => ItemBasePool.GetItem(name).CraftCategory.ToString();
+
+        private string See()
+        {
+            _screen.GetStringBuilder().Clear();
+            _host.Execute("see");
+            return _screen.ToString();
+        }
 
         private string Screen()
         {

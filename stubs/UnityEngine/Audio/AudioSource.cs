@@ -8,7 +8,7 @@ namespace UnityEngine
 
         public float volume { get; set; } = 1f;
 
-        public bool loop { set { } }
+        public bool loop { get; set; }
 
         public bool isPlaying { get; private set; }
 
