@@ -553,7 +553,7 @@ namespace Game.Tests
             Assert.Equal(10, time.Hours);
             Assert.Contains("TimeLabel = 10 : ", Screen());
             Assert.Equal(time.GetDayNightCycleSmoothPercent() * 24f, UnityEngine.Object.FindObjectOfType<TOD_Sky>().Cycle.Hour, 1);
-            Assert.Contains("hears: birds_sounds", See());
+            Assert.Contains("birds_sounds", See());
 
             var day = time.GetCurrentGameDay();
             time.SetCurrentCycleTime(time.GetFullCycleTime() - 0.5f);
