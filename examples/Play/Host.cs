@@ -14,6 +14,7 @@ using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.MainManagers;
 using Assets.Scripts.Controllers.MainManagers.InApps;
 using Assets.Scripts.Controllers.World;
+using Assets.Scripts.Controllers.World.Airplanes;
 using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Controllers.World.Spawn;
 using Assets.Scripts.Controllers.World.Technics;
@@ -151,6 +152,9 @@ namespace Play
                 sea.transform.localScale = new Vector3(120f, 1f, 60f);
                 sea.GetComponent<WaterVolumeController>().WaterMeshHiQuality.gameObject.AddComponent<RenderQueueWaterEditor>();
                 new GameObject("FishSpawnController").AddComponent<FishSpawnController>().FishPrefab = Resources.Load<GameObject>("Scene/FishController+Animation+BoxCollider");
+                // The passing airplanes' route, 150 m over the island: the drop lands 4 m ahead of the start.
+                GameObject route = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene/PassingAirplane"), RespawnPosition + new Vector3(-0.7f, 149f, 4f), Quaternion.identity);
+                new GameObject("PassingAirplaneManager").AddComponent<PassingAirplaneManager>().AirplaneModel = route.GetComponent<PassingAirplane>();
                 // The boat at the shore, left of the tree.
                 GameObject boat = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene/BoatController+BoxCollider"), RespawnPosition + new Vector3(-3f, -1f, 16f), Quaternion.identity);
                 boat.GetComponent<BoxCollider>().center = new Vector3(0f, 0.75f, 0f);

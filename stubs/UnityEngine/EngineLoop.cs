@@ -32,6 +32,7 @@ namespace UnityEngine
             {
                 _fixedTime += FixedStep;
                 ForEachRunning("FixedUpdate");
+                Contacts.Send();
             }
             Time.InFixedUpdate = false;
             ForEachRunning("Update");

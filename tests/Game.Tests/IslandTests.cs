@@ -19,6 +19,8 @@ using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Controllers.MainManagers.InApps;
 using Assets.Scripts.Controllers.MainManagers.ModelsManager;
 using Assets.Scripts.Models.GameWorldData;
+using Assets.Scripts.Models;
+using UnityEngine;
 using Play;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -587,6 +589,36 @@ namespace Game.Tests
             time.SetCurrentCycleTime(time.GetFullCycleTime() * DayTime("EndDayTime") + 1f);
             Run("wait 1");
             Assert.False(weather.RainObject.activeSelf);
+        }
+
+        [Fact]
+        public void TheAirplaneDropsItsRewardOnceEveryOtherDay()
+        {
+            Run("wait 20");
+            Assert.True(GameObject.Find("airplane_pass").GetComponent<AudioSource>().isPlaying);
+            Run("wait 35", "look 0 -150", "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton", "wait 0.5");
+            var box = UnityEngine.Object.FindObjectOfType<AirdropBoxController>();
+            Assert.True(box.transform.position.y < 1f);
+            Assert.Equal("Air Drop", box.GetComponent<InventoryBox>().Name);
+            Assert.Contains("InventorySlotsPanel(Clone)/Root/SlotsGrid/Slot_0/Root/ItemIcon = icon_water_bottle", Screen());
+            var water = Inventory.GetAmountResourceByName("water_bottle");
+            Run("drag InventorySlotsPanel(Clone)/Root/SlotsGrid/Slot_0 " + Bag + "10");
+            if (Screen().Contains("MoveButton"))
+            {
+                Run("click MoveButton");
+            }
+            Assert.True(Inventory.GetAmountResourceByName("water_bottle") > water);
+
+            // Two days played: the next start drops once, the one after does not.
+            Game.LevelManager.Player.PlayerStatsController.TotalSecondsPlayed = 2 * 1200 + 10;
+            Run("click PlayerPanel/Root/CloseButton");
+            for (int start = 0; start < 2; start++)
+            {
+                Run("click GamePlayScreenView(Clone)/Root/OptionsButton", "click SaveButton", "click YesButton", "wait 1",
+                    "click GamePlayScreenView(Clone)/Root/OptionsButton", "click ExitButton", "wait 3", "click ContinueGameButton", "wait 50");
+                Assert.Equal(start == 0, UnityEngine.Object.FindObjectOfType<AirdropBoxController>() != null);
+                Assert.Equal(2, Game.LevelManager.Player.PlayerStatsController.LastAirDropDay);
+            }
         }
 
         private static void Give(string name, int amount) => Inventory.BagInventory.AddItemsPack(ItemBasePool.GetItem(name), amount);

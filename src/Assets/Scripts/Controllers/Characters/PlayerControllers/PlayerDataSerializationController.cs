@@ -103,6 +103,7 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
 			_player.PlayerStatsController.TimeDiffSinceLastLogin = timeDiffFromLastLogin;
 			_player.PlayerStatsController.StartGameTime = DateTime.Now;
 			_player.PlayerStatsController.TotalSecondsPlayed = saveModel.TotalSecondsPlayed;
+			_player.PlayerStatsController.LastAirDropDay = saveModel.LastAirDropDay;
 			_player.PlayerStatsController.TotalInGameDays = Mathf.FloorToInt(saveModel.TotalSecondsPlayed /
 				_gameManager.LevelManager.WorldController.GameTimeController.GetFullCycleTime());
 
