@@ -16,6 +16,7 @@ using Assets.Scripts.Controllers.MainManagers.InApps;
 using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.World.Airplanes;
 using Assets.Scripts.Controllers.World.Base;
+using Assets.Scripts.Controllers.World.Loot;
 using Assets.Scripts.Controllers.World.Spawn;
 using Assets.Scripts.Controllers.World.Technics;
 using Assets.Scripts.Controllers.World.ZoneSystem.ZoneApi;
@@ -155,6 +156,16 @@ namespace Play
                 // The passing airplanes' route, 150 m over the island: the drop lands 4 m ahead of the start.
                 GameObject route = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene/PassingAirplane"), RespawnPosition + new Vector3(-0.7f, 149f, 4f), Quaternion.identity);
                 new GameObject("PassingAirplaneManager").AddComponent<PassingAirplaneManager>().AirplaneModel = route.GetComponent<PassingAirplane>();
+                // A loot zone 101 m to the right: its box is filled when the island loads with the player away.
+                GameObject lootZone = new GameObject("LootZone");
+                lootZone.transform.parent = new GameObject("LootManager").AddComponent<LootManager>().transform;
+                lootZone.transform.position = RespawnPosition + new Vector3(101f, -1f, 0f);
+                lootZone.AddComponent<LootZone>();
+                GameObject lootPoint = new GameObject("LootPoint");
+                lootPoint.transform.parent = lootZone.transform;
+                lootPoint.transform.localPosition = Vector3.zero;
+                lootPoint.AddComponent<LootPoint>();
+                UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene/LootInventoryBox+BoxCollider"), lootPoint.transform).transform.localPosition = new Vector3(0f, 0.5f, 0f);
                 // The boat at the shore, left of the tree.
                 GameObject boat = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene/BoatController+BoxCollider"), RespawnPosition + new Vector3(-3f, -1f, 16f), Quaternion.identity);
                 boat.GetComponent<BoxCollider>().center = new Vector3(0f, 0.75f, 0f);

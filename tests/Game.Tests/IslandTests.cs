@@ -621,6 +621,23 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void TheLootZoneFillsItsBoxWhileThePlayerIsAwayAndItsItemsCanBeTaken()
+        {
+            var box = UnityEngine.Object.FindObjectOfType<LootInventoryBox>();
+            Assert.Equal("water_bottle", At(box.GetInventoryList()[0], 0));
+            Run("key D 44", "look 640 0", "look 0 -250", "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton", "wait 0.5");
+            Assert.Contains("CentralInfoLabel = Loot", Screen());
+            var fish = Inventory.GetAmountResourceByName("canned_food_fish");
+            Run("drag InventorySlotsPanel(Clone)/Root/SlotsGrid/Slot_1 " + Bag + "10");
+            Assert.Equal(fish + 1, Inventory.GetAmountResourceByName("canned_food_fish"));
+
+            // Loaded with the player beside it, the zone keeps its boxes out of the way.
+            Run("click PlayerPanel/Root/CloseButton", "click GamePlayScreenView(Clone)/Root/OptionsButton", "click SaveButton", "click YesButton", "wait 1",
+                "click GamePlayScreenView(Clone)/Root/OptionsButton", "click ExitButton", "wait 3", "click ContinueGameButton", "wait 5");
+            Assert.Null(UnityEngine.Object.FindObjectOfType<LootInventoryBox>());
+        }
+
         private static void Give(string name, int amount) => Inventory.BagInventory.AddItemsPack(ItemBasePool.GetItem(name), amount);
 
         // Puts the bag's item in a quick slot and takes it in hand.
