@@ -156,6 +156,13 @@ namespace Play
                 // The passing airplanes' route, 150 m over the island: the drop lands 4 m ahead of the start.
                 GameObject route = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene/PassingAirplane"), RespawnPosition + new Vector3(-0.7f, 149f, 4f), Quaternion.identity);
                 new GameObject("PassingAirplaneManager").AddComponent<PassingAirplaneManager>().AirplaneModel = route.GetComponent<PassingAirplane>();
+                // A wolf's habitat 60 m to the left.
+                GameObject habitats = new GameObject("AnimalsSpawnZones");
+                habitats.AddComponent<AnimalsSpawnZonesAggregator>();
+                AddZone<AnimalsSpawnZone, NavigationZoneApi>(habitats, RespawnPosition + new Vector3(-60f, -1f, 0f)).SpawnList = new List<SerializedAnimalSpawnObject>
+                {
+                    new SerializedAnimalSpawnObject { SpawnableAnimal = AnimalType.Wolf, Amount = 1, Chance = 100f }
+                };
                 // A loot zone 101 m to the right: its box is filled when the island loads with the player away.
                 GameObject lootZone = new GameObject("LootZone");
                 lootZone.transform.parent = new GameObject("LootManager").AddComponent<LootManager>().transform;
@@ -185,14 +192,17 @@ namespace Play
         }
 
         // A spawn zone whose area is a small triangle at the given place.
-        private static T AddZone<T>(GameObject parent, Vector3 place) where T : Component
+        private static T AddZone<T>(GameObject parent, Vector3 place) where T : Component => AddZone<T, TriangulateZoneApi>(parent, place);
+
+        // A spawn zone with the area's api the zone's kind reads.
+        private static T AddZone<T, TApi>(GameObject parent, Vector3 place) where T : Component where TApi : Component
         {
             GameObject zone = new GameObject(typeof(T).Name);
             zone.transform.parent = parent.transform;
             zone.AddComponent<MeshRenderer>();
             zone.AddComponent<MeshFilter>().sharedMesh.vertices = new[] { place, place + new Vector3(0.1f, 0f, 0f), place + new Vector3(0f, 0f, 0.1f) };
             zone.GetComponent<MeshFilter>().sharedMesh.triangles = new[] { 0, 1, 2 };
-            zone.AddComponent<TriangulateZoneApi>();
+            zone.AddComponent<TApi>();
             return zone.AddComponent<T>();
         }
 

@@ -64,13 +64,30 @@ namespace UnityEngine
         public Mesh mesh => sharedMesh;
     }
 
-    // A blank mesh: no vertices, so empty bounds, unless the scene gives it some (a zone's area).
+    // A blank mesh: no vertices, so empty bounds, unless the scene gives it some (a zone's area): then the
+    // box around them.
     public class Mesh : Object
     {
         public Vector3[] vertices { get; set; } = new Vector3[0];
 
         public int[] triangles { get; set; } = new int[0];
 
-        public Bounds bounds => default(Bounds);
+        public Bounds bounds
+        {
+            get
+            {
+                if (vertices.Length == 0)
+                {
+                    return default(Bounds);
+                }
+                Vector3 min = vertices[0], max = vertices[0];
+                foreach (Vector3 v in vertices)
+                {
+                    min = new Vector3(System.Math.Min(min.x, v.x), System.Math.Min(min.y, v.y), System.Math.Min(min.z, v.z));
+                    max = new Vector3(System.Math.Max(max.x, v.x), System.Math.Max(max.y, v.y), System.Math.Max(max.z, v.z));
+                }
+                return new Bounds((min + max) / 2f, max - min);
+            }
+        }
     }
 }

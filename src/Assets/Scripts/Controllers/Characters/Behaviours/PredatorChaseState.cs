@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Assets.Scripts.Controllers.Characters.Behaviours
 {
-    // Runs after the player and bites DamagePerSec when close; gives up when the player is dead or far away.
+    // Runs after the player and bites (the template's attack points a second) when close; gives up when the player is dead or far away.
     public class PredatorChaseState : BaseLifeFormState
     {
         private const float ATTACK_SQR_DISTANCE = 4f;
@@ -50,11 +50,11 @@ namespace Assets.Scripts.Controllers.Characters.Behaviours
                 _predator.DamageTimer += Time.deltaTime;
                 if (_predator.DamageTimer >= _predator.DamageAnimTime)
                 {
-                    playerStats.MakeDamage(_predator.DamagePerSec * _predator.DamageTimer);
+                    playerStats.MakeDamage(_predator.Template.AttackPoints * _predator.DamageTimer);
                     _predator.DamageTimer = 0;
-                    if (!string.IsNullOrEmpty(_predator.AttackSound))
+                    if (!string.IsNullOrEmpty(_predator.Template.AttackSound))
                     {
-                        _predator.GameManager.SoundManager.PlayGameFx(_predator.AttackSound);
+                        _predator.GameManager.SoundManager.PlayGameFx(_predator.Template.AttackSound);
                     }
                 }
 
