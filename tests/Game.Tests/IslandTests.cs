@@ -4,11 +4,15 @@ using System.Linq;
 using System.Reflection;
 using Assets.Scripts.Controllers.World.Wheather;
 using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.Characters;
+using Assets.Scripts.Controllers.Characters.Behaviours;
 using Assets.Scripts.Controllers.InventoryData;
 using Assets.Scripts.Controllers.WeaponControllers;
 using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.World.BaseBuildings;
+using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Controllers.World.Farming;
+using Assets.Scripts.Controllers.World.Spawn;
 using Assets.Scripts.Controllers.World.Technics;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.Interactive;
@@ -636,6 +640,28 @@ namespace Game.Tests
             Run("click PlayerPanel/Root/CloseButton", "click GamePlayScreenView(Clone)/Root/OptionsButton", "click SaveButton", "click YesButton", "wait 1",
                 "click GamePlayScreenView(Clone)/Root/OptionsButton", "click ExitButton", "wait 3", "click ContinueGameButton", "wait 5");
             Assert.Null(UnityEngine.Object.FindObjectOfType<LootInventoryBox>());
+        }
+
+        [Fact]
+        public void TheWolfWandersChasesAndBitesWithinItsRangeAndDiesOfEnoughHitsGivingItsMeat()
+        {
+            Give("pistol", 1);
+            Give("ammo_pistol", 8);
+            Hold("pistol", 0);
+            Run("click WeaponViewHud/Root/ReloadButton", "wait 2", "key A 12", "wait 1");
+            var wolf = UnityEngine.Object.FindObjectOfType<PredatorAnimal>();
+            Assert.Equal(AnimalType.Wolf, wolf.AnimalType);
+            Assert.IsType<PredatorWanderState>(wolf.Behaviour.CurrentState);
+            Run("click ModeButtons/Root/AutoAimButton", "key A 7", "wait 1");
+            Assert.IsType<PredatorChaseState>(wolf.Behaviour.CurrentState);
+
+            for (int i = 0; i < 8 && !wolf.IsDead; i++)
+            {
+                Run("click ActionButtons/Root/AttackButton", "wait 0.6");
+            }
+            Assert.True(wolf.IsDead);
+            Assert.True(Game.LevelManager.Player.PlayerStatsController.Stats["Health"].CurrentValue < 100f);
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<WorldItem>(), item => item.ItemHolder?.Item.Names[0] == "raw_meat");
         }
 
         private static void Give(string name, int amount) => Inventory.BagInventory.AddItemsPack(ItemBasePool.GetItem(name), amount);
