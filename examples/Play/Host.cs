@@ -21,6 +21,8 @@ using Assets.Scripts.Controllers.World.Spawn;
 using Assets.Scripts.Controllers.World.Technics;
 using Assets.Scripts.Controllers.World.ZoneSystem.ZoneApi;
 using Assets.Scripts.Models;
+using Assets.Scripts.Models.MovementObjects;
+using Assets.Scripts.Models.MovementObjects.Door;
 using Assets.Scripts.Network;
 using Assets.Scripts.UI.UiBaseControllers;
 using Assets.Scripts.UI.UiHelpScripts;
@@ -173,6 +175,17 @@ namespace Play
                 lootPoint.transform.localPosition = Vector3.zero;
                 lootPoint.AddComponent<LootPoint>();
                 UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene/LootInventoryBox+BoxCollider"), lootPoint.transform).transform.localPosition = new Vector3(0f, 0.5f, 0f);
+                // A console right of the start, linked to a door ahead of it whose leaf slides up 2.5 m when open.
+                GameObject leaf = new GameObject("DoorLeaf");
+                leaf.transform.position = RespawnPosition + new Vector3(3f, 0.25f, 9f);
+                leaf.transform.localScale = new Vector3(2f, 2.5f, 0.2f);
+                leaf.AddComponent<BoxCollider>();
+                DoorLeaf doorLeaf = leaf.AddComponent<DoorLeaf>();
+                doorLeaf.LinkedWayPoints = new[] { AddWayPoint(leaf.transform.position + new Vector3(0f, 2.5f, 0f)), AddWayPoint(leaf.transform.position) };
+                Door door = new GameObject("Door").AddComponent<Door>();
+                door.DoorLeaves = new[] { doorLeaf };
+                GameObject console = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene/BaseConsole+BoxCollider"), RespawnPosition + new Vector3(3f, 0.5f, 3f), Quaternion.identity);
+                console.GetComponent<BaseConsole>().LinkedObjects = new BaseActivatedObject[] { door };
                 // The boat at the shore, left of the tree.
                 GameObject boat = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene/BoatController+BoxCollider"), RespawnPosition + new Vector3(-3f, -1f, 16f), Quaternion.identity);
                 boat.GetComponent<BoxCollider>().center = new Vector3(0f, 0.75f, 0f);
@@ -204,6 +217,15 @@ namespace Play
             zone.GetComponent<MeshFilter>().sharedMesh.triangles = new[] { 0, 1, 2 };
             zone.AddComponent<TApi>();
             return zone.AddComponent<T>();
+        }
+
+        // A way point that a moving object reaches at 1 m a second.
+        private static WayPoint AddWayPoint(Vector3 place)
+        {
+            WayPoint point = new GameObject("WayPoint").AddComponent<WayPoint>();
+            point.transform.position = place;
+            point.MoveValue = 1f;
+            return point;
         }
 
         // A zone of items on the ground: pairs of the item's name and how many lie there.

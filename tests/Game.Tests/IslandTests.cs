@@ -664,6 +664,23 @@ namespace Game.Tests
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<WorldItem>(), item => item.ItemHolder?.Item.Names[0] == "raw_meat");
         }
 
+        [Fact]
+        public void TheConsolesSwitchOpensTheDoorAlongItsWayPointsAndClosesItAgain()
+        {
+            var leaf = GameObject.Find("DoorLeaf").transform;
+            var closed = leaf.position;
+            Run("key D 1.4", "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton");
+            Assert.Contains("ActivatedObjectStateLabel1 = Closed", Screen());
+            Run("click SwitchButton1", "wait 1");
+            Assert.Contains("ActivatedObjectStateLabel1 = Open", Screen());
+            Assert.True(leaf.position.y > closed.y && leaf.position.y < closed.y + 2.5f);
+            Run("wait 2");
+            Assert.Equal(closed.y + 2.5f, leaf.position.y, 3);
+            Run("click SwitchButton1", "wait 3");
+            Assert.Contains("ActivatedObjectStateLabel1 = Closed", Screen());
+            Assert.Equal(closed.y, leaf.position.y, 3);
+        }
+
         private static void Give(string name, int amount) => Inventory.BagInventory.AddItemsPack(ItemBasePool.GetItem(name), amount);
 
         // Puts the bag's item in a quick slot and takes it in hand.
