@@ -413,6 +413,7 @@ namespace Game.Tests
             Run("wait 15");
             Assert.Equal("cooked_meat", At(campfire.DestinationInventory, 0));
             Assert.Equal(3, campfire.FuelInventory.Slots[0].PlacedItem.Amount);
+            Assert.True(Game.DataManager.SocialManager.AchievementsController.GetSerializedJson()["Firemage"]["Unlocked"].b);
             Run("click StopConvertButton", "wait 25");
             Assert.Equal(3, campfire.FuelInventory.Slots[0].PlacedItem.Amount);
 
@@ -679,6 +680,31 @@ namespace Game.Tests
             Run("click SwitchButton1", "wait 3");
             Assert.Contains("ActivatedObjectStateLabel1 = Closed", Screen());
             Assert.Equal(closed.y, leaf.position.y, 3);
+        }
+
+        [Fact]
+        public void TheCountersRiseAreSavedAndComeBackOnTheNextStart()
+        {
+            Give("stone_hatchet", 1);
+            Hold("stone_hatchet", 0);
+            Run("key W 4.3", "click ActionButtons/Root/AttackButton", "wait 1");
+            var wood = Game.DataManager.SocialManager.AchievementsController.GetSerializedJson()["Lumberjack"]["CurrentValue"].n;
+            var walked = Game.LevelManager.Player.PlayerStatsController.Ratings.PlayerWalked;
+            Assert.True(wood > 0);
+            Assert.True(walked > 5f);
+            Run("click GamePlayScreenView(Clone)/Root/OptionsButton", "click SaveButton", "click YesButton", "wait 1");
+            _host.Stop();
+
+            var again = new Host(_data, _screen);
+            again.Start();
+            foreach (var command in new[] { "wait 3", "click ContinueGameButton", "wait 5" })
+            {
+                again.Execute(command);
+            }
+            Assert.Equal(wood, Game.DataManager.SocialManager.AchievementsController.GetSerializedJson()["Lumberjack"]["CurrentValue"].n);
+            Assert.True(Game.LevelManager.Player.PlayerStatsController.Ratings.PlayerWalked >= walked);
+            Assert.Empty(again.Errors);
+            again.Stop();
         }
 
         private static void Give(string name, int amount) => Inventory.BagInventory.AddItemsPack(ItemBasePool.GetItem(name), amount);

@@ -36,6 +36,7 @@ namespace Assets.Scripts.Models
 
         public void Unlock()
         {
+            CurrentValue = FinishValue;
             Unlocked = CurrentValue >= FinishValue;
         }
 

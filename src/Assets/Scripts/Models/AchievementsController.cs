@@ -58,8 +58,7 @@ namespace Assets.Scripts.Models
                 new Achievement("GOOGLE_ACHIEVEMENT_ID_RABBIT_LOVER", "rabbit_hunter", 0, 100000, 0, AchievementType.RabbitLover, _gameManager));
 
             Debug.Log("PlayerPrefs.HasKey(NOT_UPLOADED_ACHIEVEMENTS) " + PlayerPrefs.HasKey(NOT_UPLOADED_ACHIEVEMENTS));
-            if (PlayerPrefs.HasKey(NOT_UPLOADED_ACHIEVEMENTS)
-                && _gameManager.GameServerApi.User.IsLoggedIn)
+            if (PlayerPrefs.HasKey(NOT_UPLOADED_ACHIEVEMENTS))
             {
                 var encrypt = PlayerPrefs.GetString(NOT_UPLOADED_ACHIEVEMENTS);
                 CurrentAchievementsString = AES.Decrypt(encrypt, "");
