@@ -358,8 +358,28 @@ namespace Play
             return value;
         }
 
+        // A KeyCode, a joystick button ([Joystick A]) or a joystick axis held at a value ([Joystick Vertical 1]=1).
         private void Key(string name, float seconds)
         {
+            if (name.StartsWith("[") && name.Contains("]"))
+            {
+                string control = name.Substring(1, name.IndexOf(']') - 1);
+                string value = name.Substring(name.IndexOf(']') + 1).TrimStart('=');
+                if (float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float axis))
+                {
+                    Input.SetAxis(control, axis);
+                    Wait(seconds);
+                    Input.SetAxis(control, 0f);
+                }
+                else
+                {
+                    Input.PressButton(control);
+                    Wait(seconds);
+                    Input.ReleaseButton(control);
+                }
+                Wait(0f);
+                return;
+            }
             if (!Enum.TryParse(name, out KeyCode key))
             {
                 throw new HostException("unknown key: " + name);

@@ -707,6 +707,19 @@ namespace Game.Tests
             again.Stop();
         }
 
+        [Fact]
+        public void TheJoystickWalksTurnsAndPressesAsTheTouchControlsDo()
+        {
+            var player = Game.LevelManager.Player.transform;
+            Run("key [Joystick Vertical 1]=0.5 2");
+            Assert.True(player.position.z > 505f);
+            var forward = UnityEngine.Camera.main.transform.forward;
+            Run("key [Joystick Horizontal 2]=1 0.5");
+            Assert.True(UnityEngine.Vector3.Angle(forward, UnityEngine.Camera.main.transform.forward) > 30f);
+            Run("key [Joystick B] 0.2");
+            Assert.Contains("screen: GamePlayScreenView (HUD_Inventory)", Screen());
+        }
+
         private static void Give(string name, int amount) => Inventory.BagInventory.AddItemsPack(ItemBasePool.GetItem(name), amount);
 
         // Puts the bag's item in a quick slot and takes it in hand.

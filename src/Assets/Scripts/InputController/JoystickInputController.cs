@@ -70,7 +70,7 @@ namespace Assets.Scripts.Controllers.PlayerControls
             if (this._moveVector.sqrMagnitude > 0f)
             {
                 this._hasChanged = true;
-                inputPlayerBinder.JoystickLeftStickChanged(this._moveVector);
+                inputPlayerBinder.JoystickLeftStickChanged(this._moveVector * 100f);
             }
             else if (this._hasChanged)
             {
