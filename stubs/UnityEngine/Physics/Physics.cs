@@ -5,15 +5,9 @@ namespace UnityEngine
 {
     public static class Physics
     {
-        private static readonly System.Collections.Generic.HashSet<(Collider, Collider)> _contacts = new System.Collections.Generic.HashSet<(Collider, Collider)>();
-
         public static Vector3 gravity => new Vector3(0f, -9.81f, 0f);
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray, out hitInfo, maxDistance, null);
-
-        internal static bool Remember(Collider body, Collider other) => _contacts.Add((body, other));
-
-        internal static void Forget(Collider body, Collider other) => _contacts.Remove((body, other));
 
         // The nearest hit within maxDistance; for a moving controller, not the mover itself.
         internal static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, Collider mover)
@@ -45,6 +39,8 @@ namespace UnityEngine
     // ground) get OnCollisionEnter once.
     internal static class Contacts
     {
+        private static readonly System.Collections.Generic.HashSet<(Collider, Collider)> _touching = new System.Collections.Generic.HashSet<(Collider, Collider)>();
+
         internal static void Send()
         {
             var colliders = new System.Collections.Generic.List<Collider>();
@@ -75,9 +71,9 @@ namespace UnityEngine
                     }
                     if (!Touch(body, other))
                     {
-                        Physics.Forget(body, other);
+                        _touching.Remove((body, other));
                     }
-                    else if (Physics.Remember(body, other))
+                    else if (_touching.Add((body, other)))
                     {
                         foreach (Component c in body.gameObject.Components.ToArray())
                         {
