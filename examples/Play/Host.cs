@@ -158,10 +158,10 @@ namespace Play
                 // The passing airplanes' route, 150 m over the island: the drop lands 4 m ahead of the start.
                 GameObject route = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene/PassingAirplane"), RespawnPosition + new Vector3(-0.7f, 149f, 4f), Quaternion.identity);
                 new GameObject("PassingAirplaneManager").AddComponent<PassingAirplaneManager>().AirplaneModel = route.GetComponent<PassingAirplane>();
-                // A wolf's habitat 60 m to the left.
+                // A wolf's habitat 60 m to the left, 12 m across.
                 GameObject habitats = new GameObject("AnimalsSpawnZones");
                 habitats.AddComponent<AnimalsSpawnZonesAggregator>();
-                AddZone<AnimalsSpawnZone, NavigationZoneApi>(habitats, RespawnPosition + new Vector3(-60f, -1f, 0f)).SpawnList = new List<SerializedAnimalSpawnObject>
+                AddZone<AnimalsSpawnZone, NavigationZoneApi>(habitats, RespawnPosition + new Vector3(-60f, -1f, 0f), 12f).SpawnList = new List<SerializedAnimalSpawnObject>
                 {
                     new SerializedAnimalSpawnObject { SpawnableAnimal = AnimalType.Wolf, Amount = 1, Chance = 100f }
                 };
@@ -205,15 +205,15 @@ namespace Play
         }
 
         // A spawn zone whose area is a small triangle at the given place.
-        private static T AddZone<T>(GameObject parent, Vector3 place) where T : Component => AddZone<T, TriangulateZoneApi>(parent, place);
+        private static T AddZone<T>(GameObject parent, Vector3 place) where T : Component => AddZone<T, TriangulateZoneApi>(parent, place, 0.1f);
 
-        // A spawn zone with the area's api the zone's kind reads.
-        private static T AddZone<T, TApi>(GameObject parent, Vector3 place) where T : Component where TApi : Component
+        // A spawn zone with the area's api the zone's kind reads: a right triangle with sides of the given size.
+        private static T AddZone<T, TApi>(GameObject parent, Vector3 place, float size) where T : Component where TApi : Component
         {
             GameObject zone = new GameObject(typeof(T).Name);
             zone.transform.parent = parent.transform;
             zone.AddComponent<MeshRenderer>();
-            zone.AddComponent<MeshFilter>().sharedMesh.vertices = new[] { place, place + new Vector3(0.1f, 0f, 0f), place + new Vector3(0f, 0f, 0.1f) };
+            zone.AddComponent<MeshFilter>().sharedMesh.vertices = new[] { place, place + new Vector3(size, 0f, 0f), place + new Vector3(0f, 0f, size) };
             zone.GetComponent<MeshFilter>().sharedMesh.triangles = new[] { 0, 1, 2 };
             zone.AddComponent<TApi>();
             return zone.AddComponent<T>();
@@ -302,11 +302,14 @@ namespace Play
                     case "look":
                         Look(Number(words, 1), Number(words, 2));
                         break;
+                    case "walk":
+                        Walk(Number(words, 1), Number(words, 2), Number(words, 3));
+                        break;
                     case "screen":
                         _output.Write(Screen());
                         break;
                     case "see":
-                        _output.Write(See());
+                        _output.Write(See(words.Length > 1 ? Number(words, 1) : 15f));
                         break;
                     case "quit":
                         Quit = true;
@@ -380,27 +383,33 @@ namespace Play
                 Wait(0f);
                 return;
             }
-            if (!Enum.TryParse(name, out KeyCode key))
-            {
-                throw new HostException("unknown key: " + name);
-            }
-            Input.PressKey(key);
+            // Keys held together: W+LeftShift.
+            KeyCode[] keys = name.Split('+').Select(part => Enum.TryParse(part, out KeyCode key) ? key : throw new HostException("unknown key: " + part)).ToArray();
+            Array.ForEach(keys, Input.PressKey);
             Wait(seconds);
-            Input.ReleaseKey(key);
+            Array.ForEach(keys, Input.ReleaseKey);
             Wait(0f);
         }
 
         // A swipe on the right half of the screen, over a few frames.
-        private void Look(float dx, float dy)
+        private void Look(float dx, float dy) => Swipe(new Vector2(UnityEngine.Screen.width * 0.75f, UnityEngine.Screen.height * 0.5f), dx, dy, 0f);
+
+        // The movement stick: a finger put on the left half of the screen, moved by DX, DY pixels and held there S seconds.
+        private void Walk(float dx, float dy, float seconds) => Swipe(new Vector2(UnityEngine.Screen.width * 0.25f, UnityEngine.Screen.height * 0.5f), dx, dy, seconds);
+
+        private void Swipe(Vector2 start, float dx, float dy, float hold)
         {
             const int steps = 5;
-            Vector2 start = new Vector2(UnityEngine.Screen.width * 0.75f, UnityEngine.Screen.height * 0.5f);
             Input.SetTouches(new Touch { fingerId = 7, position = start, phase = TouchPhase.Began });
             Wait(0f);
             for (int i = 1; i <= steps; i++)
             {
                 Input.SetTouches(new Touch { fingerId = 7, position = start + new Vector2(dx, dy) * i / steps, phase = TouchPhase.Moved });
                 Wait(0f);
+            }
+            if (hold > 0f)
+            {
+                Wait(hold);
             }
             Input.SetTouches(new Touch { fingerId = 7, position = start + new Vector2(dx, dy), phase = TouchPhase.Ended });
             Wait(0f);
@@ -578,9 +587,9 @@ namespace Play
             return text.ToString();
         }
 
-        // The world objects within 15 m of the view (pooled ones too), the looping sounds heard, and what the centre
-        // of the view hits.
-        private static string See()
+        // The world objects within a range of the view (15 m unless given; pooled ones too), the looping sounds heard,
+        // and what the centre of the view hits.
+        private static string See(float range)
         {
             StringBuilder text = new StringBuilder();
             Camera camera = Camera.main;
@@ -595,7 +604,7 @@ namespace Play
                 if (go.activeInHierarchy && MadeByGame(go) && go != UiRoot && go.name != "Terrain")
                 {
                     float distance = (go.transform.position - eye).magnitude;
-                    if (distance <= 15f)
+                    if (distance <= range)
                     {
                         text.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0}: {1:0.0} m", go.name, distance));
                     }

@@ -214,7 +214,7 @@ namespace Game.Tests
             var screen = Screen();
             Assert.Contains("dialog: UiNewShopView", screen);
             Assert.Contains("slot_0/BuyButton/Label = 0.99 USD", screen);
-            Run("click slot_0/BuyButton", "click WatchAdButton", "wait 6");
+            Run("click slot_0/BuyButton", "click WatchAdButton", "click CloseWindowButton", "click ActionButtons/Root/ShopButton", "click WatchAdButton", "wait 6");
             Assert.Equal(0, Game.GameMoney.GetMoneyAmount());
             Assert.Contains("dialog: UiWarningDialogView", Screen());
             Run("click UiWarningDialogView(Clone)/Root/BackButton");
@@ -352,6 +352,7 @@ namespace Game.Tests
             var placed = UnityEngine.Object.FindObjectsOfType<ConstructionObject>();
             Assert.Equal(2, placed.Length);
             Assert.Contains(placed, c => c.Parent != null);
+            Assert.Equal(placed[0].transform.position.y, placed[1].transform.position.y, 2);
 
             Give("plan_shelter", 1);
             Give("hammer", 1);
@@ -436,10 +437,12 @@ namespace Game.Tests
             Assert.True(car.transform.forward.x > 0.3f);
             Assert.True(car.GasLevel < 30f);
 
-            // Without fuel the throttle does nothing: the car only slows down.
-            car.GasLevel = 0f;
+            // Run dry with the throttle held, the car only slows down.
+            car.GasLevel = 0.02f;
+            Run("press CarControlWidget/Root/AccelButton", "wait 2");
+            Assert.True(car.GasLevel <= 0f);
             var speed = Math.Abs(car.GetComponent<EVP.VehicleController>().speed);
-            Run("press CarControlWidget/Root/AccelButton", "wait 2", "release CarControlWidget/Root/AccelButton");
+            Run("wait 2", "release CarControlWidget/Root/AccelButton");
             Assert.True(Math.Abs(car.GetComponent<EVP.VehicleController>().speed) < speed);
             Run("click CarControlWidget/Root/LeaveCarButton", "wait 0.5");
             Assert.Contains("HUD_Simple", Screen());
@@ -496,17 +499,19 @@ namespace Game.Tests
             {
                 Run("click ConstructionButtons/Root/MinusButton");
             }
-            Run("click ActionButtons/Root/AttackButton", "look 0 30");
-            // Unit, generator, tank, switch and lamp on the foundation's custom placers 2, 1, 0, 3, 4.
-            foreach (var (part, look) in new[] { ("control_unit", "0"), ("gas_generator", "-80"), ("fuel_tank", "-80"), ("electric_switch", "240"), ("electric_lamp", "80") })
+            Run("click ActionButtons/Root/AttackButton", "key D 1.4", "click ActionButtons/Root/AttackButton", "key A 1.4", "look 0 30");
+            // Unit, generator, tank, switch and lamp on the foundation's custom placers 2, 1, 0, 3, 4, a lamp on the side foundation's 0.
+            foreach (var (part, look) in new[] { ("control_unit", "0"), ("gas_generator", "-80"), ("fuel_tank", "-80"), ("electric_switch", "240"), ("electric_lamp", "80"), ("electric_lamp", "80") })
             {
                 Give(part, 1);
                 Hold(part, 1);
                 Run("look " + look + " 0", "click ActionButtons/Root/AttackButton");
             }
-            Assert.Single(Game.LevelManager.ElectricityManager.Consumers);
+            Assert.Equal(2, Game.LevelManager.ElectricityManager.Consumers.Count);
 
             Run("press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton", "pick ElectricConsumerDialogView(Clone)/Root/PopupList",
+                "click ElectricConsumerDialogView(Clone)/Root/CloseButton", "look -80 0",
+                "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton", "pick ElectricConsumerDialogView(Clone)/Root/PopupList",
                 "click ElectricConsumerDialogView(Clone)/Root/CloseButton", "look -80 0", "press ActionButtons/Root/UseButton", "wait 1.3", "release ActionButtons/Root/UseButton",
                 "pick ElectricSwitchDialogView(Clone)/Root/PopupList", "click ElectricSwitchDialogView(Clone)/Root/CloseButton", "look -240 0",
                 "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton", "pick FuelTankPanel(Clone)/Root/PopupList",
@@ -514,37 +519,43 @@ namespace Game.Tests
                 "click PlayerPanel/Root/CloseButton", "look 80 0", "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton",
                 "pick GeneratorDialogView(Clone)/Root/PopupList", "click GeneratorDialogView(Clone)/Root/CloseButton");
             var ecu = UnityEngine.Object.FindObjectOfType<ElectricalControlUnitInteractive>();
-            var lamp = UnityEngine.Object.FindObjectOfType<LampController>();
+            var lamps = UnityEngine.Object.FindObjectsOfType<LampController>();
             var tank = UnityEngine.Object.FindObjectOfType<FuelTankInteractive>();
             Assert.Equal(EcuState.None, ecu.State);
 
             Run("look 160 0", "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton", "wait 3");
             Assert.Equal(EcuState.Working, ecu.State);
-            Assert.True(lamp.IsOn);
+            Assert.All(lamps, lamp => Assert.True(lamp.IsOn));
             Assert.Equal(100f, ecu.PowerEcuManager.CurrentProducePower);
             Assert.Equal(2, tank.SourceInventory.Slots[0].PlacedItem.Amount);
             Assert.Equal("empty_fuel_cell", At(tank.DestinationInventory, 0));
 
             Run("press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton", "wait 0.5");
-            Assert.False(lamp.IsOn);
+            Assert.All(lamps, lamp => Assert.False(lamp.IsOn));
             Assert.Equal(0f, ecu.PowerEcuManager.CurrentProducePower);
 
-            Run("press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton",
-                "click GamePlayScreenView(Clone)/Root/OptionsButton", "click SaveButton", "click YesButton", "wait 1",
-                "click GamePlayScreenView(Clone)/Root/OptionsButton", "click ExitButton", "wait 3", "click ContinueGameButton", "wait 5");
+            Run("press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton");
+            // Each part comes back once, however often the game is saved and continued.
             var manager = Game.LevelManager.ElectricityManager;
-            Assert.Single(manager.ControlUnits);
-            Assert.Single(manager.Generators);
-            Assert.Single(manager.Consumers);
+            for (int i = 0; i < 2; i++)
+            {
+                Run("click GamePlayScreenView(Clone)/Root/OptionsButton", "click SaveButton", "click YesButton", "wait 1",
+                    "click GamePlayScreenView(Clone)/Root/OptionsButton", "click ExitButton", "wait 3", "click ContinueGameButton", "wait 5");
+                manager = Game.LevelManager.ElectricityManager;
+                Assert.Single(manager.ControlUnits);
+                Assert.Single(manager.Generators);
+                Assert.Equal(2, manager.Consumers.Count);
+            }
             ecu = manager.ControlUnits[0];
             Assert.Equal(EcuState.Working, ecu.State);
             Assert.Same(ecu, manager.Generators[0].ParentEcu);
             Assert.Same(ecu, manager.FuelTanks[0].ParentEcu);
-            Assert.Same(manager.Switches[0], manager.Consumers[0].ParentSwitch);
+            Assert.All(manager.Consumers, consumer => Assert.Same(manager.Switches[0], consumer.ParentSwitch));
+            Assert.All(UnityEngine.Object.FindObjectsOfType<LampController>(), lamp => Assert.True(lamp.IsOn));
             Assert.Equal(100f, ecu.PowerEcuManager.CurrentProducePower);
 
-            // A line that needs more than the generators give leaves the unit short of power.
-            Run("look 0 -200", "look 0 30", "look 80 0", "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton");
+            // The player faces the switch again; a line that needs more than the generators give leaves the unit short of power.
+            Run("look 0 -200", "look 0 30", "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton");
             Assert.Equal(EcuState.None, ecu.State);
             manager.Switches[0].Consumption = 150f;
             Run("press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton");
@@ -705,6 +716,14 @@ namespace Game.Tests
             Assert.True(Game.LevelManager.Player.PlayerStatsController.Ratings.PlayerWalked >= walked);
             Assert.Empty(again.Errors);
             again.Stop();
+
+            // That start uploaded them and dropped the local copy: the next start reads them back from the server.
+            var third = new Host(_data, _screen);
+            third.Start();
+            third.Execute("wait 3");
+            Assert.Equal(wood, Game.DataManager.SocialManager.AchievementsController.GetSerializedJson()["Lumberjack"]["CurrentValue"].n);
+            Assert.Empty(third.Errors);
+            third.Stop();
         }
 
         [Fact]
@@ -716,6 +735,13 @@ namespace Game.Tests
             var forward = UnityEngine.Camera.main.transform.forward;
             Run("key [Joystick Horizontal 2]=1 0.5");
             Assert.True(UnityEngine.Vector3.Angle(forward, UnityEngine.Camera.main.transform.forward) > 30f);
+            // The run button runs while held; let go, the player stops.
+            var walked = player.position;
+            Run("key [Joystick 5] 1");
+            var ran = player.position;
+            Assert.True((ran - walked).magnitude > 3f);
+            Run("wait 1");
+            Assert.True((player.position - ran).magnitude < 0.1f);
             Run("key [Joystick B] 0.2");
             Assert.Contains("screen: GamePlayScreenView (HUD_Inventory)", Screen());
         }

@@ -137,10 +137,11 @@ namespace Game.Tests
         [Fact]
         public void SavedGameContinuesWhereItWasSaved()
         {
-            Run("click NewGameButton", "click YesButton", "wait 5", "key W 1", "click InventoryButton", "drag BagInventorySlotsPanel/Root/SlotsGrid/Slot_1 BagInventorySlotsPanel/Root/SlotsGrid/Slot_9", "click CloseButton",
+            Run("click NewGameButton", "click YesButton", "wait 5", "key W 1", "look 160 0", "click InventoryButton", "drag BagInventorySlotsPanel/Root/SlotsGrid/Slot_1 BagInventorySlotsPanel/Root/SlotsGrid/Slot_9", "click CloseButton",
                 "click GamePlayScreenView(Clone)/Root/OptionsButton", "click SaveButton", "click YesButton", "wait 1");
             var player = Game.LevelManager.Player;
             var position = player.transform.position;
+            var facing = player.transform.forward;
             var time = Game.LevelManager.WorldController.GameTimeController.GetCurrentCycleTime();
 
             Run("click GamePlayScreenView(Clone)/Root/OptionsButton", "click ExitButton", "wait 3");
@@ -151,6 +152,7 @@ namespace Game.Tests
             player = Game.LevelManager.Player;
             Assert.Contains("screen: GamePlayScreenView (HUD_Simple)", Screen());
             Assert.True((player.transform.position - position).magnitude < 0.1f);
+            Assert.True(Vector3.Angle(facing, player.transform.forward) < 1f);
             Assert.InRange(Game.LevelManager.WorldController.GameTimeController.GetCurrentCycleTime() - time, 0f, 10f);
             var bag = player.InventoryController.PlayerInventory.BagInventory;
             Assert.Equal(3, bag.GetAmountResourceByName("antidote"));

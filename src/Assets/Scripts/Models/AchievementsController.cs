@@ -68,6 +68,12 @@ namespace Assets.Scripts.Models
                 SendParseAchievements();
                 SendSocialAchievements();
             }
+            else if (_gameManager.GameServerApi.ServerAchievements != null)
+            {
+                CurrentAchievementsString = _gameManager.GameServerApi.ServerAchievements;
+                Debug.Log("ACHIEVEMENTS FROM SERVER" + CurrentAchievementsString);
+                FillData();
+            }
         }
 
         public void FillData()

@@ -40,6 +40,11 @@ namespace Assets.Scripts.Network
         public bool ReadyToPlay { get; set; }
 
         /// <summary>
+        /// The achievements' progress that the server holds for the user (JSON text, null if none)
+        /// </summary>
+        public string ServerAchievements { get; private set; }
+
+        /// <summary>
         /// The user's data kept on this device (null if none)
         /// </summary>
         public string LocalUserData
@@ -295,6 +300,7 @@ namespace Assets.Scripts.Network
             User.Id = json.GetStringField("objectId", User.Id);
             User.SessionToken = json.GetStringField("sessionToken", User.SessionToken);
             User.IsLoggedIn = true;
+            ServerAchievements = json.HasField("Achievements") ? json.GetField("Achievements").ToString() : null;
             SaveLocalUserData();
         }
 

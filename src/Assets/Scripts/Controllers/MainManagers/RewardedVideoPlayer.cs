@@ -74,6 +74,7 @@ namespace Assets.Scripts.Controllers.MainManagers
             {
                 StopCoroutine(_playAdCoroutine);
             }
+            _tryingToStartAd = false;
         }
 
         private IEnumerator PlayAdCoroutine()

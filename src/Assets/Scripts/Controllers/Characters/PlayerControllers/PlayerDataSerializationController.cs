@@ -108,6 +108,7 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
 				_gameManager.LevelManager.WorldController.GameTimeController.GetFullCycleTime());
 
 			_player.CachedTransform.localPosition = saveModel.Position;
+			_player.PlayerMovementController.RotationX += saveModel.Rotation.y - _player.CachedTransform.localEulerAngles.y;
 			_player.CachedTransform.localEulerAngles = saveModel.Rotation;
 			_player.PlayerMovementController.ResetPrevPosition();
 

@@ -330,6 +330,10 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
 
         public void SetRunMode(bool runModeState)
         {
+            if (RunMode && !runModeState)
+            {
+                _moveInputVector.z = 0f;
+            }
             RunMode = runModeState;
         }
 

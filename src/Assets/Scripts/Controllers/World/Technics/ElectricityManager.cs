@@ -126,6 +126,8 @@ namespace Assets.Scripts.Controllers.World.Technics
                                     constructionCustomObject.GetComponent<ElectricalControlUnitInteractive>();
                                 ecu.Init(_gameManager);
                                 ecu.SetModel(baseSaveModel);
+                                placers.Remove(constructionCustomObject);
+                                break;
                             }
                         }
                     }
@@ -140,6 +142,8 @@ namespace Assets.Scripts.Controllers.World.Technics
                                     constructionCustomObject.GetComponent<ElectricConsumer>();
                                 consumer.Init(_gameManager, constructionCustomObject.GetItem());
                                 consumer.SetModel(baseSaveModel);
+                                placers.Remove(constructionCustomObject);
+                                break;
                             }
                         }
                     }
@@ -154,6 +158,8 @@ namespace Assets.Scripts.Controllers.World.Technics
                                     constructionCustomObject.GetComponent<ElectricSwitchInteractive>();
                                 elSwitch.Init(_gameManager);
                                 elSwitch.SetModel(baseSaveModel);
+                                placers.Remove(constructionCustomObject);
+                                break;
                             }
                         }
                     }
@@ -168,6 +174,8 @@ namespace Assets.Scripts.Controllers.World.Technics
                                     constructionCustomObject.GetComponent<FuelTankInteractive>();
                                 tank.Init(_gameManager,constructionCustomObject.GetItem());
                                 tank.SetModel(baseSaveModel);
+                                placers.Remove(constructionCustomObject);
+                                break;
                             }
                         }
                     }
@@ -182,6 +190,8 @@ namespace Assets.Scripts.Controllers.World.Technics
                                     constructionCustomObject.GetComponent<GasGeneratorInteractive>();
                                 generator.Init(_gameManager, constructionCustomObject.GetItem());
                                 generator.SetModel(baseSaveModel);
+                                placers.Remove(constructionCustomObject);
+                                break;
                             }
                         }
                     }

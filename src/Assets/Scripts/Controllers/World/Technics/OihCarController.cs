@@ -391,6 +391,11 @@ namespace Assets.Scripts.Controllers.World.Technics
 
                 ProcessArrows();
             }
+            else
+            {
+                VehicleContr.steerInput = 0f;
+                VehicleContr.throttleInput = 0f;
+            }
 
             // Process visual movements
 
