@@ -664,7 +664,13 @@ namespace Game.Tests
             var wolf = UnityEngine.Object.FindObjectOfType<PredatorAnimal>();
             Assert.Equal(AnimalType.Wolf, wolf.AnimalType);
             Assert.IsType<PredatorWanderState>(wolf.Behaviour.CurrentState);
-            Run("click ModeButtons/Root/AutoAimButton", "key A 7", "wait 1");
+            // Nearer until the wolf comes and bites, then the shots, before its bites kill.
+            var health = Game.LevelManager.Player.PlayerStatsController.Stats["Health"];
+            Run("click ModeButtons/Root/AutoAimButton");
+            for (int i = 0; i < 60 && health.CurrentValue >= 100f; i++)
+            {
+                Run("key A 0.25");
+            }
             Assert.IsType<PredatorChaseState>(wolf.Behaviour.CurrentState);
 
             for (int i = 0; i < 8 && !wolf.IsDead; i++)
@@ -672,7 +678,10 @@ namespace Game.Tests
                 Run("click ActionButtons/Root/AttackButton", "wait 0.6");
             }
             Assert.True(wolf.IsDead);
-            Assert.True(Game.LevelManager.Player.PlayerStatsController.Stats["Health"].CurrentValue < 100f);
+            Assert.True(health.CurrentValue < 100f);
+            // The bites shook the camera, which still looks where its pivot looks.
+            var pivot = Game.LevelManager.Player.PlayerMovementController.CameraPivot;
+            Assert.True(UnityEngine.Vector3.Angle(pivot.forward, UnityEngine.Camera.main.transform.forward) < 1f);
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<WorldItem>(), item => item.ItemHolder?.Item.Names[0] == "raw_meat");
         }
 

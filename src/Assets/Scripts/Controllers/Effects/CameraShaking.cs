@@ -24,8 +24,8 @@ namespace Assets.Scripts.Controllers.Effects
                 }
                 x += 0.1f;
                 val = Curve.Evaluate(x * speed);
-                var rotation = ShakedCamera.transform.rotation;
-                ShakedCamera.transform.Rotate(rotation.x, rotation.y, val);
+                var rotation = ShakedCamera.transform.eulerAngles;
+                ShakedCamera.transform.eulerAngles = new Vector3(rotation.x, rotation.y, val);
             }
             else
             {
