@@ -500,14 +500,15 @@ namespace Game.Tests
                 Run("click ConstructionButtons/Root/MinusButton");
             }
             Run("click ActionButtons/Root/AttackButton", "key D 1.4", "click ActionButtons/Root/AttackButton", "key A 1.4", "look 0 30");
-            // Unit, generator, tank, switch and lamp on the foundation's custom placers 2, 1, 0, 3, 4, a lamp on the side foundation's 0.
-            foreach (var (part, look) in new[] { ("control_unit", "0"), ("gas_generator", "-80"), ("fuel_tank", "-80"), ("electric_switch", "240"), ("electric_lamp", "80"), ("electric_lamp", "80") })
+            // Unit, generator, tank, switch and lamp on the foundation's custom placers 2, 1, 0, 3, 4, a lamp and a generator on the side foundation.
+            foreach (var (part, look) in new[] { ("control_unit", "0"), ("gas_generator", "-80"), ("fuel_tank", "-80"), ("electric_switch", "240"), ("electric_lamp", "80"), ("electric_lamp", "80"), ("gas_generator", "80") })
             {
                 Give(part, 1);
                 Hold(part, 1);
                 Run("look " + look + " 0", "click ActionButtons/Root/AttackButton");
             }
             Assert.Equal(2, Game.LevelManager.ElectricityManager.Consumers.Count);
+            Run("look -80 0");
 
             Run("press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton", "pick ElectricConsumerDialogView(Clone)/Root/PopupList",
                 "click ElectricConsumerDialogView(Clone)/Root/CloseButton", "look -80 0",
@@ -543,7 +544,7 @@ namespace Game.Tests
                     "click GamePlayScreenView(Clone)/Root/OptionsButton", "click ExitButton", "wait 3", "click ContinueGameButton", "wait 5");
                 manager = Game.LevelManager.ElectricityManager;
                 Assert.Single(manager.ControlUnits);
-                Assert.Single(manager.Generators);
+                Assert.Equal(2, manager.Generators.Count);
                 Assert.Equal(2, manager.Consumers.Count);
             }
             ecu = manager.ControlUnits[0];
@@ -560,6 +561,24 @@ namespace Game.Tests
             manager.Switches[0].Consumption = 150f;
             Run("press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton");
             Assert.Equal(EcuState.NotEnoughPower, ecu.State);
+
+            // The side foundation's generator linked: the unit runs both, switched off it stops both and stays off;
+            // a running generator taken off the unit stops and its power goes with it.
+            manager.Generators[1].OnEcuChanged(ecu);
+            Run("look -80 0", "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton");
+            Assert.Equal(200f, ecu.PowerEcuManager.CurrentProducePower);
+            Run("press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton");
+            Assert.Equal(EcuState.NotEnoughPower, ecu.State);
+            Assert.Equal(0f, ecu.PowerEcuManager.CurrentProducePower);
+            Run("press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton");
+            ecu.RemoveGenerator(manager.Generators[1]);
+            Assert.False(manager.Generators[1].IsWorking);
+            Assert.Equal(100f, ecu.PowerEcuManager.CurrentProducePower);
+
+            // A switch given its hit points outlasts a knife's hit.
+            manager.Switches[0].SetMaxHp(100f);
+            manager.Switches[0].Hit(ItemBasePool.GetItem("knife"), 1f);
+            Assert.Equal(100f - ItemBasePool.GetItem("knife").DamagePoints, manager.Switches[0].GetHp());
         }
 
         [Fact]

@@ -108,7 +108,7 @@ namespace Assets.Scripts.Models.Interactive.Electricity
             if (ConnectedConsumers.Contains(consumer))
             {
                 OnStateChanged -= consumer.OnParentSwitchStateChanged;
-                OnIdChanged = null;
+                OnIdChanged -= consumer.OnLineIdChanged;
                 ConnectedConsumers.Remove(consumer);
                 UpdateLineConsumption(-consumer.Consumption);
                 consumer.IsTurnedOn = false;
@@ -190,7 +190,7 @@ namespace Assets.Scripts.Models.Interactive.Electricity
 
         public void Hit(ItemBase item, float damageCoeff)
         {
-            this._hp -= item.DamagePoints;
+            this._hp -= item.DamagePoints * damageCoeff;
             if(this._hp <= 0)
                 SelfDestroy();
         }
@@ -203,6 +203,7 @@ namespace Assets.Scripts.Models.Interactive.Electricity
         public void SetMaxHp(float newHp)
         {
             this._maxHp = newHp;
+            this._hp = newHp;
         }
 
         public float GetMaxHp()

@@ -90,7 +90,7 @@ namespace Assets.Scripts.Models.Interactive.Electricity.ControlUnit
             
             
             MainGameObject = gameObject;
-            Id = "ECU " + DateTime.UtcNow.Millisecond;
+            Id = "ECU " + _electricityManager.ControlUnits.Count;
 
             _electricityManager.ControlUnits.Add(this);
 
@@ -484,7 +484,7 @@ namespace Assets.Scripts.Models.Interactive.Electricity.ControlUnit
             RefreshMaxProducePower(removableGenerator, false);
             if (removableGenerator.IsWorking)
             {
-                RefreshCurrentProducePower(removableGenerator);
+                DisableGenerator(removableGenerator);
             }
 
             RefreshMaxFuelConsumtion(removableGenerator, false);
@@ -544,7 +544,7 @@ namespace Assets.Scripts.Models.Interactive.Electricity.ControlUnit
                 CurrentProducePower -= generator.Power;
             }
 
-            if (!ParentEcu.MainSwitch && ParentEcu.State == EcuState.NotEnoughPower && CurrentProducePower > 0)
+            if (generator.IsWorking && !ParentEcu.MainSwitch && ParentEcu.State == EcuState.NotEnoughPower && CurrentProducePower > 0)
             {
                 ParentEcu.ChangeStateTo(EcuState.Working);
             }
