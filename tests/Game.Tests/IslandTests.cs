@@ -422,6 +422,21 @@ namespace Game.Tests
             Run("click PlayerPanel/Root/CloseButton", "press ActionButtons/Root/UseButton", "wait 1.3", "release ActionButtons/Root/UseButton",
                 "key A 1", "click ActionButtons/Root/AttackButton", "wait 1");
             Assert.True((campfire.transform.position - place).magnitude > 1.5f);
+
+            // A furnace lit before its ore is put in smelts it; a well started with nothing to draw stops.
+            Give("furnace", 1);
+            Give("wood", 2);
+            Give("metal_ore", 1);
+            Hold("furnace", 0);
+            Run("key A 1", "click ActionButtons/Root/AttackButton", "wait 1", "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton",
+                "drag " + Bag + BagSlot("wood") + " FuelInventoryPanel/Root/SlotsGrid/Slot_0", "click MoveButton", "click StartConvertButton",
+                "drag " + Bag + BagSlot("metal_ore") + " SourceInventoryPanel/Root/SlotsGrid/Slot_0", "wait 35", "click PlayerPanel/Root/CloseButton");
+            Assert.Equal("metal_fragment", At(UnityEngine.Object.FindObjectOfType<FurnaceInteractive>().DestinationInventory, 0));
+            Give("well", 1);
+            Hold("well", 0);
+            Run("key A 1", "click ActionButtons/Root/AttackButton", "wait 1", "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton",
+                "click StartConvertButton");
+            Assert.False(UnityEngine.Object.FindObjectOfType<WellInteractive>().GetWorkStatus().OnProgress);
         }
 
         [Fact]

@@ -81,7 +81,7 @@ namespace Assets.Scripts.Models.Interactive
             if (_processStatus.ItemProcessing != null && _processStatus.SkipPrice > 0)
             {
                 var currentMoney = _gameManager.GameMoney.GetMoneyAmount();
-                if (currentMoney > _processStatus.SkipPrice)
+                if (currentMoney >= _processStatus.SkipPrice)
                 {
                     _gameManager.GameMoney.WriteMoney((currentMoney-_processStatus.SkipPrice), -_processStatus.SkipPrice);
                     FinalizeItem();
@@ -129,6 +129,7 @@ namespace Assets.Scripts.Models.Interactive
             {
                 var deltaTime = Time.deltaTime;
                 _processStatus.CurrentFuelBurnTime += deltaTime;
+                ProcessSourceItem();
 
                 if (_processStatus.ItemProcessing != null)
                 {
@@ -199,7 +200,7 @@ namespace Assets.Scripts.Models.Interactive
 
         public void Hit(ItemBase item, float damageCoeff)
         {
-            StrengthPoints -= item.DamagePoints;
+            StrengthPoints -= item.DamagePoints * damageCoeff;
 
             if (StrengthPoints <= 0)
             {

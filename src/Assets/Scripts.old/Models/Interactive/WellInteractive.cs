@@ -58,8 +58,8 @@ namespace Assets.Scripts.Models.Interactive
             if (_processStatus.OnProgress)
                 return;
 
-            ProcessSourceItem();
             _processStatus.OnProgress = true;
+            ProcessSourceItem();
         }
 
         public void SkipIteration()
@@ -67,7 +67,7 @@ namespace Assets.Scripts.Models.Interactive
             if (_processStatus.ItemProcessing != null && _processStatus.SkipPrice > 0)
             {
                 var currentMoney = _gameManager.GameMoney.GetMoneyAmount();
-                if (currentMoney > _processStatus.SkipPrice)
+                if (currentMoney >= _processStatus.SkipPrice)
                 {
                     _gameManager.GameMoney.WriteMoney((currentMoney-_processStatus.SkipPrice), -_processStatus.SkipPrice);
                     FinalizeItem();
@@ -168,7 +168,7 @@ namespace Assets.Scripts.Models.Interactive
 
         public void Hit(ItemBase item, float damageCoeff)
         {
-            StrengthPoints -= item.DamagePoints;
+            StrengthPoints -= item.DamagePoints * damageCoeff;
 
             if (StrengthPoints <= 0)
             {

@@ -103,7 +103,7 @@ namespace Assets.Scripts.Models.Interactive
             if (_processStatus.ItemProcessing != null && _processStatus.SkipPrice > 0)
             {
                 var money = _gameManager.GameMoney.GetMoneyAmount();
-                if (money > _processStatus.SkipPrice)
+                if (money >= _processStatus.SkipPrice)
                 {
                     _gameManager.GameMoney.WriteMoney(money - _processStatus.SkipPrice, -_processStatus.SkipPrice);
                     FinalizeItem();
@@ -159,6 +159,7 @@ namespace Assets.Scripts.Models.Interactive
                 float deltaTime = Time.deltaTime;
 
                 _processStatus.CurrentFuelBurnTime += deltaTime;
+                ProcessSourceItem();
                 
                 if (_processStatus.ItemProcessing != null)
                 {
@@ -245,7 +246,7 @@ namespace Assets.Scripts.Models.Interactive
 
         public void Hit(ItemBase item, float damageCoeff)
         {
-            StrengthPoints -= item.DamagePoints;
+            StrengthPoints -= item.DamagePoints * damageCoeff;
 
             if (StrengthPoints <= 0)
             {
