@@ -141,7 +141,7 @@ namespace Assets.Scripts.Models
             if (Undestroyable)
                 return;
 
-            StrengthPoints -= item.DamagePoints;
+            StrengthPoints -= item.DamagePoints * damageCoeff;
 
             if (StrengthPoints <= 0)
             {

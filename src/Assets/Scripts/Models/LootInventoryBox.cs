@@ -89,7 +89,7 @@ namespace Assets.Scripts.Models
             else if (LootBoxType == LootType.GasStation)
             {
                 InitialItems["water_bottle"] = UnityEngine.Random.Range(0, 2);
-                InitialItems["canned_food_fish"] = UnityEngine.Random.Range(0, 1);
+                InitialItems["canned_food_fish"] = UnityEngine.Random.Range(0, 2);
                 AddItem("metal_fragment", 0, 16);
                 AddItem("wood_plank", 0, 6);
                 AddItem("glass_fragment", 0, 8);
