@@ -49,7 +49,13 @@ namespace Game.Tests
             bag.Init(5);
             Assert.Equal(0, bag.AddItemsPack(ItemBasePool.GetItem("wood"), 120));
             Assert.True(bag.Add(ItemHolderFactory.GetItem("knife", 1)));
+            var changes = 0;
+            bag.OnChange += () => changes++;
             Assert.True(bag.RemoveAmountResourceByName("wood", 60));
+            // Piles changed in place tell the inventory's views, as new piles do.
+            Assert.Equal(0, bag.AddItemsPack(ItemBasePool.GetItem("wood"), 1));
+            Assert.Equal(0, bag.RemoveAmountResourceAndReturnNotRemovedAmount(ItemBasePool.GetItem("wood"), 1));
+            Assert.Equal(3, changes);
             Assert.Equal(60, bag.GetAmountResourceByName("wood"));
             Assert.False(bag.RemoveAmountResourceByName("wood", 61));
 

@@ -96,6 +96,7 @@ namespace Assets.Scripts.Controllers.InventoryData
         {
             if(item.IsStackable)
             {
+                var packAmount = amount;
                 foreach (var slot in Slots)
                 {
                     if (slot.PlacedItem != null && slot.PlacedItem.Item.Names.Contains(item.Names[0]) && amount > 0)
@@ -111,6 +112,18 @@ namespace Assets.Scripts.Controllers.InventoryData
                             slot.PlacedItem.Amount += amountThatFits;
                             amount -= amountThatFits;
                         }
+                    }
+                }
+                if (amount != packAmount)
+                {
+                    ChangedAndNeedsRefresh = true;
+                    if (OnChange != null)
+                    {
+                        OnChange();
+                    }
+                    if (PlayerInventory && OnItemAdded != null)
+                    {
+                        OnItemAdded(item.Names[0], packAmount - amount);
                     }
                 }
                 if(amount > 0)
@@ -226,6 +239,11 @@ namespace Assets.Scripts.Controllers.InventoryData
                 }
             }
 
+            ChangedAndNeedsRefresh = true;
+            if (OnChange != null)
+            {
+                OnChange();
+            }
             return true;
         }
 
@@ -272,6 +290,11 @@ namespace Assets.Scripts.Controllers.InventoryData
                         amount = 0;
                     }
                 }
+            }
+            ChangedAndNeedsRefresh = true;
+            if (OnChange != null)
+            {
+                OnChange();
             }
             return amount;
         }
