@@ -264,6 +264,9 @@ namespace Game.Tests
         [Fact]
         public void OnlyAMiningToolTakesWoodFromATreeAndLogsAreTheirOwnProducer()
         {
+            // The options hide the craft's message as it rises; the next message still shows.
+            Run("click ModeButtons/Root/CraftButton", "click CommonButton", "click [item-bandage]", "click StartCraftButton", "click CraftPanel/Root/CloseButton",
+                "click GamePlayScreenView(Clone)/Root/OptionsButton", "click CloseWindowButton");
             Run("click ModeButtons/Root/InventoryButton", "drag " + Bag + "0 " + Quick + "0", "click PlayerPanel/Root/CloseButton",
                 "click " + Quick + "0", "key W 4.3", "click ActionButtons/Root/AttackButton", "wait 1");
             Assert.Contains("InfoLog/TextLabel = wrong_mining_instrument", Screen());

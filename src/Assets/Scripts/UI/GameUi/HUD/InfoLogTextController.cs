@@ -61,5 +61,10 @@ namespace Assets.Scripts.UI.GameUi.HUD
 
             WidgetToFade.alpha = 0f;
         }
+
+        private void OnDisable()
+        {
+            _canInterrupt = true;
+        }
     }
 }
