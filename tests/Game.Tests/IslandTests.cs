@@ -10,6 +10,7 @@ using Assets.Scripts.Controllers.InventoryData;
 using Assets.Scripts.Controllers.WeaponControllers;
 using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Controllers.World.BaseBuildings;
+using Assets.Scripts.Controllers.World.CollisionControllers;
 using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Controllers.World.Farming;
 using Assets.Scripts.Controllers.World.Spawn;
@@ -300,6 +301,13 @@ namespace Game.Tests
             Run("click ActionButtons/Root/AttackButton", "wait 0.5");
             Assert.Contains("AmmoLabel = 7/2", Screen());
             Assert.Equal(75f, UnityEngine.Object.FindObjectOfType<GardenBedController>().GetHp());
+            // A round that strikes a collider linked to the bed hits the bed.
+            var link = new GameObject("Link");
+            link.transform.position = Camera.main.transform.position + Camera.main.transform.forward * 2f;
+            link.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 0.2f);
+            link.AddComponent<HitableReference>().HitableObject = UnityEngine.Object.FindObjectOfType<GardenBedController>().gameObject;
+            Run("click ActionButtons/Root/AttackButton", "wait 0.5");
+            Assert.Equal(50f, UnityEngine.Object.FindObjectOfType<GardenBedController>().GetHp());
         }
 
         [Fact]
@@ -316,6 +324,16 @@ namespace Game.Tests
             var arrow = UnityEngine.Object.FindObjectOfType<ArrowController>();
             var tree = UnityEngine.Object.FindObjectsOfType<ResourceProducer>().First(p => p.ProducerType == ResourceProducerType.Tree);
             Assert.True((arrow.transform.position - tree.transform.position).magnitude < 5f);
+
+            // An arrow that strikes a collider linked to a hittable object hits that object.
+            var bed = new GameObject("Bed").AddComponent<GardenBedController>();
+            bed.SetMaxHp(100f);
+            var link = new GameObject("Link");
+            link.transform.position = Camera.main.transform.position + Camera.main.transform.forward * 3f;
+            link.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 0.2f);
+            link.AddComponent<HitableReference>().HitableObject = bed.gameObject;
+            Run("click ActionButtons/Root/AttackButton", "wait 1.5");
+            Assert.True(bed.GetHp() < 100f);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.MainManagers;
 using Assets.Scripts.Controllers.World.Base;
+using Assets.Scripts.Controllers.World.CollisionControllers;
 using Assets.Scripts.Models.Items;
 using UnityEngine;
 
@@ -103,6 +104,14 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
             if (Player.WorldInteractionController.RaycastIgnorePlayer(ray, out hit, WeaponItem.ShootRange))
             {
                 var damageObj = hit.collider.gameObject.GetComponent<IHitable>();
+                if (damageObj == null)
+                {
+                    var hitableReference = hit.collider.gameObject.GetComponent<HitableReference>();
+                    if (hitableReference != null)
+                    {
+                        damageObj = hitableReference.HitableObject.GetComponent<IHitable>();
+                    }
+                }
 
                 if (damageObj != null)
                 {

@@ -1,4 +1,5 @@
 using Assets.Scripts.Controllers.World.Base;
+using Assets.Scripts.Controllers.World.CollisionControllers;
 using Assets.Scripts.Models.Items.SpecialItems;
 using UnityEngine;
 
@@ -47,6 +48,14 @@ namespace Assets.Scripts.Controllers.WeaponControllers
                 _cachedTransform.position = hit.point;
                 _flying = false;
                 var hitable = hit.collider.GetComponent<IHitable>();
+                if (hitable == null)
+                {
+                    var hitableReference = hit.collider.GetComponent<HitableReference>();
+                    if (hitableReference != null)
+                    {
+                        hitable = hitableReference.HitableObject.GetComponent<IHitable>();
+                    }
+                }
                 if (hitable != null)
                 {
                     hitable.Hit(Item, 1.0f);
