@@ -23,6 +23,9 @@ namespace Game.Tests
             Assert.Equal(50, knife.ShopPrice.Value);
             Assert.Equal(2, knife.Recipe["stone"]);
             Assert.Equal("knife_in_hand", knife.InHandPrefab);
+            Assert.Equal("item_type-mining_instrument_descr", knife.Description);
+            Assert.Equal("d", ItemTool.GetModel(new JSONObject("{\"names\":[\"x\"],\"description\":\"d\"}")).Description);
+            Assert.Equal("d", ItemFirearm.GetModel(new JSONObject("{\"names\":[\"x\"],\"description\":\"d\"}")).Description);
 
             var fish = ItemFood.GetModel(items["food"]["canned_food_fish"]);
             Assert.Equal(35, fish.HungerEffect);

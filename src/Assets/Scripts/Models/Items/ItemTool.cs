@@ -30,6 +30,8 @@ namespace Assets.Scripts.Models.Items
             string localizedDescription = jsonObj.GetStringField("description", string.Empty);
             if (string.IsNullOrEmpty(localizedDescription))
                 itemTool.Description = "item_type-mining_instrument_descr";
+            else
+                itemTool.Description = localizedDescription;
 
             itemTool.LocalizedName = jsonObj.GetStringField("localized_name", string.Empty);
             itemTool.Icon = jsonObj.GetStringField("icon", string.Empty);

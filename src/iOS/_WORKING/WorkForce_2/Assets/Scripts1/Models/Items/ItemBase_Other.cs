@@ -444,6 +444,8 @@ namespace Assets.Scripts.Models.Items
             string locadescr = MyJsonHelper.GetStringField(jsonObj, "description");
             if (string.IsNullOrEmpty(locadescr))
                 item.Description = "item_type-weapon_descr";
+            else
+                item.Description = locadescr;
             string weapon_category = MyJsonHelper.GetStringField(jsonObj, "weapon_category");
             item.Category = WeaponCategory.None;
             if (weapon_category == "pistol")
