@@ -23,6 +23,7 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
         public Transform CameraPivot;
 
         public bool Locked { get; set; }
+        public bool RotationLocked { get; set; }
 
         public bool RunMode { get; set; }
         public bool Jump { get; set; }
@@ -87,7 +88,10 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
 
                 if (!Locked)
                 {
-                    SetCurrentRotation();
+                    if (!RotationLocked)
+                    {
+                        SetCurrentRotation();
+                    }
 
                     ApplyMoveVector();
                 }

@@ -118,7 +118,7 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
 
         public void LockRotation(bool enableLock)
         {
-            PlayerMovementController.Locked = enableLock;
+            PlayerMovementController.RotationLocked = enableLock;
         }
 
         public void LockMovement(bool enableLock)
