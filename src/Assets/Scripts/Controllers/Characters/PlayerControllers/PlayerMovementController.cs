@@ -256,7 +256,7 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
 
         private void PlayMoveSounds()
         {
-            if (_moveDirectionPlayer.y > BackMoveCcoefficient && Speed > BackMoveCcoefficient)
+            if (_moveInputVector.z > BackMoveCcoefficient && Speed > BackMoveCcoefficient)
             {
                 if (_stepSoundTime <= 0f)
                 {
