@@ -77,7 +77,7 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers {
 
                 RaycastHit hitInfo;
                 if (Player.WorldInteractionController.RaycastIgnorePlayer(ray, out hitInfo, RAYCAST_DISTANCE)) {
-                    if (hitInfo.collider is TerrainCollider) {
+                    if (hitInfo.collider is TerrainCollider && constructionItem.ConstructionType == ConstructionObjectType.Default) {
                         constructionTransform.position = hitInfo.point;
                         var localPosition = constructionTransform.localPosition;
                         localPosition.y = Mathf.FloorToInt(localPosition.y);
