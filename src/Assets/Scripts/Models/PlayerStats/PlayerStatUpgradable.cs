@@ -57,7 +57,7 @@ namespace Assets.Scripts.Models.PlayerStats
                 this.LevelsData.Add(level);
                 levelMinValue = levels[i];
 
-                if (i == 0)
+                if (i == 0 || level.IsValueInLevel(this.DefaultValue))
                 {
                     this.CurrentLevel = level;
                 }
@@ -94,7 +94,7 @@ namespace Assets.Scripts.Models.PlayerStats
 
         public float GetProgressToMax()
         {
-            return (this.CurrentValue - this.MinValue) / this.MaxValue;
+            return (this.CurrentValue - this.MinValue) / (this.MaxValue - this.MinValue);
         }
 
         private void SendNewLevelEvent()
