@@ -170,19 +170,26 @@ namespace Assets.Scripts.UI.GameUi.Craft
                 var item = FactoryManager.ItemBasePool.GetItem(element.ItemName);
                 if (item != null)
                 {
-                    _items.Add(item);
+                    if (!_items.Contains(item))
+                    {
+                        _items.Add(item);
+                    }
                     LearnedItemsOnly.Add(item);
                 }
             }
 
             foreach (var item in LearnedItemsOnly)
             {
+                if (_itemsGo.ContainsKey(item))
+                {
+                    continue;
+                }
                 var craftSlotObj = GameResourcesManager.AddChildFromReference(Grid.gameObject, "CraftSlot");
                 _itemsGo[item] = craftSlotObj.GetComponent<CraftSlotController>();
                 _itemsGo[item].Init(item, GameManager);
                 craftSlotObj.GetComponent<UIDragScrollView>().scrollView = ScrollView;
             }
-            SelectCategory(null);
+            SelectCategory(_buttonsList[0].gameObject);
 
             Grid.Reposition();
             ScrollView.ResetPosition();
