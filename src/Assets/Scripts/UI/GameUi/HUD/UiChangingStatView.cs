@@ -52,12 +52,15 @@ namespace Assets.Scripts.UI.GameUi.HUD
             Icon.color = Color.white;
             CurrentLevelLabel.color = Color.white;
             Icon.transform.DOKill();
+            Icon.transform.localScale = Vector3.one;
         }
 
         private void SetLowStyle()
         {
             Icon.color = LowColor;
             CurrentLevelLabel.color = LowColor;
+            Icon.transform.DOKill();
+            Icon.transform.localScale = Vector3.one;
             Icon.transform.DOPunchScale(PunchVector, 1f, 7, 0f).SetLoops(-1);
         }
 
