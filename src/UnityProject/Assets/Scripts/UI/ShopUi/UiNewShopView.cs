@@ -53,7 +53,7 @@ namespace Assets.Scripts.UI.ShopUi
                 TurnOffCategoriesButtons();
             }
 
-            OnCategoryButtonClicked(MoneyCategoryButton.gameObject);
+            OnCategoryButtonClicked(_linkToScreens.ContainsKey(MoneyCategoryButton) ? MoneyCategoryButton.gameObject : MainCategoryButton);
 
             UIEventListener.Get(WatchAdButton).onClick += WatchAdClicked;
             UIEventListener.Get(CloseWindowButton).onClick += CloseWindow;
