@@ -107,11 +107,12 @@ namespace Assets.Scripts.Controllers.InventoryData
         /// </summary>
         /// <param name="itemName">Имя ресурса</param>
         /// <param name="amount">Количество для размещения в инвентаре</param>
-        public void AddItem(string itemName, int amount)
+        /// <returns></returns>
+        public bool AddItem(string itemName, int amount)
         {
             ItemHolder item = ItemHolderFactory.GetItem(itemName, amount);
 
-            AddItem(item);
+            return AddItem(item);
         }
 
         /// <summary>

@@ -61,7 +61,10 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
                 foreach (
                     KeyValuePair<string, int> resource in CurrentCraft.Item.Recipe)
                 {
-                    _player.InventoryController.PlayerInventory.AddItem(resource.Key, resource.Value*CurrentCraft.ItemAmount);
+                    if (!_player.InventoryController.PlayerInventory.AddItem(resource.Key, resource.Value*CurrentCraft.ItemAmount))
+                    {
+                        _player.CreateWorldObject(ItemHolderFactory.GetItem(resource.Key, resource.Value*CurrentCraft.ItemAmount));
+                    }
                 }
                 CurrentCraft = null;
             }
