@@ -59,7 +59,7 @@ namespace Assets.Scripts.UI.GameUi.Craft
             ItemIcon.spriteName = _item.Icon;
             GameHelper.SetSpriteSizeByHeight(ItemIcon, 150, 150);
             ItemAmountLabel.text = "x" + _itemAmount;
-            StartCraftLabel.text = Localization.Get("stat-craft");
+            StartCraftLabel.text = Localization.Get("ui-start_craft");
             UpdateRecipeView();
         }
 
