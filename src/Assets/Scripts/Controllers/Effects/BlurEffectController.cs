@@ -38,6 +38,10 @@ namespace Assets.Scripts.Controllers.Effects
             {
                 StopCoroutine(_disableCoroutine);
             }
+            if (_enableCoroutine != null)
+            {
+                StopCoroutine(_enableCoroutine);
+            }
 
             _enableCoroutine = StartCoroutine(EnableEffectCoroutine(effectValue, adjustTime));
         }
@@ -47,6 +51,10 @@ namespace Assets.Scripts.Controllers.Effects
             if (_enableCoroutine != null)
             {
                 StopCoroutine(_enableCoroutine);
+            }
+            if (_disableCoroutine != null)
+            {
+                StopCoroutine(_disableCoroutine);
             }
 
             _disableCoroutine = StartCoroutine(DisableEffectCoroutine(adjustTime));
