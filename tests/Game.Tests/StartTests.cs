@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -137,6 +138,8 @@ namespace Game.Tests
         [Fact]
         public void SavedGameContinuesWhereItWasSaved()
         {
+            // Saved under one culture (its own calendar), continued under another.
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
             Run("click NewGameButton", "click YesButton", "wait 5", "key W 1", "look 160 0", "click InventoryButton", "drag BagInventorySlotsPanel/Root/SlotsGrid/Slot_1 BagInventorySlotsPanel/Root/SlotsGrid/Slot_9", "click CloseButton",
                 "click GamePlayScreenView(Clone)/Root/OptionsButton", "click SaveButton", "click YesButton", "wait 1");
             var player = Game.LevelManager.Player;
@@ -146,10 +149,12 @@ namespace Game.Tests
 
             Run("click GamePlayScreenView(Clone)/Root/OptionsButton", "click ExitButton", "wait 3");
             Assert.Contains("screen: UiMainMenuScreenView", Screen());
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
             Restart();
             Run("click ContinueGameButton", "wait 5");
 
             player = Game.LevelManager.Player;
+            Assert.InRange(player.PlayerStatsController.TimeDiffSinceLastLogin.TotalSeconds, 0, 60);
             Assert.Contains("screen: GamePlayScreenView (HUD_Simple)", Screen());
             Assert.True((player.transform.position - position).magnitude < 0.1f);
             Assert.True(Vector3.Angle(facing, player.transform.forward) < 1f);

@@ -2,6 +2,7 @@ namespace Assets.Scripts.Models.SaveModels
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using Assets.Scripts.Tools.WorkWithFiles;
     using UnityEngine;
 
@@ -44,7 +45,7 @@ namespace Assets.Scripts.Models.SaveModels
             CurrentScene = MyJsonHelper.GetStringField(jsonObj, "CurrentScene", "SmallIsland");
             CurrentCycleTime = MyJsonHelper.GetFloatField(jsonObj, "CurrentCycleTime", 450f);
             CurrentGameDay = MyJsonHelper.GetIntField(jsonObj, "CurrentGameDay", 122);
-            LogoutTs = DateTime.Parse(MyJsonHelper.GetStringField(jsonObj, "LogoutTs", DateTime.Now.ToString()));
+            LogoutTs = DateTime.Parse(MyJsonHelper.GetStringField(jsonObj, "LogoutTs", DateTime.Now.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
             TotalSecondsPlayed = MyJsonHelper.GetIntField(jsonObj, "TotalSecondsPlayed", 0);
             LastAirDropDay = MyJsonHelper.GetIntField(jsonObj, "LastAirDropDay", 0);
             Position = MyJsonHelper.GetVector3Field(jsonObj, "Position");
@@ -71,7 +72,7 @@ namespace Assets.Scripts.Models.SaveModels
             saveObjJson.AddField("OnBed", OnBed);
             saveObjJson.AddField("CurrentCycleTime", CurrentCycleTime);
             saveObjJson.AddField("CurrentGameDay", CurrentGameDay);
-            saveObjJson.AddField("LogoutTs", LogoutTs.ToString());
+            saveObjJson.AddField("LogoutTs", LogoutTs.ToString(CultureInfo.InvariantCulture));
             saveObjJson.AddField("TotalSecondsPlayed", TotalSecondsPlayed);
             saveObjJson.AddField("LastAirDropDay", LastAirDropDay);
             saveObjJson.AddField("CurrentScene", CurrentScene);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.SaveModels;
@@ -89,7 +90,7 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
 			{
 				model.CurrentCraft.ItemName = _player.CraftController.CurrentCraft.ItemName;
 				model.CurrentCraft.ItemAmount = _player.CraftController.CurrentCraft.ItemAmount;
-				model.CurrentCraft.StartCraftTime = _player.CraftController.CurrentCraft.StartTime.ToString();
+				model.CurrentCraft.StartCraftTime = _player.CraftController.CurrentCraft.StartTime.ToString(CultureInfo.InvariantCulture);
 			}
 			model.PlayerInventory = _player.InventoryController.PlayerInventory.GetModel();
 			model.LearnedBlueprints = new ListItemBaseSaveModel(
@@ -185,7 +186,7 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
 			if (!string.IsNullOrEmpty(saveModel.CurrentCraft.ItemName))
 			{
 				_player.CraftController.ResumeOldCraft(saveModel.CurrentCraft.ItemName, saveModel.CurrentCraft.ItemAmount,
-					DateTime.Parse(saveModel.CurrentCraft.StartCraftTime));
+					DateTime.Parse(saveModel.CurrentCraft.StartCraftTime, CultureInfo.InvariantCulture));
 			}
 
 			var learnedBlueprints = new List<string>();
