@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -388,8 +389,15 @@ namespace Game.Tests
             Run("drag " + Bag + BagSlot("seed_carrot") + " GardenBedPanel(Clone)/Root/SlotsGrid/Slot_0", "click GardenBedPanel(Clone)/Root/PlantButton", "wait 2.5");
             Assert.Contains("PlantView/PlantTitle = item-carrot", Screen());
             Assert.Contains("TimeProgressLabel = 23ui-hours_short 59ui-minutes_short", Screen());
+            // Saved under one culture (its own calendar), continued under another: the planting time comes back.
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+            Run("click PlayerPanel/Root/CloseButton", "click GamePlayScreenView(Clone)/Root/OptionsButton", "click SaveButton", "click YesButton", "wait 1",
+                "click GamePlayScreenView(Clone)/Root/OptionsButton", "click ExitButton", "wait 3");
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            Run("click ContinueGameButton", "wait 5");
 
             var bed = UnityEngine.Object.FindObjectOfType<GardenBedController>();
+            Assert.InRange((DateTime.Now - bed.PlantTime).TotalMinutes, 0, 1);
             bed.PlantTime = DateTime.Now.AddHours(-24);
             Run("wait 2.5");
             Assert.Equal("carrot", At(bed.MainInventory, 0));

@@ -1,6 +1,7 @@
 namespace Assets.Scripts.Models.SaveModels
 {
     using System;
+    using System.Globalization;
     using Assets.Scripts.Tools.WorkWithFiles;
     using UnityEngine;
 
@@ -26,7 +27,7 @@ namespace Assets.Scripts.Models.SaveModels
         {
             BaseItemName = MyJsonHelper.GetStringField(jsonObj, "BaseItemName", string.Empty);
             CurrentPlant = MyJsonHelper.GetStringField(jsonObj, "CurrentPlant", string.Empty);
-            StartTime = DateTime.Parse(MyJsonHelper.GetStringField(jsonObj, "StartTime", DateTime.Now.ToString()));
+            StartTime = DateTime.Parse(MyJsonHelper.GetStringField(jsonObj, "StartTime", DateTime.Now.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
             Position = MyJsonHelper.GetVector3Field(jsonObj, "Position");
             Rotation = MyJsonHelper.GetVector3Field(jsonObj, "Rotation");
             if (jsonObj.HasField("InventoryList") && !jsonObj["InventoryList"].IsNull)
@@ -40,7 +41,7 @@ namespace Assets.Scripts.Models.SaveModels
             var returnObjJson = new JSONObject();
             returnObjJson.AddField("BaseItemName", BaseItemName);
             returnObjJson.AddField("CurrentPlant", CurrentPlant);
-            returnObjJson.AddField("StartTime", StartTime.ToString());
+            returnObjJson.AddField("StartTime", StartTime.ToString(CultureInfo.InvariantCulture));
             MyJsonHelper.AddVector3(returnObjJson, Position, "Position");
             MyJsonHelper.AddVector3(returnObjJson, Rotation, "Rotation");
             if (InventoryList != null)
