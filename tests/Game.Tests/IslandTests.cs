@@ -720,6 +720,7 @@ namespace Game.Tests
             var walked = Game.LevelManager.Player.PlayerStatsController.Ratings.PlayerWalked;
             Assert.True(wood > 0);
             Assert.True(walked > 5f);
+            Game.DataManager.SocialManager.AchievementsController.Unlock(AchievementType.Firemage);
             Run("click GamePlayScreenView(Clone)/Root/OptionsButton", "click SaveButton", "click YesButton", "wait 1");
             _host.Stop();
 
@@ -731,6 +732,7 @@ namespace Game.Tests
             }
             Assert.Equal(wood, Game.DataManager.SocialManager.AchievementsController.GetSerializedJson()["Lumberjack"]["CurrentValue"].n);
             Assert.True(Game.LevelManager.Player.PlayerStatsController.Ratings.PlayerWalked >= walked);
+            Assert.True(Game.DataManager.SocialManager.AchievementsController.GetSerializedJson()["Firemage"]["Unlocked"].b);
             Assert.Empty(again.Errors);
             again.Stop();
 
@@ -739,6 +741,7 @@ namespace Game.Tests
             third.Start();
             third.Execute("wait 3");
             Assert.Equal(wood, Game.DataManager.SocialManager.AchievementsController.GetSerializedJson()["Lumberjack"]["CurrentValue"].n);
+            Assert.True(Game.DataManager.SocialManager.AchievementsController.GetSerializedJson()["Firemage"]["Unlocked"].b);
             Assert.Empty(third.Errors);
             third.Stop();
         }

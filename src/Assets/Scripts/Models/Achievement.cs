@@ -18,10 +18,11 @@ namespace Assets.Scripts.Models
             FinishValue = finishValue;
             AchievementType = type;
             ServerValue = serverValue;
+            Unlocked = CurrentValue >= FinishValue;
         }
 
         public AchievementType AchievementType { get; private set; }
-        public bool Unlocked { get; private set; }
+        public bool Unlocked { get; set; }
         public int CurrentValue { get; set; }
         public string GoolgeID { get; private set; }
         public string AppleID { get; private set; }

@@ -84,6 +84,7 @@ namespace Assets.Scripts.Models
                 var tmpAchievement = Achievement.DeserializeJson(pair.Value, _gameManager);
                 _achievementsDictionary[StringToAchivementType(pair.Key)].CurrentValue = tmpAchievement.CurrentValue;
                 _achievementsDictionary[StringToAchivementType(pair.Key)].ServerValue = tmpAchievement.ServerValue;
+                _achievementsDictionary[StringToAchivementType(pair.Key)].Unlocked = tmpAchievement.Unlocked;
             }
         }
 
