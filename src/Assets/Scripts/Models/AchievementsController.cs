@@ -121,7 +121,8 @@ namespace Assets.Scripts.Models
                         default:
                             {
                                 var id = pair.Value.GoolgeID;
-                                Social.ReportProgress(id, 100, (bool success) => { });
+                                if (pair.Value.Unlocked)
+                                    Social.ReportProgress(id, 100, (bool success) => { });
                                 break;
                             }
                     }
