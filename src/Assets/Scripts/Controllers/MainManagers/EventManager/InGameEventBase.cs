@@ -134,6 +134,9 @@ namespace Assets.Scripts.Controllers.MainManagers.EventManager
         /// </summary>
         public virtual void StopEvent()
         {
+            if (EventState == EventState.InProgress)
+                StopEventAction();
+
             EventState = EventState.Disabled;
         }
 
