@@ -82,6 +82,7 @@ namespace Assets.Scripts.Controllers.MainManagers.EventManager
         /// </summary>
         public virtual void StartEvent()
         {
+            InitTimers();
             EventState = EventState.Starting;
         }
 
