@@ -240,8 +240,9 @@ namespace Assets.Scripts.Controllers.MainManagers.GameReferences
 				Debug.Log("locacl references NOT FOUND - load refs in dev mode...");
 				refManager.LoadReferencesDevMode(true);
 			} else {
-				Debug.Log($"SET local ReferenceVersion = {refManager.RemoteRefVersion}");
-				PlayerPrefs.SetInt("ReferenceVersion", refManager.RemoteRefVersion);
+				int refVersion = RefLoadStatus == RefLoadStatus.RefsFileWritten ? refManager.RemoteRefVersion : localRefVersion;
+				Debug.Log($"SET local ReferenceVersion = {refVersion}");
+				PlayerPrefs.SetInt("ReferenceVersion", refVersion);
 				refManager.LoadLocalReferences();
 			}
 
