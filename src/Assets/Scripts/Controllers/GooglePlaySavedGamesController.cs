@@ -212,9 +212,10 @@ namespace Assets.Scripts.Controllers
                     var metaDataBuild = new SavedGameMetadataUpdate.Builder();
                     var player = gameManager.LevelManager.Player;
                     var secondsThisSession = (int)(DateTime.Now.Subtract(player.PlayerStatsController.StartGameTime)).TotalSeconds;
-                    var newSecondsPlayed = player.PlayerStatsController.TotalSecondsPlayed + secondsThisSession;
+                    player.PlayerStatsController.TotalSecondsPlayed += secondsThisSession;
+                    var newSecondsPlayed = player.PlayerStatsController.TotalSecondsPlayed;
                     player.PlayerStatsController.StartGameTime = DateTime.Now;
-                    metaDataBuild = metaDataBuild.WithUpdatedPlayedTime(_saveBundleMetadata.TotalTimePlayed.Add(TimeSpan.FromSeconds(newSecondsPlayed))).WithUpdatedDescription("Saved game at " + System.DateTime.Now);
+                    metaDataBuild = metaDataBuild.WithUpdatedPlayedTime(TimeSpan.FromSeconds(newSecondsPlayed)).WithUpdatedDescription("Saved game at " + System.DateTime.Now);
                     var update = metaDataBuild.Build();
                     saveGame.CommitUpdate(_saveBundleMetadata, update, SaveDataBundle.ToByteArray(file), delegate (SavedGameRequestStatus status, ISavedGameMetadata game)
                     {
