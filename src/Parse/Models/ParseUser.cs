@@ -42,7 +42,7 @@ namespace Assets.Scripts.Network.Models
             settingsStr = settingsStr.Replace("\\", string.Empty);
             Settings = new JSONObject(settingsStr);
             SaveData = MyJsonHelper.GetStringField(bodyJsonObject, "SaveData", string.Empty);
-            string money = MyJsonHelper.GetStringField(bodyJsonObject, "Money", string.Empty);
+            string money = MyJsonHelper.GetStringField(bodyJsonObject, "Money", "0");
 
             int playerCaps = GetOldCaps();
             if (playerCaps != 0)
