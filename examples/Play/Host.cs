@@ -45,7 +45,7 @@ namespace Play
 
         private readonly string _dataFolder;
         private readonly TextWriter _output;
-        private readonly HttpWatch _http = new HttpWatch();
+        private HttpWatch _http;
         private LocalParseServer _server;
 
         public Host(string dataFolder, TextWriter output)
@@ -67,6 +67,7 @@ namespace Play
             Application.persistentDataPath = _dataFolder;
             Application.logMessageReceived += OnLog;
             Application.quitting += () => Quit = true;
+            _http = new HttpWatch();
             _server = new LocalParseServer(_dataFolder, ApplicationId, RestApiKey);
             _server.Start();
             ServerTimeManager.Client = new RestClient(_server.RootUrl) { Timeout = 5000 };
@@ -90,6 +91,7 @@ namespace Play
         {
             EngineLoop.Reset();
             _server?.Stop();
+            _http?.Dispose();
         }
 
         private void OnLog(string condition, string stackTrace, LogType type)
@@ -646,15 +648,29 @@ namespace Play
             }
         }
 
-        // Counts the HTTP requests in flight (the runtime's own diagnostics of its HTTP client).
-        private sealed class HttpWatch : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+        // Counts the HTTP requests in flight (the runtime's own diagnostics of its HTTP client), until disposed.
+        private sealed class HttpWatch : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>, IDisposable
         {
+            private readonly List<IDisposable> _subscriptions = new List<IDisposable>();
             private int _inFlight;
             private long _lastAnswer;
 
             public HttpWatch()
             {
-                DiagnosticListener.AllListeners.Subscribe(this);
+                IDisposable all = DiagnosticListener.AllListeners.Subscribe(this);
+                lock (_subscriptions)
+                {
+                    _subscriptions.Add(all);
+                }
+            }
+
+            public void Dispose()
+            {
+                lock (_subscriptions)
+                {
+                    _subscriptions.ForEach(subscription => subscription.Dispose());
+                    _subscriptions.Clear();
+                }
             }
 
             // Until no request is out and the last answer had time to reach its callback (5 s at most).
@@ -673,7 +689,10 @@ namespace Play
             {
                 if (listener.Name == "HttpHandlerDiagnosticListener")
                 {
-                    listener.Subscribe(this);
+                    lock (_subscriptions)
+                    {
+                        _subscriptions.Add(listener.Subscribe(this));
+                    }
                 }
             }
 
