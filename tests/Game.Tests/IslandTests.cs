@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -409,8 +410,15 @@ namespace Game.Tests
             Run("drag " + Bag + BagSlot("seed_carrot") + " GardenBedPanel(Clone)/Root/SlotsGrid/Slot_0", "click GardenBedPanel(Clone)/Root/PlantButton", "wait 2.5");
             Assert.Contains("PlantView/PlantTitle = item-carrot", Screen());
             Assert.Contains("TimeProgressLabel = 23ui-hours_short 59ui-minutes_short", Screen());
+            // Saved under one culture (its own calendar), continued under another: the planting time comes back.
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+            Run("click PlayerPanel/Root/CloseButton", "click GamePlayScreenView(Clone)/Root/OptionsButton", "click SaveButton", "click YesButton", "wait 1",
+                "click GamePlayScreenView(Clone)/Root/OptionsButton", "click ExitButton", "wait 3");
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            Run("click ContinueGameButton", "wait 5");
 
             var bed = UnityEngine.Object.FindObjectOfType<GardenBedController>();
+            Assert.InRange((DateTime.Now - bed.PlantTime).TotalMinutes, 0, 1);
             bed.PlantTime = DateTime.Now.AddHours(-24);
             Run("wait 2.5");
             Assert.Equal("carrot", At(bed.MainInventory, 0));
@@ -767,6 +775,7 @@ namespace Game.Tests
             var walked = Game.LevelManager.Player.PlayerStatsController.Ratings.PlayerWalked;
             Assert.True(wood > 0);
             Assert.True(walked > 5f);
+            Game.DataManager.SocialManager.AchievementsController.Unlock(AchievementType.Firemage);
             Run("click GamePlayScreenView(Clone)/Root/OptionsButton", "click SaveButton", "click YesButton", "wait 1");
             _host.Stop();
 
@@ -778,6 +787,7 @@ namespace Game.Tests
             }
             Assert.Equal(wood, Game.DataManager.SocialManager.AchievementsController.GetSerializedJson()["Lumberjack"]["CurrentValue"].n);
             Assert.True(Game.LevelManager.Player.PlayerStatsController.Ratings.PlayerWalked >= walked);
+            Assert.True(Game.DataManager.SocialManager.AchievementsController.GetSerializedJson()["Firemage"]["Unlocked"].b);
             Assert.Empty(again.Errors);
             again.Stop();
 
@@ -786,6 +796,7 @@ namespace Game.Tests
             third.Start();
             third.Execute("wait 3");
             Assert.Equal(wood, Game.DataManager.SocialManager.AchievementsController.GetSerializedJson()["Lumberjack"]["CurrentValue"].n);
+            Assert.True(Game.DataManager.SocialManager.AchievementsController.GetSerializedJson()["Firemage"]["Unlocked"].b);
             Assert.Empty(third.Errors);
             third.Stop();
         }

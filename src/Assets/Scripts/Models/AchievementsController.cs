@@ -84,6 +84,7 @@ namespace Assets.Scripts.Models
                 var tmpAchievement = Achievement.DeserializeJson(pair.Value, _gameManager);
                 _achievementsDictionary[StringToAchivementType(pair.Key)].CurrentValue = tmpAchievement.CurrentValue;
                 _achievementsDictionary[StringToAchivementType(pair.Key)].ServerValue = tmpAchievement.ServerValue;
+                _achievementsDictionary[StringToAchivementType(pair.Key)].Unlocked = tmpAchievement.Unlocked;
             }
         }
 
@@ -120,7 +121,8 @@ namespace Assets.Scripts.Models
                         default:
                             {
                                 var id = pair.Value.GoolgeID;
-                                Social.ReportProgress(id, 100, (bool success) => { });
+                                if (pair.Value.Unlocked)
+                                    Social.ReportProgress(id, 100, (bool success) => { });
                                 break;
                             }
                     }

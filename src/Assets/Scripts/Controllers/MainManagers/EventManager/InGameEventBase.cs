@@ -82,6 +82,7 @@ namespace Assets.Scripts.Controllers.MainManagers.EventManager
         /// </summary>
         public virtual void StartEvent()
         {
+            InitTimers();
             EventState = EventState.Starting;
         }
 
@@ -134,6 +135,9 @@ namespace Assets.Scripts.Controllers.MainManagers.EventManager
         /// </summary>
         public virtual void StopEvent()
         {
+            if (EventState == EventState.InProgress)
+                StopEventAction();
+
             EventState = EventState.Disabled;
         }
 
