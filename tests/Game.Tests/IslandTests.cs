@@ -379,19 +379,27 @@ namespace Game.Tests
         [Fact]
         public void AGardenBedGrowsItsSeedIntoTheHarvestWhenTheTimeIsUp()
         {
-            Give("garden_bed", 1);
-            Give("seed_carrot", 1);
+            Give("garden_bed", 2);
+            Give("seed_carrot", 2);
             Hold("garden_bed", 0);
-            Run("look 0 -200", "wait 0.5", "click ActionButtons/Root/AttackButton", "wait 0.5",
-                "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton");
+            Run("look 0 -200", "wait 0.5", "click ActionButtons/Root/AttackButton", "wait 0.5");
+            // The next bed, aimed at the ground before the first one and then at it, is not placed.
+            Hold("garden_bed", 0);
+            Run("look 0 -60", "wait 0.5", "look 0 60", "wait 0.5", "click ActionButtons/Root/AttackButton", "wait 0.5");
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<GardenBedController>());
+            Run("press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton");
             Assert.Contains("panel: GardenBedPanel", Screen());
-            Run("drag " + Bag + BagSlot("seed_carrot") + " GardenBedPanel(Clone)/Root/SlotsGrid/Slot_0", "click GardenBedPanel(Clone)/Root/PlantButton", "wait 2.5");
+            Run("drag " + Bag + BagSlot("seed_carrot") + " GardenBedPanel(Clone)/Root/SlotsGrid/Slot_0", "click MoveButton", "click GardenBedPanel(Clone)/Root/PlantButton", "wait 2.5");
             Assert.Contains("PlantView/PlantTitle = item-carrot", Screen());
             Assert.Contains("TimeProgressLabel = 23ui-hours_short 59ui-minutes_short", Screen());
 
             var bed = UnityEngine.Object.FindObjectOfType<GardenBedController>();
             bed.PlantTime = DateTime.Now.AddHours(-24);
             Run("wait 2.5");
+            // The seed left in the slot stays; the harvest comes once it is taken out.
+            Assert.Equal("seed_carrot", At(bed.MainInventory, 0));
+            Run("drag GardenBedPanel(Clone)/Root/SlotsGrid/Slot_0 " + Bag + "10", "wait 2.5");
+            Assert.Equal(1, Inventory.GetAmountResourceByName("seed_carrot"));
             Assert.Equal("carrot", At(bed.MainInventory, 0));
             Assert.Equal(3, bed.MainInventory.Slots[0].PlacedItem.Amount);
             Assert.Equal(1, Game.LevelManager.Player.PlayerStatsController.Ratings.PlayerFarmed);

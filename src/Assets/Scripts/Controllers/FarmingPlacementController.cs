@@ -139,6 +139,7 @@ namespace Assets.Scripts.Controllers
         {
             // turn off collider for raycast
             _mainCollider.enabled = false;
+            IsReady = false;
 
             //do raycast
             Ray ray = Camera.main.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0f));

@@ -94,7 +94,7 @@ namespace Assets.Scripts.Controllers.World.Farming
 				if (IsGrowUpFinished)
 					IsGrowUpFinished = false;
 			}
-			else if (!IsGrowUpFinished)
+			else if (!IsGrowUpFinished && MainInventory.Slots[0].PlacedItem == null)
 			{
 				_gameManager.LevelManager.Player.PlayerStatsController.Ratings.PlayerFarmed += 1;
 				var itemHolder = FactoryManager.ItemHolderFactory.GetItem(CurrentPlant.FinalItemName, CurrentPlant.FinalItemAmount);
