@@ -96,6 +96,14 @@ namespace Game.Tests
             Assert.Equal(4, Inventory.QuickSlots.Slots[1].PlacedItem.Amount);
             Assert.Null(InHand);
 
+            // An item taken from its place goes back to the pool; the next place that gets it is the one taken.
+            Run("key D 2.3", "key F 1.3", "key A 2.3", "key W 2", "wait 1.5");
+            var taken = Game.LevelManager.ResourceSpawnZonesAgregator.WorldItemsSpawnZones.SelectMany(zone => zone.WorldItemsPlacers).Single(placer => placer.IsCollected);
+            var next = new WorldItemSpawnPlacer { ItemName = taken.ItemName, Position = Game.LevelManager.Player.CachedTransform.position };
+            Game.LevelManager.SpawnPoolController.EnableWorldItemPlacerAndPlaceItemInIt(next);
+            Run("wait 1.5", "key F 1.3");
+            Assert.True(next.IsCollected);
+
             // The hand lets go of the knife once it leaves its quick slot.
             Run("click " + Quick + "0", "key I 0.2", "drag " + Quick + "0 " + Bag + "9", "wait 0.5");
             Assert.Equal("knife", At(Inventory.BagInventory, 9));

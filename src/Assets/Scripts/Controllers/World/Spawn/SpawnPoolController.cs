@@ -141,6 +141,7 @@ namespace Assets.Scripts.Controllers.World.Spawn
                     {
                         AddFreeWorldItemFromPlacerToPool(worldItemPlacer.Key);
                         worldItemPlacer.Key.IsCollected = true;
+                        _worldItemPlacers.Remove(worldItemPlacer.Key);
                         return true;
                     }
                 }
