@@ -13,6 +13,8 @@ namespace UnityEngine
 
         internal static float Clamp01(float value) => Clamp(value, 0f, 1f);
 
+        public static float Max(float a, float b) => Math.Max(a, b);
+
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);

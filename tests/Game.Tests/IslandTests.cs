@@ -14,6 +14,7 @@ using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Controllers.World.Farming;
 using Assets.Scripts.Controllers.World.Spawn;
 using Assets.Scripts.Controllers.World.Technics;
+using Assets.Scripts.Controllers.World.Underwater;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Models.Interactive.Electricity;
@@ -335,6 +336,20 @@ namespace Game.Tests
             }
             Run("wait 1.5");
             Assert.Equal(1, Inventory.GetAmountResourceByName("raw_sea_bream"));
+            // Put between walls closer than its margin, the fish swims on once they are gone.
+            var fish = UnityEngine.Object.FindObjectsOfType<FishController>().First(f => f.transform.position != Vector3.zero);
+            var at = fish.transform.position;
+            var walls = new GameObject("Walls");
+            walls.transform.position = at;
+            foreach (var side in new[] { new Vector3(0.6f, 0f, 0f), new Vector3(-0.6f, 0f, 0f), new Vector3(0f, 0f, 0.6f), new Vector3(0f, 0f, -0.6f) })
+            {
+                walls.AddComponent<BoxCollider>().center = side;
+            }
+            fish.SetPosition(at);
+            Run("wait 1");
+            UnityEngine.Object.Destroy(walls);
+            Run("wait 2");
+            Assert.True(fish.transform.position != at);
         }
 
         [Fact]

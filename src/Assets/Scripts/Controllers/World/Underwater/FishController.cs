@@ -75,7 +75,7 @@ namespace Assets.Scripts.Controllers.World.Underwater
         public void Hit(ItemBase weapon, float damageCoeff)
         {
             _fishHp -= weapon.DamagePoints * damageCoeff;
-            if (_fishHp < 0f && !IsDead)
+            if (_fishHp <= 0f && !IsDead)
             {
                 OnDeath();
             }
@@ -117,7 +117,7 @@ namespace Assets.Scripts.Controllers.World.Underwater
                 return;
             }
 
-            if (_fishHp < 0f && !IsDead)
+            if (_fishHp <= 0f && !IsDead)
             {
                 OnDeath();
                 return;
@@ -195,7 +195,7 @@ namespace Assets.Scripts.Controllers.World.Underwater
             if (Physics.Raycast(ray, out rayHit, _travelRange))
             {
                 // find distance from fish to that collider
-                _travelRange = (rayHit.point - _startPoint).magnitude - 0.2f;
+                _travelRange = Mathf.Max(0f, (rayHit.point - _startPoint).magnitude - 0.2f);
             }
 
             _targetPoint = _startPoint + (direction * _travelRange);
