@@ -655,6 +655,10 @@ namespace Game.Tests
                 Run("click MoveButton");
             }
             Assert.True(Inventory.GetAmountResourceByName("water_bottle") > water);
+            // A second flight in the same run drops again.
+            Game.LevelManager.AirplaneManager.ActivateAirplane(0);
+            Run("wait 16");
+            Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<AirdropBoxController>().Length);
 
             // Two days played: the next start drops once, the one after does not.
             Game.LevelManager.Player.PlayerStatsController.TotalSecondsPlayed = 2 * 1200 + 10;

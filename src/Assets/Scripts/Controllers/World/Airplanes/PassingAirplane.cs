@@ -55,6 +55,9 @@ namespace Assets.Scripts.Controllers.World.Airplanes
             _maxRewardLevel = maxRewardLevel;
             _cachedTransform.position = new Vector3(_initPosition.x, _initPosition.y, _initPosition.z - _flightDistance / 2);
             _startFlightPosition = _cachedTransform.position;
+            _flightDistancePassed = 0f;
+            _soundPlayPointPassed = false;
+            _dropPointPassed = false;
             AirplaneModel.SetActive(true);
 
             InFlight = true;
@@ -153,7 +156,7 @@ namespace Assets.Scripts.Controllers.World.Airplanes
             int random = 0;
             if (_maxRewardLevel > 0 && _maxRewardLevel <= 5)
             {
-                random = Random.Range(0, _maxRewardLevel);
+                random = Random.Range(0, _maxRewardLevel + 1);
             }
 
             if(random == 0)
