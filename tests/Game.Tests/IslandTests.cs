@@ -477,6 +477,10 @@ namespace Game.Tests
             Assert.True(Math.Abs(car.GetComponent<EVP.VehicleController>().speed) < speed);
             Run("click CarControlWidget/Root/LeaveCarButton", "wait 0.5");
             Assert.Contains("HUD_Simple", Screen());
+            // Left lying on its other side, the car is marked for its reset.
+            car.transform.localEulerAngles = new Vector3(0f, car.transform.localEulerAngles.y, 270f);
+            Run("wait 4");
+            Assert.True(car.NeedRespawn);
         }
 
         [Fact]

@@ -313,7 +313,7 @@ namespace Assets.Scripts.Controllers.World.Technics
                 // CarReset
                 if (!NeedRespawn)
                 {
-                    float curZRot = _cachedTransform.localEulerAngles.z % 360f;
+                    float curZRot = (_cachedTransform.localEulerAngles.z + 180f) % 360f - 180f;
                     if (curZRot < 181f && curZRot > 60f || curZRot < -60f && curZRot > -181f)
                     {
                         _tornUpTime += Time.deltaTime;
