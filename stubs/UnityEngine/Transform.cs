@@ -105,6 +105,8 @@ namespace UnityEngine
 
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 
+        public Vector3 TransformPoint(Vector3 position) => ToWorld(position);
+
         // Rotates about the object's own axes (z, then x, then y).
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {

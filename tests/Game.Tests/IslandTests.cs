@@ -15,6 +15,7 @@ using Assets.Scripts.Controllers.World.Farming;
 using Assets.Scripts.Controllers.World.Spawn;
 using Assets.Scripts.Controllers.World.Technics;
 using Assets.Scripts.Controllers.World.Underwater;
+using Assets.Scripts.Controllers.World.ZoneSystem.ZoneApi;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Models.Interactive.Electricity;
@@ -722,6 +723,15 @@ namespace Game.Tests
             var pivot = Game.LevelManager.Player.PlayerMovementController.CameraPivot;
             Assert.True(UnityEngine.Vector3.Angle(pivot.forward, UnityEngine.Camera.main.transform.forward) < 1f);
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<WorldItem>(), item => item.ItemHolder?.Item.Names[0] == "raw_meat");
+            // The same habitat drawn about its own place: its centre and its points stay where they are in the world.
+            var zone = UnityEngine.Object.FindObjectOfType<NavigationZoneApi>();
+            var mesh = zone.GetComponent<MeshFilter>().sharedMesh;
+            var place = mesh.vertices[0];
+            zone.transform.position = place;
+            mesh.vertices = mesh.vertices.Select(vertex => vertex - place).ToArray();
+            zone.Initialize(Game.LevelManager.Player);
+            Assert.True((zone.Center - place - new Vector3(6f, 0f, 6f)).magnitude < 0.01f);
+            Assert.True((zone.GetRandomPointVector3() - place).magnitude < 17f);
         }
 
         [Fact]

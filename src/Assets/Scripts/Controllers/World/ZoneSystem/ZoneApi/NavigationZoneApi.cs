@@ -29,8 +29,9 @@ namespace Assets.Scripts.Controllers.World.ZoneSystem.ZoneApi
         {
             _player = player;
             _clearLinks = new Dictionary<NavigationZoneWaypoint, NavigationZoneWaypoint>();
+            Center = transform.TransformPoint(GetComponent<MeshFilter>().sharedMesh.bounds.center);
+            UpdateSqrDistanceToPlayer();
             CheckState();
-            Center = GetComponent<MeshFilter>().mesh.bounds.center;
             _initialized = true;
             OnInitialize();
         }
@@ -53,7 +54,7 @@ namespace Assets.Scripts.Controllers.World.ZoneSystem.ZoneApi
                         VertexB = mesh.vertices[mesh.triangles[randomTriangle * 3 + 1]],
                         VertexC = mesh.vertices[mesh.triangles[randomTriangle * 3 + 2]]
                     };
-                    return triangle.GetRandomPointHard();
+                    return transform.TransformPoint(triangle.GetRandomPointHard());
                 }
                 return Vector3.zero;
             }

@@ -22,7 +22,7 @@ namespace Assets.Scripts.Controllers.World.ZoneSystem.ZoneApi
                         VertexB = mesh.vertices[mesh.triangles[randomTriangle * 3 + 1]],
                         VertexC = mesh.vertices[mesh.triangles[randomTriangle * 3 + 2]]
                     };
-                    return triangle.GetRandomPoint();
+                    return transform.TransformPoint(triangle.GetRandomPoint());
                 }
                 return Vector3.zero;
             }
