@@ -124,6 +124,7 @@ namespace Assets.Scripts.Controllers.World
                 rotation.z = 0;
                 componentForTweak.renderQueueIndex = 2800;
                 WaterMeshHiQuality.material.SetFloat("Density", 1.05f);
+                WaterMeshHiQuality.gameObject.transform.localEulerAngles = rotation;
             }
         }
     }

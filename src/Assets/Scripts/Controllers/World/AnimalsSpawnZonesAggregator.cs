@@ -40,7 +40,10 @@ namespace Assets.Scripts.Controllers.World
         private void Update()
         {
             if (_enableDebug != EnableDebug)
+            {
                 _enableDebug = EnableDebug;
+                SetDebugMode(_enableDebug);
+            }
         }
 
         private void FindAllChildSpawnZones()

@@ -149,6 +149,17 @@ namespace Assets.Scripts.Models.MultiplayerWorld {
             ResourceSpawnersPool.Clear();
             FreeResSpawnerId = 0;
             
+            if (InteractiveObjectsPool == null) {
+                InteractiveObjectsPool = new Dictionary<int, IBaseInteractive>();
+            }
+
+            foreach (KeyValuePair<int, IBaseInteractive> keyVal in InteractiveObjectsPool) {
+                Object.Destroy(keyVal.Value.MainGameObject);
+            }
+            
+            InteractiveObjectsPool.Clear();
+            FreeInteractiveObjId = 0;
+            
             if (AnimalsPool == null) {
                 AnimalsPool = new Dictionary<int, BasicLifeForm>();
             }

@@ -94,8 +94,8 @@ namespace Assets.Scripts.Controllers.World.SpacePartitioning
         /// <returns></returns>
         public GameSpaceCluster FastClusterSearch(Vector3 posInGameWorld)
         {
-            var clusterXPos = posInGameWorld.x - (posInGameWorld.x - CLUSTER_SIZE_HALF) % CLUSTER_SIZE;
-            var clusterZPos = posInGameWorld.z - (posInGameWorld.z - CLUSTER_SIZE_HALF) % CLUSTER_SIZE;
+            var clusterXPos = Mathf.RoundToInt(posInGameWorld.x / CLUSTER_SIZE) * CLUSTER_SIZE;
+            var clusterZPos = Mathf.RoundToInt(posInGameWorld.z / CLUSTER_SIZE) * CLUSTER_SIZE;
 
             var key = new IntVector2((int)clusterXPos, (int)clusterZPos);
 
