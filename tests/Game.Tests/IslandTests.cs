@@ -16,6 +16,8 @@ using Assets.Scripts.Controllers.World.Base;
 using Assets.Scripts.Controllers.World.Farming;
 using Assets.Scripts.Controllers.World.Spawn;
 using Assets.Scripts.Controllers.World.Technics;
+using Assets.Scripts.Controllers.World.Underwater;
+using Assets.Scripts.Controllers.World.ZoneSystem.ZoneApi;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Models.Interactive.Electricity;
@@ -97,6 +99,14 @@ namespace Game.Tests
             Run("click " + Quick + "1", "wait 0.5");
             Assert.Equal(4, Inventory.QuickSlots.Slots[1].PlacedItem.Amount);
             Assert.Null(InHand);
+
+            // An item taken from its place goes back to the pool; the next place that gets it is the one taken.
+            Run("key D 2.3", "key F 1.3", "key A 2.3", "key W 2", "wait 1.5");
+            var taken = Game.LevelManager.ResourceSpawnZonesAgregator.WorldItemsSpawnZones.SelectMany(zone => zone.WorldItemsPlacers).Single(placer => placer.IsCollected);
+            var next = new WorldItemSpawnPlacer { ItemName = taken.ItemName, Position = Game.LevelManager.Player.CachedTransform.position };
+            Game.LevelManager.SpawnPoolController.EnableWorldItemPlacerAndPlaceItemInIt(next);
+            Run("wait 1.5", "key F 1.3");
+            Assert.True(next.IsCollected);
 
             // The hand lets go of the knife once it leaves its quick slot.
             Run("click " + Quick + "0", "key I 0.2", "drag " + Quick + "0 " + Bag + "9", "wait 0.5");
@@ -349,6 +359,20 @@ namespace Game.Tests
             }
             Run("wait 1.5");
             Assert.Equal(1, Inventory.GetAmountResourceByName("raw_sea_bream"));
+            // Put between walls closer than its margin, the fish swims on once they are gone.
+            var fish = UnityEngine.Object.FindObjectsOfType<FishController>().First(f => f.transform.position != Vector3.zero);
+            var at = fish.transform.position;
+            var walls = new GameObject("Walls");
+            walls.transform.position = at;
+            foreach (var side in new[] { new Vector3(0.6f, 0f, 0f), new Vector3(-0.6f, 0f, 0f), new Vector3(0f, 0f, 0.6f), new Vector3(0f, 0f, -0.6f) })
+            {
+                walls.AddComponent<BoxCollider>().center = side;
+            }
+            fish.SetPosition(at);
+            Run("wait 1");
+            UnityEngine.Object.Destroy(walls);
+            Run("wait 2");
+            Assert.True(fish.transform.position != at);
         }
 
         [Fact]
@@ -401,13 +425,17 @@ namespace Game.Tests
         [Fact]
         public void AGardenBedGrowsItsSeedIntoTheHarvestWhenTheTimeIsUp()
         {
-            Give("garden_bed", 1);
-            Give("seed_carrot", 1);
+            Give("garden_bed", 2);
+            Give("seed_carrot", 2);
             Hold("garden_bed", 0);
-            Run("look 0 -200", "wait 0.5", "click ActionButtons/Root/AttackButton", "wait 0.5",
-                "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton");
+            Run("look 0 -200", "wait 0.5", "click ActionButtons/Root/AttackButton", "wait 0.5");
+            // The next bed, aimed at the ground before the first one and then at it, is not placed.
+            Hold("garden_bed", 0);
+            Run("look 0 -60", "wait 0.5", "look 0 60", "wait 0.5", "click ActionButtons/Root/AttackButton", "wait 0.5");
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<GardenBedController>());
+            Run("press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton");
             Assert.Contains("panel: GardenBedPanel", Screen());
-            Run("drag " + Bag + BagSlot("seed_carrot") + " GardenBedPanel(Clone)/Root/SlotsGrid/Slot_0", "click GardenBedPanel(Clone)/Root/PlantButton", "wait 2.5");
+            Run("drag " + Bag + BagSlot("seed_carrot") + " GardenBedPanel(Clone)/Root/SlotsGrid/Slot_0", "click MoveButton", "click GardenBedPanel(Clone)/Root/PlantButton", "wait 2.5");
             Assert.Contains("PlantView/PlantTitle = item-carrot", Screen());
             Assert.Contains("TimeProgressLabel = 23ui-hours_short 59ui-minutes_short", Screen());
             // Saved under one culture (its own calendar), continued under another: the planting time comes back.
@@ -421,6 +449,10 @@ namespace Game.Tests
             Assert.InRange((DateTime.Now - bed.PlantTime).TotalMinutes, 0, 1);
             bed.PlantTime = DateTime.Now.AddHours(-24);
             Run("wait 2.5");
+            // The seed left in the slot stays; the harvest comes once it is taken out.
+            Assert.Equal("seed_carrot", At(bed.MainInventory, 0));
+            Run("drag GardenBedPanel(Clone)/Root/SlotsGrid/Slot_0 " + Bag + "10", "wait 2.5");
+            Assert.Equal(1, Inventory.GetAmountResourceByName("seed_carrot"));
             Assert.Equal("carrot", At(bed.MainInventory, 0));
             Assert.Equal(3, bed.MainInventory.Slots[0].PlacedItem.Amount);
             Assert.Equal(1, Game.LevelManager.Player.PlayerStatsController.Ratings.PlayerFarmed);
@@ -490,6 +522,10 @@ namespace Game.Tests
             Assert.True(Math.Abs(car.GetComponent<EVP.VehicleController>().speed) < speed);
             Run("click CarControlWidget/Root/LeaveCarButton", "wait 0.5");
             Assert.Contains("HUD_Simple", Screen());
+            // Left lying on its other side, the car is marked for its reset.
+            car.transform.localEulerAngles = new Vector3(0f, car.transform.localEulerAngles.y, 270f);
+            Run("wait 4");
+            Assert.True(car.NeedRespawn);
         }
 
         [Fact]
@@ -687,6 +723,10 @@ namespace Game.Tests
                 Run("click MoveButton");
             }
             Assert.True(Inventory.GetAmountResourceByName("water_bottle") > water);
+            // A second flight in the same run drops again.
+            Game.LevelManager.AirplaneManager.ActivateAirplane(0);
+            Run("wait 16");
+            Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<AirdropBoxController>().Length);
 
             // Two days played: the next start drops once, the one after does not.
             Game.LevelManager.Player.PlayerStatsController.TotalSecondsPlayed = 2 * 1200 + 10;
@@ -746,6 +786,15 @@ namespace Game.Tests
             var pivot = Game.LevelManager.Player.PlayerMovementController.CameraPivot;
             Assert.True(UnityEngine.Vector3.Angle(pivot.forward, UnityEngine.Camera.main.transform.forward) < 1f);
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<WorldItem>(), item => item.ItemHolder?.Item.Names[0] == "raw_meat");
+            // The same habitat drawn about its own place: its centre and its points stay where they are in the world.
+            var zone = UnityEngine.Object.FindObjectOfType<NavigationZoneApi>();
+            var mesh = zone.GetComponent<MeshFilter>().sharedMesh;
+            var place = mesh.vertices[0];
+            zone.transform.position = place;
+            mesh.vertices = mesh.vertices.Select(vertex => vertex - place).ToArray();
+            zone.Initialize(Game.LevelManager.Player);
+            Assert.True((zone.Center - place - new Vector3(6f, 0f, 6f)).magnitude < 0.01f);
+            Assert.True((zone.GetRandomPointVector3() - place).magnitude < 17f);
         }
 
         [Fact]
