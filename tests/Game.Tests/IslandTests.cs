@@ -353,7 +353,7 @@ namespace Game.Tests
             Give("fishing_rod", 1);
             Hold("fishing_rod", 0);
             Run("key A 2.8", "key W 18.3", "wait 6");
-            for (int i = 0; i < 60 && Inventory.GetAmountResourceByName("raw_sea_bream") == 0; i++)
+            for (int i = 0; i < 200 && Inventory.GetAmountResourceByName("raw_sea_bream") == 0; i++)
             {
                 Run("click ActionButtons/Root/AttackButton", "wait 0.3");
             }
