@@ -451,7 +451,8 @@ namespace Game.Tests
             Run("wait 2.5");
             // The seed left in the slot stays; the harvest comes once it is taken out.
             Assert.Equal("seed_carrot", At(bed.MainInventory, 0));
-            Run("drag GardenBedPanel(Clone)/Root/SlotsGrid/Slot_0 " + Bag + "10", "wait 2.5");
+            Run("look 0 -200", "wait 0.5", "press ActionButtons/Root/UseButton", "wait 0.3", "release ActionButtons/Root/UseButton",
+                "drag GardenBedPanel(Clone)/Root/SlotsGrid/Slot_0 " + Bag + "10", "wait 2.5");
             Assert.Equal(1, Inventory.GetAmountResourceByName("seed_carrot"));
             Assert.Equal("carrot", At(bed.MainInventory, 0));
             Assert.Equal(3, bed.MainInventory.Slots[0].PlacedItem.Amount);
