@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using Assets.Scripts.Tools.LockedData;
+using Assets.Scripts.Tools.WorkWithFiles;
+
+namespace Assets.Scripts.Models.Items
+{
+    public class ItemFood : ItemConsumable
+    {
+        public Dictionary<string, int> Effects;
+        public ConversionOfItem Conversion;
+
+        public ItemFood()
+        {
+            CraftCategory = CraftCategory.Common;
+        }
+
+        public static ItemFood GetModel(JSONObject jsonObj)
+        {
+            var item = new ItemFood();
+
+            item.Names = MyJsonHelper.GetListStringField(jsonObj, "names");
+            item.LocalizedName = MyJsonHelper.GetStringField(jsonObj, "localized_name");
+            item.Icon = MyJsonHelper.GetStringField(jsonObj, "icon");
+            item.Prefab = MyJsonHelper.GetStringField(jsonObj, "prefab");
+            string loactype = MyJsonHelper.GetStringField(jsonObj, "localized_type");
+            if (!string.IsNullOrEmpty(loactype))
+                item.LocalizedType = loactype;
+            item.ShopPrice = new LockedInt();
+            item.ShopPrice.Value = MyJsonHelper.GetIntField(jsonObj, "shop_price");
+
+            item.CraftTime = MyJsonHelper.GetFloatField(jsonObj, "craft_time");
+            item.CraftPointsToLearn = MyJsonHelper.GetFloatField(jsonObj, "craft_points_to_learn");
+            item.NeedWorkbench = MyJsonHelper.GetBoolField(jsonObj, "need_workbench");
+            item.IsStackable = MyJsonHelper.GetBoolField(jsonObj, "is_stackable");
+            item.MaxInSlot = MyJsonHelper.GetIntField(jsonObj, "max_in_slot");
+            item.Recipe = MyJsonHelper.GetDictStringInt(jsonObj, "recipe");
+
+            item.LeaveAfterUse = MyJsonHelper.GetDictStringInt(jsonObj, "leave_after_use");
+
+            item.Effects = MyJsonHelper.GetDictStringInt(jsonObj, "effects");
+            if (item.Effects.ContainsKey("health"))
+                item.HealthEffect = item.Effects["health"];
+            if (item.Effects.ContainsKey("hunger"))
+                item.HungerEffect = item.Effects["hunger"];
+            if (item.Effects.ContainsKey("thirst"))
+                item.ThirstEffect = item.Effects["thirst"];
+            if (item.Effects.ContainsKey("energy"))
+                item.EnergyEffect = item.Effects["energy"];
+            if (item.Effects.ContainsKey("comfort"))
+                item.ComfortEffect = item.Effects["comfort"];
+            
+            if (jsonObj.HasField("conversion"))
+            {
+                var convertObj = jsonObj["conversion"];
+                item.Conversion = new ConversionOfItem();
+                item.Conversion.ConverterType = MyJsonHelper.GetStringField(convertObj, "converter_type");
+                item.Conversion.ConvertResult = MyJsonHelper.GetDictStringInt(convertObj, "convert_result");
+            }
+
+            return item;
+        }
+    }
+}
