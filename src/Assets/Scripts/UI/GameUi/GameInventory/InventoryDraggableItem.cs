@@ -25,7 +25,7 @@ namespace Assets.Scripts.UI.GameUi.GameInventory
 
             IconSprite.spriteName = itemHolder.Item.Icon;
 
-            GameHelper.SetSpriteSizeByHeight(IconSprite, (int)IconSprite.height, (int)IconSprite.height);
+            GameHelper.SetSpriteSizeByHeight(IconSprite, IconSprite.height, IconSprite.height);
         }
     }
 }

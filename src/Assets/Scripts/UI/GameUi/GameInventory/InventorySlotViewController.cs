@@ -28,7 +28,7 @@ namespace Assets.Scripts.UI.GameUi.GameInventory
 
         protected override void OnInitialize()
         {
-            StartImageHeight = (int)ItemIcon.height;
+            StartImageHeight = ItemIcon.height;
 
             if (ConditionObject != null)
             {
@@ -80,7 +80,7 @@ namespace Assets.Scripts.UI.GameUi.GameInventory
                     if (ItemHolder.Item.IsBreakable)
                     {
                         ConditionObject.SetActive(true);
-                        ConditionSprite.fillAmount = ((float)ItemHolder.Condition / ItemHolder.Item.MaxConditionPoints);
+                        ConditionSprite.fillAmount = (ItemHolder.Condition / ItemHolder.Item.MaxConditionPoints);
                     }
                     else if(ItemHolder.Item is ItemFluidCan)
                     {
