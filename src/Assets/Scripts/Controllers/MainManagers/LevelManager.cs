@@ -304,8 +304,7 @@ namespace Assets.Scripts.Controllers.MainManagers
 
             if (AirplaneManager != null)
             {
-                var wc = WorldController;
-                var daysPlayed = Mathf.FloorToInt(saveModel.PlayerSaveModel.TotalSecondsPlayed / wc.GameTimeController.GetFullCycleTime());
+                var daysPlayed = Mathf.FloorToInt(saveModel.PlayerSaveModel.TotalSecondsPlayed / WorldController.GameTimeController.GetFullCycleTime());
                 if (saveModel.PlayerSaveModel.LastAirDropDay < daysPlayed && daysPlayed % 2 == 0)
                 {
                     Player.PlayerStatsController.LastAirDropDay = daysPlayed;

@@ -44,7 +44,6 @@ namespace Assets.Scripts.Controllers.World
             {
                 EnableWaterMesh(false);
                 realHeadForTanker.PlayerRealHead.UnderWater(true);
-                var camera = realHeadForTanker.PlayerRealHead.GetComponent<Camera>();
                 realHeadForTanker.PlayerRealHead.Player.PlayerCameraFxController.SetCamerasMode(PlayerCameraMode.Underwater);
             }
             else
@@ -54,7 +53,6 @@ namespace Assets.Scripts.Controllers.World
                 {
                     EnableWaterMesh(false);
                     realHead.UnderWater(true);
-                    var camera = realHead.GetComponent<Camera>();
                     realHead.Player.PlayerCameraFxController.SetCamerasMode(PlayerCameraMode.Underwater);
                 }
             }

@@ -275,8 +275,7 @@ namespace Assets.Scripts.Models.Interactive
             if (_processStatus.ItemFuel != null)
                 return;
 
-            var toBurnItem = FuelInventory.RemoveAmountResourceByName("wood", 1);
-            if (toBurnItem)
+            if (FuelInventory.RemoveAmountResourceByName("wood", 1))
             {
                 _processStatus.ItemFuel = FactoryManager.ItemBasePool.GetItem("wood");
                 _processStatus.CurrentFuelBurnTime = 0f;

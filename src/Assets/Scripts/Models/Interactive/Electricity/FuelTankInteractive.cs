@@ -115,8 +115,7 @@ namespace Assets.Scripts.Models.Interactive.Electricity
 
         public bool TryGetFuelCells(int neededFuelCells = 1)
         {
-            var amountResourceByName = this.SourceInventory.RemoveAmountResourceByName(_fuelCellItem.Names[0], neededFuelCells);
-            if (amountResourceByName)
+            if (this.SourceInventory.RemoveAmountResourceByName(_fuelCellItem.Names[0], neededFuelCells))
             {
                 this.DestinationInventory.Add(new ItemHolder(FactoryManager.ItemBasePool.GetItem("empty_fuel_cell"), 1));
                 return true;

@@ -77,11 +77,10 @@ namespace Assets.Scripts.UI.GameUi.GameInventory
 
         private void UpdateConversionStatus()
         {
-            const bool onManualStart = true;
             var status = _currentObject.GetWorkStatus();
             OnWorkParticles.enableEmission = status.OnProgress;
             StartConvertButton.SetActive(!status.OnProgress);
-            StopConvertButton.SetActive(status.OnProgress == onManualStart);
+            StopConvertButton.SetActive(status.OnProgress);
         }
 
         private void OnDestroy()
