@@ -108,7 +108,7 @@ namespace Assets.Scripts.Controllers.World.Wheather
         private IEnumerator LightFlash()
         {
             var currentTime = 0f;
-            var flashTime = DefaultCloudsOpacity;
+            var flashTime = 0.2f;
             
             var inputIntensity = SkyController.Day.LightIntensity;
             var cloudsBrightness = SkyController.Clouds.Brightness;
