@@ -115,8 +115,8 @@ namespace Assets.Scripts.Controllers.World.Farming
 		public bool Use(PlayerViewController pvc = null)
 		{
 			var player = _gameManager.LevelManager.Player;
-			var borw = player.PlayerUiController.GameScreenView.PlayerPanel;
-			borw.ShowWithParams(new Dictionary<string, object> { { "garden_bed_panel", this } });
+			var playerPanel = player.PlayerUiController.GameScreenView.PlayerPanel;
+			playerPanel.ShowWithParams(new Dictionary<string, object> { { "garden_bed_panel", this } });
 			MainInventory.ChangedAndNeedsRefresh = true;
 			return true;
 		}

@@ -94,29 +94,29 @@ namespace Assets.Scripts.Controllers.World.Wheather
             if (zone == _zone)
                 return;
             
-            var inTime = 10f;
+            var fadeOutTime = 10f;
             if (zone == PlayerSoundZone.UnderWater)
-                inTime = 0;
+                fadeOutTime = 0;
             
             if(_zone == PlayerSoundZone.Beach)
-                _soundManager.StopAtmoshere("sea_shore_sounds", inTime);
+                _soundManager.StopAtmoshere("sea_shore_sounds", fadeOutTime);
             if(_zone == PlayerSoundZone.Forest)
-                _soundManager.StopAtmoshere("birds_sounds", inTime);
+                _soundManager.StopAtmoshere("birds_sounds", fadeOutTime);
             if(_zone == PlayerSoundZone.NightForest)
-                _soundManager.StopAtmoshere("night_nature_sounds", inTime);
+                _soundManager.StopAtmoshere("night_nature_sounds", fadeOutTime);
 
-            var inTime2 = 10f;
+            var fadeInTime = 10f;
             if (_zone == PlayerSoundZone.UnderWater)
-                inTime2 = 0;
+                fadeInTime = 0;
             
             _zone = zone;
             
             if(_zone == PlayerSoundZone.Beach)
-                _soundManager.PlayAtmoshere("sea_shore_sounds", inTime2, 1f, true);
+                _soundManager.PlayAtmoshere("sea_shore_sounds", fadeInTime, 1f, true);
             if(_zone == PlayerSoundZone.Forest)
-                _soundManager.PlayAtmoshere("birds_sounds", inTime2, 1f, true);
+                _soundManager.PlayAtmoshere("birds_sounds", fadeInTime, 1f, true);
             if(_zone == PlayerSoundZone.NightForest)
-                _soundManager.PlayAtmoshere("night_nature_sounds", inTime2, 1f, true);
+                _soundManager.PlayAtmoshere("night_nature_sounds", fadeInTime, 1f, true);
         }
 
         private void OnDestroy()
