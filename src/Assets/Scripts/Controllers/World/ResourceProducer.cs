@@ -90,7 +90,7 @@ namespace Assets.Scripts.Controllers.World
 				{
 					count = item.Value;
 					Products.RemoveAt(idx);
-					DestoroyEmptyIfNeeded();
+					DestroyEmptyIfNeeded();
 				}
 				else
 				{
@@ -100,7 +100,7 @@ namespace Assets.Scripts.Controllers.World
 				return new ItemHolder(item.Key, count);
 			}
 
-			DestoroyEmptyIfNeeded();
+			DestroyEmptyIfNeeded();
 			return null;
 		}
 
@@ -109,7 +109,7 @@ namespace Assets.Scripts.Controllers.World
 			Object.Destroy(gameObject);
 		}
 
-		private void DestoroyEmptyIfNeeded()
+		private void DestroyEmptyIfNeeded()
 		{
 			if (!SelfDestroyWhenEmpty || Products.Count > 0)
 				return;

@@ -180,7 +180,7 @@ namespace Assets.Scripts.UI.ShopUi
             }
             else
             {
-                ShowNotEnoughMaoneyDialog();
+                ShowNotEnoughMoneyDialog();
             }
         }
 
@@ -206,7 +206,7 @@ namespace Assets.Scripts.UI.ShopUi
             }
             else
             {
-                ShowNotEnoughMaoneyDialog();
+                ShowNotEnoughMoneyDialog();
             }
         }
 
@@ -291,7 +291,7 @@ namespace Assets.Scripts.UI.ShopUi
             MoneyBalanceLabel.text = newAmount.ToString();
         }
 
-        private void ShowNotEnoughMaoneyDialog()
+        private void ShowNotEnoughMoneyDialog()
         {
             var dialogParams = new Dictionary<string, object>() { { "text", "ui-not_enough_money_dialog" }, { "title", "ui-warning" } };
             var dialog = GameManager.DisplayManager.ShowDialogView("ConfirmDialog", dialogParams);

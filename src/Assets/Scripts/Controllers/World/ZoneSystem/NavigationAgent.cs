@@ -19,9 +19,9 @@ namespace Assets.Scripts.Controllers.World.ZoneSystem
         private PredatorAnimal _lifeForm;
         private NavMeshAgent _navMeshAgent;
 
-        private float _lastStackCheckTime;
+        private float _lastStuckCheckTime;
         private Vector3 _lastCheckedPosition;
-        private float _moveTreshold;
+        private float _moveThreshold;
         
         public bool NeedMove { get; set; }
         public bool Chase { get; set; }
@@ -62,18 +62,18 @@ namespace Assets.Scripts.Controllers.World.ZoneSystem
 
         public bool CheckIsStuck()
         {
-            if (_lastStackCheckTime >= 3)
+            if (_lastStuckCheckTime >= 3)
             {
-                _lastStackCheckTime = 0;
+                _lastStuckCheckTime = 0;
                 var currentPosition = _controlledTransform.position;
                 
-                if ((currentPosition - _lastCheckedPosition).sqrMagnitude < _moveTreshold)
+                if ((currentPosition - _lastCheckedPosition).sqrMagnitude < _moveThreshold)
                     return true;
                 
                 _lastCheckedPosition = currentPosition;
             }
             else
-                _lastStackCheckTime += Time.deltaTime;
+                _lastStuckCheckTime += Time.deltaTime;
 
             return false;
         }
@@ -82,7 +82,7 @@ namespace Assets.Scripts.Controllers.World.ZoneSystem
         {
             if (_navMeshAgent.enabled)
             {
-                _moveTreshold = speed * 2;
+                _moveThreshold = speed * 2;
                 _navMeshAgent.speed = speed;
                 if (speed > 0)
                     _navMeshAgent.isStopped = false;
@@ -95,7 +95,7 @@ namespace Assets.Scripts.Controllers.World.ZoneSystem
         {
             if (_navMeshAgent.speed > 0)
             {
-                _lastStackCheckTime = 0;
+                _lastStuckCheckTime = 0;
                 _lastCheckedPosition = _controlledTransform.position;
                 
                 if (target == PathTarget.GoBack || target == PathTarget.Waypoint)
