@@ -278,13 +278,13 @@ namespace Assets.Scripts.Controllers.World.Technics
                 int countOfItems = _player.InventoryController.PlayerInventory.GetAmountResource(CarPartsTypes[partType]);
                 if (countOfItems > 0)
                 {
-                    ItemHolder itemHolderWithAmmoInfo =
+                    ItemHolder partItemHolder =
                         _player.InventoryController.PlayerInventory.GetItemHolderByItemName(
                             CarPartsTypes[partType].Names[0]);
-                    if (itemHolderWithAmmoInfo.Condition > CarPartsConditions[partType])
+                    if (partItemHolder.Condition > CarPartsConditions[partType])
                     {
-                        float buf = itemHolderWithAmmoInfo.Condition;
-                        itemHolderWithAmmoInfo.Condition = CarPartsConditions[partType];
+                        float buf = partItemHolder.Condition;
+                        partItemHolder.Condition = CarPartsConditions[partType];
                         CarPartsConditions[partType] = buf;
                         _player.InventoryController.PlayerInventory.BagInventory.ChangedAndNeedsRefresh = true;
                         _player.PlayerUiController.GameScreenView.QuickSlotsPanel.Refresh();
