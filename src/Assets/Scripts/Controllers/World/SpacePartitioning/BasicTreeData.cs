@@ -8,10 +8,10 @@ namespace Assets.Scripts.Controllers.World.SpacePartitioning
         public float HeightScale;
         public int TreeInstanceId;
         
-        public BasicTreeData(Vector3 position, float heightscale, int treeInstanceId)
+        public BasicTreeData(Vector3 position, float heightScale, int treeInstanceId)
         {
             Position = position;
-            HeightScale = heightscale;
+            HeightScale = heightScale;
             TreeInstanceId = treeInstanceId;
         }
     }

@@ -113,15 +113,15 @@ namespace Assets.Scripts.Controllers.World.SpacePartitioning
             {
                 for (var posZ = -2000f; posZ < 2000f; posZ += CLUSTER_SIZE)
                 {
-                    var cluser = new GameSpaceCluster();
-                    cluser.PosX = posX;
-                    cluser.PosZ = posZ;
-                    cluser.Size = CLUSTER_SIZE;
+                    var cluster = new GameSpaceCluster();
+                    cluster.PosX = posX;
+                    cluster.PosZ = posZ;
+                    cluster.Size = CLUSTER_SIZE;
 
-                    _gameSpaceClusters.Add(cluser);
+                    _gameSpaceClusters.Add(cluster);
 
                     var key = new IntVector2((int)posX, (int)posZ);
-                    _clustersByPos[key] = cluser;
+                    _clustersByPos[key] = cluster;
                 }
             }
         }

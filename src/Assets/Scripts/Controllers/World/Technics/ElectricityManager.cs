@@ -46,13 +46,13 @@ namespace Assets.Scripts.Controllers.World.Technics
             return null;
         }
 
-        public ElectricSwitchInteractive GetSwitchById(string linedId)
+        public ElectricSwitchInteractive GetSwitchById(string lineId)
         {
             if (Switches!=null && Switches.Count>0)
             {
                 foreach (var switchInteractive in Switches)
                 {
-                    if (switchInteractive.LineId==linedId)
+                    if (switchInteractive.LineId==lineId)
                     {
                         return switchInteractive;
                     }

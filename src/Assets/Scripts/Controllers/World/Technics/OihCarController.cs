@@ -77,7 +77,7 @@ namespace Assets.Scripts.Controllers.World.Technics
         private GameManager _gameManager;
         private PlayerViewController _player;
 
-        private Vector3 _sterWheelRot;
+        private Vector3 _steerWheelRot;
 
         private float _currentAccel;
         private float _currentSteer;
@@ -103,7 +103,7 @@ namespace Assets.Scripts.Controllers.World.Technics
 
             MaxGasLevel = 60f;
 
-            _sterWheelRot = SteeringWheelObject.transform.localEulerAngles;
+            _steerWheelRot = SteeringWheelObject.transform.localEulerAngles;
 
             PrefabName = "Pickup";
 
@@ -256,13 +256,13 @@ namespace Assets.Scripts.Controllers.World.Technics
             {
                 ItemBase metalFragment = ItemBasePool.GetItem("metal_fragment");
                 int countOfMetalFragments = _player.InventoryController.PlayerInventory.GetAmountResource(metalFragment);
-                int missedBodyCondiotionPoints = 100 - Mathf.FloorToInt(CarPartsConditions[CarPartType.Body]);
+                int missedBodyConditionPoints = 100 - Mathf.FloorToInt(CarPartsConditions[CarPartType.Body]);
 
                 // Это механика для полного ремонта.
-                if (missedBodyCondiotionPoints < countOfMetalFragments)
+                if (missedBodyConditionPoints < countOfMetalFragments)
                 {
                     _player.InventoryController.PlayerInventory.RemoveAmountResource(metalFragment,
-                        missedBodyCondiotionPoints);
+                        missedBodyConditionPoints);
                     CarPartsConditions[CarPartType.Body] = 100f;
                 }
                 else
@@ -399,8 +399,8 @@ namespace Assets.Scripts.Controllers.World.Technics
 
             // Process visual movements
 
-            _sterWheelRot.z = -VehicleContr.steerInput * 100f;
-            SteeringWheelObject.localEulerAngles = _sterWheelRot;
+            _steerWheelRot.z = -VehicleContr.steerInput * 100f;
+            SteeringWheelObject.localEulerAngles = _steerWheelRot;
         }
 
         private void ProcessArrows()
