@@ -5,7 +5,7 @@ namespace Assets.Scripts.Controllers.World.Base
 {
     public abstract class HitableProducer : BaseWorldObject, IHitable, IProducer
     {
-        public abstract void Hit(ItemBase item, float damage);
+        public abstract void Hit(ItemBase item, float damageCoeff);
         public abstract MaterialType GetMaterialType();
         public abstract List<KeyValuePair<ItemBase, int>> Products { get; set; }
         public abstract int ProductSize { get; set; }
