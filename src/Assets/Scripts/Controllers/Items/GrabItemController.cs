@@ -37,7 +37,7 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
                 _grabbedItemCollider = null;
             }
 
-            var playerWorldInteractionController = GameManager.LevelManager.Player.WorldInteractionController as PlayerWorldInteractionController;
+            var playerWorldInteractionController = GameManager.LevelManager.Player.WorldInteractionController;
             if (playerWorldInteractionController != null)
             {
                 playerWorldInteractionController.PlaceMoveblaObject();

@@ -43,7 +43,7 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
             HandsController.SetAnimation(HandsAnimationType.Attack);
             Player.CurrentPlayerAction = new MeleeAttack();
             Player.CurrentPlayerAction.Init();
-            (Player.CurrentPlayerAction as MeleeAttack).OnAttackTime += OnMeleeAttack;
+            Player.CurrentPlayerAction.OnAttackTime += OnMeleeAttack;
         }
 
         private void OnMeleeAttack()

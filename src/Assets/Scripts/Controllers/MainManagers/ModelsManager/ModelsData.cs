@@ -46,7 +46,7 @@ namespace Assets.Scripts.Controllers.MainManagers.ModelsManager
             var tools = new Dictionary<string, ItemBase>();
             foreach (var reference in toolReferences)
             {
-                tools[reference.Key] = (ItemBase) ItemTool.GetModel(reference.Value);
+                tools[reference.Key] = ItemTool.GetModel(reference.Value);
             }
             Items["tools"] = tools;
             
@@ -55,7 +55,7 @@ namespace Assets.Scripts.Controllers.MainManagers.ModelsManager
             var firearms = new Dictionary<string, ItemBase>();
             foreach (var reference in firearmReferences)
             {
-                firearms[reference.Key] = (ItemBase) ItemFirearm.GetModel(reference.Value);
+                firearms[reference.Key] = ItemFirearm.GetModel(reference.Value);
             }
             Items["firearms"] = firearms;
             
@@ -64,7 +64,7 @@ namespace Assets.Scripts.Controllers.MainManagers.ModelsManager
             var ammo = new Dictionary<string, ItemBase>();
             foreach (var reference in ammoReferences)
             {
-                ammo[reference.Key] = (ItemBase) ItemAmmo.GetModel(reference.Value);
+                ammo[reference.Key] = ItemAmmo.GetModel(reference.Value);
             }
             Items["ammo"] = ammo;
             
@@ -73,7 +73,7 @@ namespace Assets.Scripts.Controllers.MainManagers.ModelsManager
             var furnitures = new Dictionary<string, ItemBase>();
             foreach (var reference in furnitureReferences)
             {
-                furnitures[reference.Key] = (ItemBase) ItemFurniture.GetModel(reference.Value);
+                furnitures[reference.Key] = ItemFurniture.GetModel(reference.Value);
             }
             Items["furniture"] = furnitures;
             
@@ -82,7 +82,7 @@ namespace Assets.Scripts.Controllers.MainManagers.ModelsManager
             var clothing = new Dictionary<string, ItemBase>();
             foreach (var reference in clothingReferences)
             {
-                clothing[reference.Key] = (ItemBase) ItemClothing.GetModel(reference.Value);
+                clothing[reference.Key] = ItemClothing.GetModel(reference.Value);
             }
             Items["clothing"] = clothing;
 
@@ -91,7 +91,7 @@ namespace Assets.Scripts.Controllers.MainManagers.ModelsManager
             var resources = new Dictionary<string, ItemBase>();
             foreach (var reference in itemResourceReferences)
             {
-                resources[reference.Key] = (ItemBase) ItemResource.GetModel(reference.Value);
+                resources[reference.Key] = ItemResource.GetModel(reference.Value);
             }
             Items["resources"] = resources;
 
@@ -132,7 +132,7 @@ namespace Assets.Scripts.Controllers.MainManagers.ModelsManager
             var food = new Dictionary<string, ItemBase>();
             foreach (var reference in foodReferences)
             {
-                food[reference.Key] = (ItemBase) ItemFood.GetModel(reference.Value);
+                food[reference.Key] = ItemFood.GetModel(reference.Value);
             }
             Items["food"] = food;
             
@@ -141,7 +141,7 @@ namespace Assets.Scripts.Controllers.MainManagers.ModelsManager
             var constructions = new Dictionary<string, ItemBase>();
             foreach (var reference in constructionReferences)
             {
-                constructions[reference.Key] = (ItemBase) ItemConstruction.GetModel(reference.Value);
+                constructions[reference.Key] = ItemConstruction.GetModel(reference.Value);
             }
             Items["construction"] = constructions;
             
@@ -150,7 +150,7 @@ namespace Assets.Scripts.Controllers.MainManagers.ModelsManager
             var constructionCustom = new Dictionary<string, ItemBase>();
             foreach (var reference in constructionCustomReferences)
             {
-                constructionCustom[reference.Key] = (ItemBase) ItemConstructionCustom.GetModel(reference.Value);
+                constructionCustom[reference.Key] = ItemConstructionCustom.GetModel(reference.Value);
             }
             Items["construction_custom"] = constructionCustom;
             
@@ -159,7 +159,7 @@ namespace Assets.Scripts.Controllers.MainManagers.ModelsManager
             var convertors = new Dictionary<string, ItemBase>();
             foreach (var reference in convertorReferences)
             {
-                convertors[reference.Key] = (ItemBase) ItemConvertor.GetModel(reference.Value);
+                convertors[reference.Key] = ItemConvertor.GetModel(reference.Value);
             }
             Items["convertors"] = convertors;
             
@@ -168,7 +168,7 @@ namespace Assets.Scripts.Controllers.MainManagers.ModelsManager
             var medical = new Dictionary<string, ItemBase>();
             foreach (var reference in medicalReferences)
             {
-                medical[reference.Key] = (ItemBase) ItemMedical.GetModel(reference.Value);
+                medical[reference.Key] = ItemMedical.GetModel(reference.Value);
             }
             Items["medical"] = medical;
             
@@ -177,7 +177,7 @@ namespace Assets.Scripts.Controllers.MainManagers.ModelsManager
             var keycards = new Dictionary<string, ItemBase>();
             foreach (var reference in keycardRefernces)
             {
-                keycards[reference.Key] = (ItemBase) ItemKeycard.GetModel(reference.Value);
+                keycards[reference.Key] = ItemKeycard.GetModel(reference.Value);
             }
             Items["keycards"] = keycards;
             
@@ -186,7 +186,7 @@ namespace Assets.Scripts.Controllers.MainManagers.ModelsManager
             var liquids = new Dictionary<string, ItemBase>();
             foreach (var reference in itemLiquidReferences)
             {
-                liquids[reference.Key] = (ItemBase) ItemLiquid.GetModel(reference.Value);
+                liquids[reference.Key] = ItemLiquid.GetModel(reference.Value);
             }
             Items["liquids"] = liquids;
             
@@ -195,7 +195,7 @@ namespace Assets.Scripts.Controllers.MainManagers.ModelsManager
             var itemBluePrints = new Dictionary<string, ItemBase>();
             foreach (var reference in itemBluePrintReferences)
             {
-                itemBluePrints[reference.Key] = (ItemBase) ItemBlueprint.GetModel(reference.Value);
+                itemBluePrints[reference.Key] = ItemBlueprint.GetModel(reference.Value);
             }
             Items["blueprints"] = itemBluePrints;
             
@@ -204,17 +204,17 @@ namespace Assets.Scripts.Controllers.MainManagers.ModelsManager
             var itemConstructionPlans = new Dictionary<string, ItemBase>();
             foreach (var reference in itemConstructionPlanReferences)
             {
-                itemConstructionPlans[reference.Key] = (ItemBase) ItemConstructionPlan.GetModel(reference.Value);
+                itemConstructionPlans[reference.Key] = ItemConstructionPlan.GetModel(reference.Value);
             }
             Items["construction_plans"] = itemConstructionPlans;
             
             //Special items
             var itemSpecials = itemsData["special"].ConvertToDictStringObject();
             var itemSpecial = new Dictionary<string, ItemBase>();
-            itemSpecial["bow"] = (ItemBase)Models.Items.SpecialItems.ItemBow.GetModel(itemSpecials["bow"]);
-            itemSpecial["arrow"] = (ItemBase)Models.Items.SpecialItems.ItemArrow.GetModel(itemSpecials["arrow"]);
-            itemSpecial["fishing_rod"] = (ItemBase)Models.Items.SpecialItems.ItemFishingRod.GetModel(itemSpecials["fishing_rod"]);
-            itemSpecial["torch"] = (ItemBase)Models.Items.SpecialItems.ItemTorch.GetModel(itemSpecials["torch"]);
+            itemSpecial["bow"] = Models.Items.SpecialItems.ItemBow.GetModel(itemSpecials["bow"]);
+            itemSpecial["arrow"] = Models.Items.SpecialItems.ItemArrow.GetModel(itemSpecials["arrow"]);
+            itemSpecial["fishing_rod"] = Models.Items.SpecialItems.ItemFishingRod.GetModel(itemSpecials["fishing_rod"]);
+            itemSpecial["torch"] = Models.Items.SpecialItems.ItemTorch.GetModel(itemSpecials["torch"]);
             Items["special"] = itemSpecial;
 
             //Shop items
