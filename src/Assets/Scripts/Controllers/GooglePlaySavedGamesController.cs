@@ -129,8 +129,7 @@ namespace Assets.Scripts.Controllers
                 OnSaveLoaded += onSaveLoadedCallback;
             }
 
-            ILocalUser savedGamesUser = user;
-            ShowSaveSystemUI(savedGamesUser, LoadGame, false, false);
+            ShowSaveSystemUI(user, LoadGame, false, false);
         }
 
         private static void LoadGame(SelectUIStatus status, ISavedGameMetadata game)
