@@ -40,7 +40,7 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers
             var playerWorldInteractionController = GameManager.LevelManager.Player.WorldInteractionController;
             if (playerWorldInteractionController != null)
             {
-                playerWorldInteractionController.PlaceMoveblaObject();
+                playerWorldInteractionController.PlaceMoveableObject();
             }
             Player.PlayerEquipmentController.SetEmptyHands();
         }

@@ -11,7 +11,7 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
         private const float RotationSpeedMultiplier = 7f;
         private const float MoveSpeedMultiplier = 10f;
         private const float FullRotationValue = 60f;
-        private const float BackMoveCcoefficient = 0.1f;
+        private const float BackMoveCoefficient = 0.1f;
 
         private const int MinimumY = -50;
         private const int MaximumY = 50;
@@ -145,7 +145,7 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
 
             if (moveSpeedVertical < 0)
             {
-                moveSpeedVertical *= BackMoveCcoefficient;
+                moveSpeedVertical *= BackMoveCoefficient;
             }
 
             moveSpeedHorizontal = GameHelper.ConstrainToPlusMinusOne(moveSpeedHorizontal);
@@ -256,7 +256,7 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
 
         private void PlayMoveSounds()
         {
-            if (_moveInputVector.z > BackMoveCcoefficient && Speed > BackMoveCcoefficient)
+            if (_moveInputVector.z > BackMoveCoefficient && Speed > BackMoveCoefficient)
             {
                 if (_stepSoundTime <= 0f)
                 {

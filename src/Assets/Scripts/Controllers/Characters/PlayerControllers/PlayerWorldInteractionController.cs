@@ -147,7 +147,7 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
             }
         }
 
-        public bool PlaceMoveblaObject()
+        public bool PlaceMoveableObject()
         {
             if (_currentMoveableObj != null)
             {

@@ -173,9 +173,9 @@ namespace Assets.Scripts.Controllers.MainManagers.ModelsManager
             Items["medical"] = medical;
             
             //Keycards
-            var keycardRefernces = itemsData["keycards"].ConvertToDictStringObject();
+            var keycardReferences = itemsData["keycards"].ConvertToDictStringObject();
             var keycards = new Dictionary<string, ItemBase>();
-            foreach (var reference in keycardRefernces)
+            foreach (var reference in keycardReferences)
             {
                 keycards[reference.Key] = ItemKeycard.GetModel(reference.Value);
             }
