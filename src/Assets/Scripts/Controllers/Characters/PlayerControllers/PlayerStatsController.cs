@@ -107,24 +107,24 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
                 }
             }
 
-            bool first = false;
+            bool losingHealth = false;
             // changing health
             if (Hunger.CurrentValue <= 0)
             {
                 Stats["Health"].UpdateStat(-(deltaTime * Health.MaxValue * 0.1f / 60));
-                first = true;
+                losingHealth = true;
             }
 
             if (Thirst.CurrentValue <= 0)
             {
                 Stats["Health"].UpdateStat(-(deltaTime * Health.MaxValue * 0.05f / 60));
-                first = true;
+                losingHealth = true;
             }
 
             if (O2Level.CurrentValue <= 0)
             {
                 Stats["Health"].UpdateStat(-(deltaTime * Health.MaxValue * 4 / 60));
-                first = true;
+                losingHealth = true;
             }
 
             if (Health.CurrentValue <= 0)
@@ -133,10 +133,10 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
             }
             else
             {
-                if (!first && Health.CurrentValue < 50 && !_player.PlayerStatsController.IsDead)
+                if (!losingHealth && Health.CurrentValue < 50 && !_player.PlayerStatsController.IsDead)
                 {
-                    var cur = Skills.Strength.GetProgressToMax() * 10 + Skills.Medical.GetProgressToMax() * 40;
-                    if (Health.CurrentValue < cur)
+                    var regenerationLimit = Skills.Strength.GetProgressToMax() * 10 + Skills.Medical.GetProgressToMax() * 40;
+                    if (Health.CurrentValue < regenerationLimit)
                     {
                         Stats["Health"].UpdateStat(deltaTime * (2 + 8 * Skills.Medical.GetProgressToMax()));
                     }

@@ -281,9 +281,9 @@ namespace Assets.Scripts.Controllers.Characters.PlayerControllers
             if (_constructionZoneCheckTimer <= 0)
             {
                 _constructionZoneCheckTimer = 3;
-                foreach (var bon in _noConstructionZoneColliders)
+                foreach (var zoneCollider in _noConstructionZoneColliders)
                 {
-                    if (bon.bounds.Contains(_player.CachedTransform.position))
+                    if (zoneCollider.bounds.Contains(_player.CachedTransform.position))
                     {
                         CanBuild = false;
                         _player.PlayerUiController.EnableNoConstructionMarker(true);
