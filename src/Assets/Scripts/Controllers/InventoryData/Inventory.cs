@@ -189,11 +189,11 @@ namespace Assets.Scripts.Controllers.InventoryData
         public int GetAmountResourceByType(Type type)
         {
             int amount = 0;
-            foreach (var item in Slots)
+            foreach (var slot in Slots)
             {
-                if (item.PlacedItem != null && item.PlacedItem.Item.GetType() == type)
+                if (slot.PlacedItem != null && slot.PlacedItem.Item.GetType() == type)
                 {
-                    amount += item.PlacedItem.Amount;
+                    amount += slot.PlacedItem.Amount;
                 }
             }
             return amount;
@@ -202,11 +202,11 @@ namespace Assets.Scripts.Controllers.InventoryData
         public int GetAmountResourceByName(string name)
         {
             int amount = 0;
-            foreach (var item in Slots)
+            foreach (var slot in Slots)
             {
-                if (item.PlacedItem != null && item.PlacedItem.Item.Names.Contains(name))
+                if (slot.PlacedItem != null && slot.PlacedItem.Item.Names.Contains(name))
                 {
-                    amount += item.PlacedItem.Amount;
+                    amount += slot.PlacedItem.Amount;
                 }
             }
             return amount;
@@ -218,18 +218,18 @@ namespace Assets.Scripts.Controllers.InventoryData
             {
                 return false;
             }
-            foreach (var result in Slots)
+            foreach (var slot in Slots)
             {
-                if (result.PlacedItem != null && result.PlacedItem.Item.Names.Contains(name))
+                if (slot.PlacedItem != null && slot.PlacedItem.Item.Names.Contains(name))
                 {
-                    if (amount >= result.PlacedItem.Amount)
+                    if (amount >= slot.PlacedItem.Amount)
                     {
-                        amount -= result.PlacedItem.Amount;
-                        result.PlacedItem = null;
+                        amount -= slot.PlacedItem.Amount;
+                        slot.PlacedItem = null;
                     }
                     else
                     {
-                        result.PlacedItem.Amount -= amount;
+                        slot.PlacedItem.Amount -= amount;
                         amount = 0;
                     }
                 }
@@ -275,18 +275,18 @@ namespace Assets.Scripts.Controllers.InventoryData
 
         public int RemoveAmountResourceAndReturnNotRemovedAmount(ItemBase item, int amount)
         {
-            foreach (var result in Slots)
+            foreach (var slot in Slots)
             {
-                if (result.PlacedItem != null && result.PlacedItem.Item.Names.Contains(item.Names[0]))
+                if (slot.PlacedItem != null && slot.PlacedItem.Item.Names.Contains(item.Names[0]))
                 {
-                    if (amount >= result.PlacedItem.Amount)
+                    if (amount >= slot.PlacedItem.Amount)
                     {
-                        amount -= result.PlacedItem.Amount;
-                        result.PlacedItem = null;
+                        amount -= slot.PlacedItem.Amount;
+                        slot.PlacedItem = null;
                     }
                     else
                     {
-                        result.PlacedItem.Amount -= amount;
+                        slot.PlacedItem.Amount -= amount;
                         amount = 0;
                     }
                 }
