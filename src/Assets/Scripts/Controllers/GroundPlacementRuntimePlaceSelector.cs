@@ -40,17 +40,17 @@ namespace Assets.Scripts.Controllers
             }
 
             Ray ray = Camera.main.ViewportPointToRay(new Vector3(0.5f, 0.5f));
-            Ray ray2 = Camera.main.ViewportPointToRay(new Vector3(0.5f, 0.46f));
-            Ray ray3 = Camera.main.ViewportPointToRay(new Vector3(0.46f, 0.5f));
+            Ray rayBelow = Camera.main.ViewportPointToRay(new Vector3(0.5f, 0.46f));
+            Ray rayLeft = Camera.main.ViewportPointToRay(new Vector3(0.46f, 0.5f));
 
             RaycastHit hitInfo;
-            RaycastHit hitInfo2;
-            RaycastHit hitInfo3;
-            if (Physics.Raycast(ray, out hitInfo, 5) && Physics.Raycast(ray2, out hitInfo2, 5) && Physics.Raycast(ray3, out hitInfo3, 5))
+            RaycastHit hitInfoBelow;
+            RaycastHit hitInfoLeft;
+            if (Physics.Raycast(ray, out hitInfo, 5) && Physics.Raycast(rayBelow, out hitInfoBelow, 5) && Physics.Raycast(rayLeft, out hitInfoLeft, 5))
             {
-                var vector = hitInfo2.point - hitInfo.point;
-                var vector2 = hitInfo3.point - hitInfo.point;
-                var normal = Vector3.Cross(vector, vector2);
+                var belowEdge = hitInfoBelow.point - hitInfo.point;
+                var leftEdge = hitInfoLeft.point - hitInfo.point;
+                var normal = Vector3.Cross(belowEdge, leftEdge);
                 var angle = Vector3.Angle(normal, Vector3.up);
 
                 _placeIsOk = angle < 20 && angle > -20;
