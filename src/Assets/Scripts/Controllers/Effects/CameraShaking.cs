@@ -11,25 +11,25 @@ namespace Assets.Scripts.Controllers.Effects
         public float speed = 1f;
         public bool _shake;
 
-        private float x;
-        private float val;
+        private float _curveTime;
+        private float _roll;
 
         private void Update()
         {
             if (_shake)
             {
-                if (x>=1f)
+                if (_curveTime>=1f)
                 {
                     _shake = false;
                 }
-                x += 0.1f;
-                val = Curve.Evaluate(x * speed);
+                _curveTime += 0.1f;
+                _roll = Curve.Evaluate(_curveTime * speed);
                 var rotation = ShakedCamera.transform.eulerAngles;
-                ShakedCamera.transform.eulerAngles = new Vector3(rotation.x, rotation.y, val);
+                ShakedCamera.transform.eulerAngles = new Vector3(rotation.x, rotation.y, _roll);
             }
             else
             {
-                x = 0f;
+                _curveTime = 0f;
             }
         }
 
