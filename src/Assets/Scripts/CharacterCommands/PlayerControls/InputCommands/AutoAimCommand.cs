@@ -13,9 +13,9 @@ namespace Assets.Scripts.Controllers.PlayerControls.InputCommands
 
         public override void Run(System.Nullable<UnityEngine.Vector2> value)
         {
-            bool flag = !this._playerViewController.WorldInteractionController.AutoAimMode;
-            this._playerViewController.SetAutoAimMode(flag);
-            this._playerViewController.PlayerUiController.GameScreenView.ModeButtons.ChangeAutoAimModeButtonState(flag);
+            bool autoAimMode = !this._playerViewController.WorldInteractionController.AutoAimMode;
+            this._playerViewController.SetAutoAimMode(autoAimMode);
+            this._playerViewController.PlayerUiController.GameScreenView.ModeButtons.ChangeAutoAimModeButtonState(autoAimMode);
         }
     }
 }
