@@ -95,8 +95,7 @@ namespace Assets.Scripts.UI.GameUi.Craft
 
         private void LoadDefaultBlueprints()
         {
-            var defaultBlueprints = GameManager.DataManager.CommonParameters;
-            foreach (var blueprint in defaultBlueprints.DefaultBlueprints)
+            foreach (var blueprint in GameManager.DataManager.CommonParameters.DefaultBlueprints)
             {
                 _items.Add(FactoryManager.ItemBasePool.GetItem(blueprint));
             }

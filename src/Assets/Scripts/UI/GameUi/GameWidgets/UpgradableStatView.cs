@@ -30,11 +30,9 @@ namespace Assets.Scripts.UI.GameUi.GameWidgets
 
         private string GetStatProgressString()
         {
-            var stateProgressString = _stat.CurrentValue.ToString("0") +
-                                      "/" +
-                                      _stat.CurrentLevel.MaxPointsValue.ToString("0");
-
-            return stateProgressString;
+            return _stat.CurrentValue.ToString("0") +
+                   "/" +
+                   _stat.CurrentLevel.MaxPointsValue.ToString("0");
         }
     }
 }
