@@ -23,11 +23,8 @@ namespace Assets.Scripts.Models.MultiplayerWorld
 
         public void CreateWorldItem(ItemHolder itemHolder, Vector3 position, Vector3 rotation, int itemId = -1)
         {
-            GameObject go = null;
-            WorldItem model = null;
-           
-            go = GameResourcesManager.InstantiateFromReference(itemHolder.Item.DefaultSpawnPrefab);
-            model = go.GetComponent<WorldItem>();
+            var go = GameResourcesManager.InstantiateFromReference(itemHolder.Item.DefaultSpawnPrefab);
+            var model = go.GetComponent<WorldItem>();
             model.Init(_gameManager, itemHolder);
             if (itemId != -1)
             {

@@ -31,7 +31,6 @@ namespace Assets.Scripts.Models.PlayerItems.ItemControllers {
             base.AttackClicked();
             HandsController.SetAnimation(HandsAnimationType.Attack);
     
-            var player = GameManager.LevelManager.Player;
             Player.CurrentPlayerAction = new BowAttack();
             Player.CurrentPlayerAction.Init();
             (Player.CurrentPlayerAction as BowAttack).OnAttackTime += OnAttack;

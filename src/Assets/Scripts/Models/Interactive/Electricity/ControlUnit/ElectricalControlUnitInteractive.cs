@@ -290,10 +290,8 @@ namespace Assets.Scripts.Models.Interactive.Electricity.ControlUnit
             
             ConnectedFuelTanks = new List<FuelTankInteractive>();
 
-            float buffer = 0.0f;
-
-            CurrentFuel = buffer;
-            MaxFuel = buffer;
+            CurrentFuel = 0.0f;
+            MaxFuel = 0.0f;
         }
 
         public void ManualUpdate()
@@ -438,15 +436,11 @@ namespace Assets.Scripts.Models.Interactive.Electricity.ControlUnit
         {
             ParentEcu = parentControlUnit;
 
-            float buffer = 0.0f;
+            CurrentFuelConsumptionPerHour = 0.0f;
+            MaxFuelConsumption = 0.0f;
 
-            CurrentFuelConsumptionPerHour = buffer;
-            buffer = 0.0f;
-            MaxFuelConsumption = buffer;
-            buffer = 0.0f;
-
-            CurrentProducePower = buffer;
-            MaxProducePower = buffer;
+            CurrentProducePower = 0.0f;
+            MaxProducePower = 0.0f;
 
             ConnectedGenerators = new List<GasGeneratorInteractive>();
             EnabledGenerators = new List<GasGeneratorInteractive>();
