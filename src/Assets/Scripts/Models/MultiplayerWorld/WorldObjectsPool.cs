@@ -33,17 +33,17 @@ namespace Assets.Scripts.Models.MultiplayerWorld {
             }
         }
 
-        public static void RemoveWorldItem(int item) {
+        public static void RemoveWorldItem(int globalId) {
             if (WorldItemsPool == null) {
                 WorldItemsPool = new Dictionary<int, WorldItem>();
             }
 
-            if (WorldItemsPool.ContainsKey(item)) {
-                WorldItemsPool[item].DestroyObject();
-                WorldItemsPool.Remove(item);
+            if (WorldItemsPool.ContainsKey(globalId)) {
+                WorldItemsPool[globalId].DestroyObject();
+                WorldItemsPool.Remove(globalId);
             }
             else {
-                Debug.LogError("World item with ID " + item + " not found");
+                Debug.LogError("World item with ID " + globalId + " not found");
             }
         }
 
@@ -63,19 +63,19 @@ namespace Assets.Scripts.Models.MultiplayerWorld {
             }
         }
 
-        public static void RemoveResourceSpawner(int item) {
+        public static void RemoveResourceSpawner(int globalId) {
             if (ResourceSpawnersPool == null) {
                 ResourceSpawnersPool = new Dictionary<int, ResourceProducer>();
             }
 
-            if (ResourceSpawnersPool.ContainsKey(item)) {
-                if (!ResourceSpawnersPool[item].OnDestroyState) {
-                    ResourceSpawnersPool[item].DestroyObject();
+            if (ResourceSpawnersPool.ContainsKey(globalId)) {
+                if (!ResourceSpawnersPool[globalId].OnDestroyState) {
+                    ResourceSpawnersPool[globalId].DestroyObject();
                 }
-                ResourceSpawnersPool.Remove(item);
+                ResourceSpawnersPool.Remove(globalId);
             }
             else {
-                Debug.LogError("World item with ID " + item + " not found");
+                Debug.LogError("World item with ID " + globalId + " not found");
             }
         }
 
@@ -95,18 +95,18 @@ namespace Assets.Scripts.Models.MultiplayerWorld {
             }
         }
 
-        public static void RemoveGroundPlacedItem(int item) {
+        public static void RemoveGroundPlacedItem(int globalId) {
             if (InteractiveObjectsPool == null) {
                 InteractiveObjectsPool = new Dictionary<int, IBaseInteractive>();
             }
 
-            if (InteractiveObjectsPool.ContainsKey(item)) {
-                var instance = InteractiveObjectsPool[item].MainGameObject;
-                InteractiveObjectsPool.Remove(item);
+            if (InteractiveObjectsPool.ContainsKey(globalId)) {
+                var instance = InteractiveObjectsPool[globalId].MainGameObject;
+                InteractiveObjectsPool.Remove(globalId);
                 Object.Destroy(instance);
             }
             else {
-                Debug.LogError("Interactive item with ID " + item + " not found");
+                Debug.LogError("Interactive item with ID " + globalId + " not found");
             }
         }
 
