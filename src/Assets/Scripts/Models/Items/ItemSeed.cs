@@ -14,7 +14,7 @@ namespace Assets.Scripts.Models.Items
 
         public static ItemSeed GetModel(JSONObject jsonObj)
         {
-            var itemResource = new ItemSeed()
+            var itemSeed = new ItemSeed()
                                    {
                                        Names = jsonObj.GetListStringField("names"),
                                        LocalizedName = jsonObj.GetStringField("localized_name", string.Empty),
@@ -23,12 +23,12 @@ namespace Assets.Scripts.Models.Items
                                    };
             string localizedType = jsonObj.GetStringField("localized_type", string.Empty);
             if (!string.IsNullOrEmpty(localizedType))
-                itemResource.LocalizedType = localizedType;
+                itemSeed.LocalizedType = localizedType;
 
-            itemResource.ShopPrice = new LockedInt { Value = jsonObj.GetIntField("shop_price", 0) };
-            itemResource.IsStackable = jsonObj.GetBoolField("is_stackable", false);
-            itemResource.MaxInSlot = jsonObj.GetIntField("max_in_slot", 0);
-            return itemResource;
+            itemSeed.ShopPrice = new LockedInt { Value = jsonObj.GetIntField("shop_price", 0) };
+            itemSeed.IsStackable = jsonObj.GetBoolField("is_stackable", false);
+            itemSeed.MaxInSlot = jsonObj.GetIntField("max_in_slot", 0);
+            return itemSeed;
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Assets.Scripts.Models.Items
 
         public static ItemShopPackageOfItems GetModel(JSONObject jsonObj)
         {
-            var itemResource = new ItemShopPackageOfItems()
+            var itemPackage = new ItemShopPackageOfItems()
                                    {
                                        Names = jsonObj.GetListStringField("names"),
                                        LocalizedName = jsonObj.GetStringField("localized_name", string.Empty),
@@ -22,14 +22,14 @@ namespace Assets.Scripts.Models.Items
                                    };
             string localizedType = jsonObj.GetStringField("localized_type", string.Empty);
             if (!string.IsNullOrEmpty(localizedType))
-                itemResource.LocalizedType = localizedType;
+                itemPackage.LocalizedType = localizedType;
 
-            itemResource.ShopPrice = new LockedInt { Value = jsonObj.GetIntField("shop_price", 0) };
-            itemResource.IsPackage = true;
+            itemPackage.ShopPrice = new LockedInt { Value = jsonObj.GetIntField("shop_price", 0) };
+            itemPackage.IsPackage = true;
 
-            itemResource.ItemsInPackage = jsonObj.GetDictStringInt("items_in_package");
+            itemPackage.ItemsInPackage = jsonObj.GetDictStringInt("items_in_package");
 
-            return itemResource;
+            return itemPackage;
         }
     }
 }

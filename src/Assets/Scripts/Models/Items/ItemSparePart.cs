@@ -15,7 +15,7 @@ namespace Assets.Scripts.Models.Items
 
         public static ItemSparePart GetModel(JSONObject jsonObj)
         {
-            var itemResource = new ItemSparePart()
+            var itemSparePart = new ItemSparePart()
             {
                 Names = jsonObj.GetListStringField("names"),
                 LocalizedName = jsonObj.GetStringField("localized_name", string.Empty),
@@ -24,16 +24,16 @@ namespace Assets.Scripts.Models.Items
             };
             string localizedType = jsonObj.GetStringField("localized_type", string.Empty);
             if (!string.IsNullOrEmpty(localizedType))
-                itemResource.LocalizedType = localizedType;
+                itemSparePart.LocalizedType = localizedType;
 
-            itemResource.CraftTime = jsonObj.GetFloatField("craft_time", 0F);
-            itemResource.CraftPointsToLearn = jsonObj.GetFloatField("craft_points_to_learn", 0F);
-            itemResource.MaxConditionPoints = jsonObj.GetFloatField("max_condition_points", 0);
-            itemResource.NeedWorkbench = jsonObj.GetBoolField("need_workbench", false);
-            itemResource.Recipe = jsonObj.GetDictStringInt("recipe");
-            itemResource.IsBreakable = true;
+            itemSparePart.CraftTime = jsonObj.GetFloatField("craft_time", 0F);
+            itemSparePart.CraftPointsToLearn = jsonObj.GetFloatField("craft_points_to_learn", 0F);
+            itemSparePart.MaxConditionPoints = jsonObj.GetFloatField("max_condition_points", 0);
+            itemSparePart.NeedWorkbench = jsonObj.GetBoolField("need_workbench", false);
+            itemSparePart.Recipe = jsonObj.GetDictStringInt("recipe");
+            itemSparePart.IsBreakable = true;
 
-            return itemResource;
+            return itemSparePart;
         }
     }
 }

@@ -14,7 +14,7 @@ namespace Assets.Scripts.Models.Items.SpecialItems
 
         public static ItemFishingRod GetModel(JSONObject jsonObj)
         {
-            var itemTool = new ItemFishingRod
+            var itemFishingRod = new ItemFishingRod
             {
                 Names = jsonObj.GetListStringField("names"),
                 LocalizedName = jsonObj.GetStringField("localized_name", string.Empty),
@@ -30,7 +30,7 @@ namespace Assets.Scripts.Models.Items.SpecialItems
                 NeedWorkbench = jsonObj.GetBoolField("need_workbench", false),
                 Recipe = jsonObj.GetDictStringInt("recipe"),
             };
-            return itemTool;
+            return itemFishingRod;
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Assets.Scripts.Models.Items.SpecialItems
 
         public static ItemWorkbench GetModel(JSONObject jsonObj)
         {
-            var itemResource = new ItemWorkbench()
+            var itemWorkbench = new ItemWorkbench()
             {
                 Names = jsonObj.GetListStringField("names"),
                 LocalizedName = jsonObj.GetStringField("localized_name", string.Empty),
@@ -33,7 +33,7 @@ namespace Assets.Scripts.Models.Items.SpecialItems
                 HaveInventory = jsonObj.GetBoolField("have_inventory", false),
                 InventorySlots = jsonObj.GetIntField("inventory_slots", 0)
             };
-            return itemResource;
+            return itemWorkbench;
         }
     }
 }
