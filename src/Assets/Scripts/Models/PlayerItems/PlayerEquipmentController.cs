@@ -142,9 +142,9 @@ namespace Assets.Scripts.Models.PlayerItems
                 itemHolder.Amount -= 1;
                 if (item.LeaveAfterUse != null)
                 {
-                    foreach (var _item in item.LeaveAfterUse)
+                    foreach (var leftItem in item.LeaveAfterUse)
                     {
-                        this._player.InventoryController.PlayerInventory.AddItem(FactoryManager.ItemHolderFactory.GetItem(_item.Key, _item.Value));
+                        this._player.InventoryController.PlayerInventory.AddItem(FactoryManager.ItemHolderFactory.GetItem(leftItem.Key, leftItem.Value));
                     }
                 }
 
